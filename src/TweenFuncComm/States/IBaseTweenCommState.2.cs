@@ -1,0 +1,13 @@
+using eSavca.StateMachine;
+
+namespace TweenFuncComm.States
+{
+    public interface IBaseTweenCommState : IBaseState
+    {
+        void OnExecuteFunc();
+        /// <summary>
+        /// Reports whether the tween action has finished.
+        /// </summary>
+        bool IsEnd();
+    }
+}

@@ -1,0 +1,11 @@
+using eSavca.StateMachine;
+
+namespace TweenFuncComm.States
+{
+    /// <summary>
+    /// Marks the states this command's state machine accepts.
+    /// </summary>
+    public interface IBaseTweenCommState : IBaseState
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace Utils.SomeHeplers
+{
+    /// <summary>
+    /// Watches the world scale each frame and changes the local scale whenever the world scale
+    /// changes.
+    /// </summary>
+    class AlwaysInitialScale : MonoBehaviour
+    {
+        private Vector3 _initLossyScale;
+        private Vector3 _initLocalScale;
+
+        private void Awake()
+        {
+            _initLossyScale = this.transform.lossyScale;
+            _initLocalScale = this.transform.localScale;
+        }
+
+        private void Update()
+        {
+            if (this.transform.lossyScale != _initLossyScale)
+            {
+                // Each axis uses the ratio of the new world scale to the stored one; for example,
+                // stored world 2 and local 1, now world 4, gives local 2.
+                this.transform.localScale = new Vector3(
+                                                        this.transform.lossyScale.x * _initLocalScale.x / _initLossyScale.x,
+                                                        this.transform.lossyScale.y * _initLocalScale.y / _initLossyScale.y,
+                                                        this.transform.lossyScale.z * _initLocalScale.z / _initLossyScale.z
+                                                       );
+
+                // Stores the new values so the next change is compared against them.
+                _initLossyScale = this.transform.lossyScale;
+                _initLocalScale = this.transform.localScale;
+            }
+        }
+    }
+}
