@@ -10,7 +10,7 @@ public class BatsEffect : MonoBehaviour
     {
         var psEms = GetComponent<ParticleSystem>().emission;
         psEms.enabled = true;
-        transform.parent = transform.root;
+        transform.SetParent(null);
         StartCoroutine(Utils.Utils.SecondsMethod(.5f, () => { psEms.enabled = false; }));
     }
     

@@ -1,6 +1,4 @@
 using Database;
-using Database.CardArmorDatabase;
-using Database.CardWeaponDatabase;
 using Database.PlayerData;
 using Database.Utils;
 using eSavca.Observer;
@@ -1003,6 +1001,8 @@ public class FirebaseRDB : SingletonEMonoBehaviour<FirebaseRDB>
                     });
                     nickNames.Add(nickName);
                     _referenceNickNames.SetValueAsync(nickNames.ToArray());
+                    // A nick already in the list raises no ChildAdded, so it is set here too.
+                    UserNickName = nickName;
                     UpdateRaitingLine(int.Parse(PositionID));
 
                 }

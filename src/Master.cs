@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using UnityEngine;
-using API.SocialActivity;
 using Firebase.Auth;
 using Database.PlayerData;
 using eSavca.Utils.Singletons;

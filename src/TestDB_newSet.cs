@@ -67,8 +67,7 @@ public class TestDB_newSet : MonoBehaviour
 
     public static string[] SplitString(string source, string splitter)
     {
-        var separators = new string[] { splitter };
         // Empty parts are dropped, so a leading splitter still leaves the rest at index 0.
-        return source.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+        return Utils.Utils.SplitString(source, splitter);
     }
 }

@@ -23,6 +23,12 @@ public class UIBtnCooldown : UIBtn
     {
         _timeSleep = timeSleep;
         _timeCounter = _timeSleep;
+        // Update stops at zero, so a reset clears the cover and the timer here.
+        if (_timeCounter <= 0)
+        {
+            _coverDeactivateImg.fillAmount = 0f;
+            _cooldownTimer.text = string.Empty;
+        }
     }
 
     public override void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)

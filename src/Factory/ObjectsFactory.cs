@@ -2,12 +2,12 @@
 
 using System;
 using DragonBones;
-using sydaVio.StateMachine;
-using sydaVio.Reference;
-using sydaVio.Utils;
-using sydaVio.Utils.Singletons;
-using sydaVio.Utils.ResourceHelper;
-using Factory.Database;
+using eSavca.StateMachine;
+using eSavca.Reference;
+using eSavca.Utils;
+using eSavca.Utils.Singletons;
+using eSavca.Utils.ResourceHelper;
+using Database;
 using GameplayCore.BaseModels.Ammunition;
 using GameplayCore.BaseModels.GameObj;
 using GameplayCore.BaseModels.Weapon;

@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using sydaVio.Utils.Singletons;
+using eSavca.Utils.Singletons;
 using System;
 using Database.PlayerData;
-using Tutorial.TutorialInstr;
-using sydaVio.EventSystem.Streams;
-using sydaVio.Observer;
+using eSavca.EventSystem.Streams;
+using eSavca.Observer;
 
 namespace InApp
 {

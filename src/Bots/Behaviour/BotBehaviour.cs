@@ -1,9 +1,9 @@
-using sydaVio.StateMachine;
+using eSavca.StateMachine;
 using UnityEngine;
 using GameplayCore.BaseModels.Warrior;
 using Bots.Behaviour.States;
-using sydaVio.Observer;
-using sydaVio.Reference;
+using eSavca.Observer;
+using eSavca.Reference;
 using GameplayCore.Managers;
 using Utils.Singletons;
 

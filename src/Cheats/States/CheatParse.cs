@@ -76,7 +76,7 @@ namespace Cheats.States
             {
                 UnityEngine.Debug.Log("spent: " + SingletonEMonoBehaviour<FirebaseRDB>.Instance.Buyer + "$");
             }
-            return showInfo ? "Set 0 to disable sound3d mode. By default is 1" : string.Empty;
+            return showInfo ? "Show the money spent" : string.Empty;
         };
 
         private static System.Func<bool, int, string> _sound3D = (showInfo, quantity) =>

@@ -1,10 +1,10 @@
 using System;
 
 using GameplayCore.UI.Core;
-using sydaVio.Observer;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.StateMachine;
 using Database.PlayerData;
-using sydaVio.Utils.Singletons;
+using eSavca.Utils.Singletons;
 
 namespace ChestBox.States
 {
@@ -44,7 +44,7 @@ namespace ChestBox.States
 
 			// Parameter order here must match the index casts in UIChestModalWindow.OpenWindow:
 			// slot, start action, crystal action.
-			sydaVio.EventSystem.Streams.GameStream<DispatchedType>.DispatchEvent(
+			eSavca.EventSystem.Streams.GameStream<DispatchedType>.DispatchEvent(
 					DispatchedType.UI_ModalWindow_Open, new Pack ()
 				{ Parameters = new object[]
 				{

@@ -1,10 +1,10 @@
 using System;
 using UnityEngine;
 
-using sydaVio.Observer;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.StateMachine;
 using Database.PlayerData;
-using sydaVio.Utils.Singletons;
+using eSavca.Utils.Singletons;
 
 namespace ChestBox.States
 {

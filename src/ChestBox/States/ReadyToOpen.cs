@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 using Database.PlayerData;
-using sydaVio.Observer;
-using sydaVio.StateMachine;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.StateMachine;
+using eSavca.Utils.Singletons;
 
 namespace ChestBox.States
 {

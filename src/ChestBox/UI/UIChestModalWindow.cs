@@ -3,15 +3,15 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using GameplayCore.UI.Core;
-using sydaVio.StateMachine;
-using sydaVio.Observer;
+using eSavca.StateMachine;
+using eSavca.Observer;
 using Database.PlayerData;
 
 using ChestBox.UI.Components;
 using ChestBox.UI.States;
 using ChestBox.UI.Components.RewardsCards;
 
-using sydaVio.Utils.Singletons;
+using eSavca.Utils.Singletons;
 
 namespace ChestBox.UI {
 	public class UIChestModalWindow : UIModalWindow, IStateObject<States.IBase_UIChestWin>

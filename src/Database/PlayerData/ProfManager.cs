@@ -4,7 +4,6 @@ using eSavca.Observer;
 using eSavca.Utils.Extensions;
 using eSavca.Utils.Serializations;
 using eSavca.Utils.Singletons;
-using Stores;
 using System.IO;
 using Utils;
 

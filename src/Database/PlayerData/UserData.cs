@@ -2,9 +2,9 @@ using UnityEngine;
 using System;
 using ExitGames.Client.Photon;
 using System.Collections.Generic;
-using sydaVio.Utils;
-using sydaVio.Utils.Singletons;
-using sydaVio.Observer;
+using eSavca.Utils;
+using eSavca.Utils.Singletons;
+using eSavca.Observer;
 using Database.Utils;
 
 namespace Database.PlayerData
@@ -145,7 +145,7 @@ namespace Database.PlayerData
                                 alertMsgType = AlertMsgType.NotEnoughCrystals;
                                 break;
                         }
-                        sydaVio.EventSystem.Streams.GameStream<DispatchedType>.DispatchEvent(DispatchedType.Global_UI_AlertMsg,
+                        eSavca.EventSystem.Streams.GameStream<DispatchedType>.DispatchEvent(DispatchedType.Global_UI_AlertMsg,
                             new Pack { Parameters = new object[] { Settings.AlertMessages[alertMsgType].Value } });
                     }
                 };
@@ -238,7 +238,7 @@ namespace Database.PlayerData
             {
                 if (chest != null && chest.CurrentMode == ChestBox.ChestModeType.TimingCountDown)
                 {
-                    sydaVio.EventSystem.Streams.GameStream<DispatchedType>.DispatchEvent(DispatchedType.Global_UI_AlertMsg,
+                    eSavca.EventSystem.Streams.GameStream<DispatchedType>.DispatchEvent(DispatchedType.Global_UI_AlertMsg,
                         new Pack { Parameters = new object[] { Settings.AlertMessages[AlertMsgType.NotAllowBoxOpen].Value } });
                     return false;
                 }
@@ -567,7 +567,7 @@ namespace Database.PlayerData
             AddCurrency(CurrencyType.Crystals, _chestBoxes[slot].ChestData.CrystalFee * -1, () =>
                 {
                     global::Utils.TimeStamper.ResetCountDown();
-                    sydaVio.EventSystem.Streams.GameStream<DispatchedType>.DispatchEvent(DispatchedType.Global_TimingRefresh);
+                    eSavca.EventSystem.Streams.GameStream<DispatchedType>.DispatchEvent(DispatchedType.Global_TimingRefresh);
                     onSuccessAction();
                 });
         }

@@ -102,7 +102,7 @@ namespace Database.Utils
         /// moves the index one past it and adds its health and armour bonuses, so the rows must be
         /// sorted by rising XPLimit.
         /// </summary>
-        public static UserLevelData GetLevelDataByXP(int xpValue)
+        public static UserLevelData GetLevelDataByXP(this int xpValue)
         {
             XpProgressDatabase dataBase =
                 (XpProgressDatabase) ObjectsFactory.Instance.GetDatabase(
@@ -222,7 +222,7 @@ namespace Database.Utils
             return GetWeaponData(gunType);
         }
         
-        public static GunsDatabase.GunStruct GetWeaponData(WeaponType weaponType)
+        public static GunsDatabase.GunStruct GetWeaponData(this WeaponType weaponType)
         {
             GunsDatabase.GunStruct weaponData = default;
 
@@ -289,7 +289,7 @@ namespace Database.Utils
         /// The level is a zero-based index into the rarity's levels; a level past the end leaves
         /// the default value.
         /// </summary>
-        public static CardWeaponDatabase.CardWeaponLevelStruct GetCardLevelData(WeaponType weaponType,
+        public static CardWeaponDatabase.CardWeaponLevelStruct GetCardLevelData(this WeaponType weaponType,
             WeaponRariryType weaponRariry, int level)
         {
             CardWeaponDatabase.CardWeaponLevelStruct dataReturn = default;
@@ -318,7 +318,7 @@ namespace Database.Utils
             return dataReturn;
         }
         
-        public static CardArmorDatabase.CardArmorLevelStruct GetArmorCardLevelData(WarriorType warrior, DragonArmorType armorType, int level)
+        public static CardArmorDatabase.CardArmorLevelStruct GetArmorCardLevelData(this WarriorType warrior, DragonArmorType armorType, int level)
         {
             CardArmorDatabase.CardArmorLevelStruct dataReturn = default;
 
@@ -346,7 +346,7 @@ namespace Database.Utils
             return dataReturn;
         }
         
-        public static CardArmorDatabase.ArmorDescription GetArmorDescription(WarriorType warrior, DragonArmorType armorType)
+        public static CardArmorDatabase.ArmorDescription GetArmorDescription(this WarriorType warrior, DragonArmorType armorType)
         {
             CardArmorDatabase.ArmorDescription dataReturn = default;
 

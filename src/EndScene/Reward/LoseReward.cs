@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Database.PlayerData;
 using eSavca.Observer;
-using Database.ChestBoxDatabase;
 using EndScene.Reward.AdditionalReward;
 using eSavca.Utils;
 using eSavca.Utils.Singletons;

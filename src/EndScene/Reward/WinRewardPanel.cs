@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Database.Utils;
-using Database.ChestBoxDatabase;
+using static Database.ChestBoxDatabase;
 using eSavca.Utils;
 using EndScene.Reward.AdditionalReward;
 using EndScene.Reward;

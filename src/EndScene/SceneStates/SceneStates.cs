@@ -75,9 +75,7 @@ namespace EndScene.SceneStates
 
         public override EndScene.Reward.IAddReward GetReward()
         {
-            // The first MonoBehaviour on the panel must implement IAddReward; otherwise this
-            // returns null.
-            return StateOwner.RewardLosePanel.GetComponent<MonoBehaviour>() as IAddReward;
+            return StateOwner.RewardLosePanel.GetComponent<IAddReward>();
         }
     }
 
@@ -103,7 +101,7 @@ namespace EndScene.SceneStates
 
         public override EndScene.Reward.IAddReward GetReward()
         {
-            return StateOwner.RewardWinPanel.GetComponent<MonoBehaviour>() as IAddReward;
+            return StateOwner.RewardWinPanel.GetComponent<IAddReward>();
         }
     }
 

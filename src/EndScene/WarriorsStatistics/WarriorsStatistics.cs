@@ -1,8 +1,6 @@
 using Database.PlayerData;
-using Database.ItemCardability.UpgradeLevelDatabase;
 using eSavca.Utils.Singletons;
 using Factory;
-using LevelProgressReward;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -10,13 +10,11 @@ using eSavca.Utils.Singletons;
 using ExitGames.Client.Photon;
 using GameplayCore.BaseModels.GameMode;
 using GameplayCore.GameModes.DeathMatch;
-using GameplayCore.SpecificModels.AIOpponents;
 using GameplayCore.GameModes.TeamBattle;
 using GameplayCore.GameModes.SingleMode_DeathMatch;
 using GameplayCore.GameModes.SingleMode_TDM;
 using GameplayCore.GameModes.SingleMode_Casual;
 using GameplayCore.GameModes.SingleMode_RocketJump;
-using GameplayCore.UI.HUD;
 using GameplayCore.UI.AttackController;
 using GameplayCore.UI.GameModePanels;
 using GameplayCore.UI.GameModePanels.DM;
@@ -132,6 +130,10 @@ namespace GameplayCore.Managers {
             case SelectedGameType.SingleMode_RockJump:
                 _dmTimePlayerView.gameObject.SetActive(true);
                 _currentGameMode = new SingleModeRockJump();
+                break;
+            case SelectedGameType.TeamBattle:
+                _tbTimePlayerView.gameObject.SetActive(true);
+                _currentGameMode = new SingleModeTeamDM();
                 break;
             }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using eSavca.Utils.Singletons;
-using GameplayCore.Database;
+using Database;
 
 namespace GameplayCore.Managers {
     /// <summary> Only 1 per scene! </summary>

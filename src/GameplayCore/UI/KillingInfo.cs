@@ -26,11 +26,21 @@ namespace GameplayCore.UI
 
 		public void OnKillData(string killerName, string killedPersonName, string assistance)
 		{
+			ShowMsg(killerName + (string.IsNullOrEmpty(assistance) ? string.Empty : " + " + assistance) + " killed " + killedPersonName, 5f);
 		}
 		
 		
+		/// <summary>
+		/// Queues a line of the feed; the oldest line goes after timeLife at the soonest.
+		/// </summary>
 		public void ShowMsg(string msg, float timeLife)
 		{
+			_messages.Enqueue(msg);
+			UpdateInfoText();
+			if (_timeCount > timeLife)
+			{
+				_timeCount = timeLife;
+			}
 		}
 
 		/// <summary>

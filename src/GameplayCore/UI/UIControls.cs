@@ -1,6 +1,5 @@
 using eSavca.Staterr;
 using eSavca.Utils.Singletons;
-using GameplayCore.Utils;
 using UnityEngine;
 using Utils;
 

@@ -5,7 +5,6 @@ using eSavca.Observer;
 using Database.PlayerData;
 using eSavca.Utils;
 using Database.Utils;
-using Database.PlayerData.Data;
 
 namespace MainMenu.Other
 {

@@ -2,8 +2,8 @@
 
 using System;
 using System.Collections.Generic;
-using sydaVio.Observer;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.StateMachine;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.Managers;
 using Utils.Singletons;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using sydaVio.Observer;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.Utils.Singletons;
 using GameplayCore.BaseModels.GameObj;
 using GameplayCore.BaseModels.GameObj.BasicBehaviour;
 using GameplayCore.BaseModels.Warrior;

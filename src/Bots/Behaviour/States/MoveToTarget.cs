@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using sydaVio.Observer;
+using eSavca.Observer;
 using GameplayCore.BaseModels.GameObj;
 using GameplayCore.BaseModels.GameObj.BasicBehaviour;
 using GameplayCore.BaseModels.Warrior;

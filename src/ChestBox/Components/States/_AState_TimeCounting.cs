@@ -17,12 +17,12 @@ namespace ChestBox.Components.States {
             UnityEngine.Object.Destroy(StateOwner.gameObject);
 		}
 
-		public override void Enabled(sydaVio.Observer.Pack data)
+		public override void Enabled(eSavca.Observer.Pack data)
 		{
 		}
 	}
 
-	public abstract class ABase_TimingMan : sydaVio.StateMachine.ABaseState<TimingManager, ABase_TimingMan, IBase_TimingMan>, IBase_TimingMan {
+	public abstract class ABase_TimingMan : eSavca.StateMachine.ABaseState<TimingManager, ABase_TimingMan, IBase_TimingMan>, IBase_TimingMan {
 	    public ABase_TimingMan(TimingManager item) : base (item)
 	    {
 			

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-using sydaVio.Utils;
+using eSavca.Utils;
 
 namespace ChestBox.UI.Components
 {

@@ -1,6 +1,6 @@
-using sydaVio.Observer;
-using sydaVio.Observer.Unity;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.Observer.Unity;
+using eSavca.StateMachine;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,10 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using sydaVio.StateMachine;
-using sydaVio.Observer;
-using sydaVio.Observer.Unity;
-using sydaVio.Utils;
+using eSavca.StateMachine;
+using eSavca.Observer;
+using eSavca.Observer.Unity;
+using eSavca.Utils;
 
 namespace ChestBox.UI.Components
 {

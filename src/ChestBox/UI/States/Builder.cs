@@ -1,10 +1,10 @@
 using System;
 
 using Database.PlayerData;
-using sydaVio.Observer;
-using sydaVio.StateMachine;
-using sydaVio.Utils;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.StateMachine;
+using eSavca.Utils;
+using eSavca.Utils.Singletons;
 
 namespace ChestBox.UI.States
 {

@@ -1,7 +1,7 @@
 using Database.PlayerData;
-using sydaVio.Observer;
-using sydaVio.StateMachine;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.StateMachine;
+using eSavca.Utils.Singletons;
 
 namespace ChestBox.UI.States
 {

@@ -1,6 +1,6 @@
 using Database.PlayerData;
-using sydaVio.Observer;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.StateMachine;
 
 namespace ChestBox.UI.States
 {

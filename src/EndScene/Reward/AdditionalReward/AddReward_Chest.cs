@@ -1,4 +1,4 @@
-using Database.ChestBoxDatabase;
+using static Database.ChestBoxDatabase;
 using Database.Utils;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,6 +23,7 @@ namespace EndScene.Reward.AdditionalReward
 
         public void Init(ChestBoxesType chest)
         {
+            _chest = chest;
             ChestBoxSprite data = DataUtils.GetChestBoxSpriteData(chest);
             _chestContainerImg.sprite = data.ChestSprite;
 

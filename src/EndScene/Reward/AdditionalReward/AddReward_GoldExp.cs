@@ -1,4 +1,3 @@
-using Database.ChestBoxDatabase;
 using Database.Utils;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,7 @@
 #region
 
-using sydaVio.Observer;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.StateMachine;
 using Factory;
 using GameplayCore.BaseModels.Ammunition.AmmoBehaviour;
 using GameplayCore.BaseModels.GameObj;
@@ -170,7 +170,7 @@ namespace GameplayCore.BaseModels.Ammunition
                 // Each bot Pack is expected to carry an object[] whose index 1 holds the
                 // ABasePlayer.
                 ABasePlayer bot = (ABasePlayer) ((object[]) botItem.Parameters)[1];
-                if(bot != null && !(bot.CurrentState is BasicBehaviour.Death))
+                if(bot != null && !(bot.CurrentState_AUX is BasicBehaviour.Death))
                 {
                     if(bot.FamilyID == FamilyID)
                     {
@@ -182,7 +182,7 @@ namespace GameplayCore.BaseModels.Ammunition
             var rpcs = LevelManager.Instance.Game.RpcPlayers;
             foreach(ABasePlayer player in rpcs)
             {
-                if(player != null && !(player.CurrentState is BasicBehaviour.Death))
+                if(player != null && !(player.CurrentState_AUX is BasicBehaviour.Death))
                 {
                     if(player.FamilyID == FamilyID)
                     {
@@ -192,7 +192,7 @@ namespace GameplayCore.BaseModels.Ammunition
             }
 
             ABasePlayer myPlayer = LevelManager.Instance.Game.MyWarrion;
-            if(myPlayer != null && !(myPlayer.CurrentState is BasicBehaviour.Death))
+            if(myPlayer != null && !(myPlayer.CurrentState_AUX is BasicBehaviour.Death))
             {
                 if(myPlayer.FamilyID == FamilyID)
                 {

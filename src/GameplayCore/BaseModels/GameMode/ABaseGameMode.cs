@@ -1,7 +1,7 @@
-using sydaVio.Observer;
-using sydaVio.StateMachine;
-using sydaVio.Utils;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.StateMachine;
+using eSavca.Utils;
+using eSavca.Utils.Singletons;
 using GameplayCore.BaseModels.GameMode.States;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.Managers;
@@ -185,6 +185,12 @@ namespace GameplayCore.BaseModels.GameMode
         {
             _assignTeam = assignTeam;
             _singleMode = singleMode;
+
+            // A single mode plays against Settings.TotalBots bots; the team modes put them on red and blue.
+            if (singleMode)
+            {
+                Bots.BotRoster.Fill(Settings.TotalBots, GameType == SelectedGameType.SingleMode_TDM || GameType == SelectedGameType.SingleMode_Casual);
+            }
 
             // Only the master client seeds room and player properties and picks a team. The others
             // only build the local state machine.
@@ -488,7 +494,7 @@ namespace GameplayCore.BaseModels.GameMode
             }
 
             var customData = Bots.BotManager.GetPlayerWithID(ID).CustomProperties;
-            var botPlayer = (ABasePlayer)sydaVio.Utils.Singletons.SingletonObject<Factory.ObjectsFactory>.Instance.CreateObject(WarriorType.Bull);
+            var botPlayer = (ABasePlayer)eSavca.Utils.Singletons.SingletonObject<Factory.ObjectsFactory>.Instance.CreateObject(WarriorType.Bull);
             botPlayer.InitializeAsBot(myPlayer.ID, botID, myPlayer.NickName, (int)customData[Settings.CustomPhotonData[PhotonCustomDataType.Bot_level]]);
             botPlayer.gameObject.name = myPlayer.NickName;
             botPlayer.AddEventListener(OnEventHandler);

@@ -5,8 +5,6 @@ using eSavca.Reference;
 using eSavca.StateMachine;
 using eSavca.Utils.Singletons;
 using GameplayCore.BaseModels.GameObj.BasicBehaviour;
-using GameplayCore.BaseModels.GameObj.BasicBehaviour.Enums;
-using GameplayCore.BaseModels.GameObj.Enums;
 using GameplayCore.BaseModels.GameObj.Interfaces;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.UI.DamageView;

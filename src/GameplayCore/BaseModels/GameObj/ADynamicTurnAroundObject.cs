@@ -1,7 +1,6 @@
 using GameplayCore.BaseModels.GameObj.TurnAroundBehaviour;
 using eSavca.StateMachine;
 using UnityEngine;
-using GameplayCore.BaseModels.GameObj.TurnAroundBehaviour.Enums;
 
 namespace GameplayCore.BaseModels.GameObj
 {

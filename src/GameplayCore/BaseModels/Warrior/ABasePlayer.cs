@@ -10,8 +10,6 @@ using Database.Utils;
 using Database.PlayerData;
 using eSavca.Reference;
 using GameplayCore.Managers;
-using Settings = Database.StaticData.Settings;
-using Info = Database.InfoData.Info;
 using eSavca.StateMachine;
 using GameplayCore.BaseModels.GameObj;
 using Utils.Singletons;
@@ -19,23 +17,17 @@ using Utils.SomeHeplers;
 using GameplayCore.Helpers;
 using GameplayCore.Helpers.Checkers;
 using GameplayCore.SpecificModels.Other;
-using GameplayCore.Helpers.Trails;
-using Utils.SFX;
 using GameplayCore.BaseModels.Ammunition;
 using Utils;
 using GameplayCore.BaseModels.Warrior.BasicBehaviour;
-using GameplayCore.Factory.Systems;
-using CustomTypes.AStar;
 using Factory;
-using GameplayCore.Helpers.Pooling.CombObj;
 using GameplayCore.BaseModels.Warrior.AimSystem;
 using GameplayCore.BaseModels.Warrior.AttackSystem;
-using GameplayCore.SpecificModels.OOV;
 using GameplayCore.BaseModels.JetPack;
+using GameplayCore.UI.JetPackActivator;
 using Firebase.Database;
 using Firebase.Auth;
 using Bots;
-using Utils.Motion;
 
 namespace GameplayCore.BaseModels.Warrior {
 	public abstract class ABasePlayer: ADynamicTurnAroundObject, IStateObject<IBaseBehaviour>, IRPC_Detectable {
@@ -121,6 +113,8 @@ namespace GameplayCore.BaseModels.Warrior {
 		public void InitializeAsBot (int ID, int famID, string nick, int levelBot) {
 			_botNick = nick;
 
+			// OnEnable ran while the view was still ours and subscribed this bot to the HUD and the sticks: drop that.
+			OnDisable();
 			Destroy(GetComponent<PhotonView>());	//!!!IMPORTANT 
 
 			InitializeBaseBehaviour(famID, ID, true);
@@ -235,6 +229,9 @@ namespace GameplayCore.BaseModels.Warrior {
 			if (!IsBotObject) {
 				if (photonView.isMine) {
 					SingletonPhotonPunBehaviour<LevelManager>.Instance.AttackCtrlView.SpecialAttackBtn.ActivateCoolDown(.0f);
+					// The HUD's jetpack button dispatches UI_JetPackActivator_ON/OFF on itself (bots never listen).
+					var jetPackBtn = FindObjectOfType<UIJetPackBtn>();
+					if (jetPackBtn != null) jetPackBtn.AddEventListener(OnEventHandler);
 					photonView.RPC("PunRPCCall_BasePlayer_Init", PhotonTargets.Others,
 					new object[] {
 						MovingDirection.Unknown,
@@ -805,6 +802,8 @@ namespace GameplayCore.BaseModels.Warrior {
 				if (SingletonPhotonPunBehaviour<LevelManager>.Exist) {
 					SingletonPhotonPunBehaviour<LevelManager>.Instance.AttackCtrlView.RemoveEventListener(OnEventHandler);
 				}
+				var jetPackBtn = FindObjectOfType<UIJetPackBtn>();
+				if (jetPackBtn != null) jetPackBtn.RemoveEventListener(OnEventHandler);
 				GameStream<JoystickState>.RemoveEventListener(JoystickState.STATE_DOWN, OnStreamEvent);
 				GameStream<JoystickState>.RemoveEventListener(JoystickState.STATE_UP, OnStreamEvent);
 			}

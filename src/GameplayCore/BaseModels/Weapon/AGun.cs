@@ -150,10 +150,11 @@ namespace GameplayCore.BaseModels.Weapon
             WeaponType gunType = DataUtils.GetWeaponType(weaponSkinType);
             // Bots have no stored card, so one is built from the rarity passed in and LevelWeapon,
             // which must be set before Init.
-            PlayerData.UserCard_WEAPONS usedCardObj = !isBotOwner
+            UserCard_WEAPONS usedCardObj = !isBotOwner
                 ? SingletonEMonoBehaviour<FirebaseRDB>.Instance.GetUserCard(gunType, weaponRarityType)
-                : new PlayerData.UserCard_WEAPONS(){RarityType = weaponRarityType, Type = gunType,
+                : new UserCard_WEAPONS(){RarityType = weaponRarityType, Type = gunType,
                     CurrentLevel = LevelWeapon};
+            LevelWeapon = usedCardObj.CurrentLevel;
 
             var buffData = DataUtils.GetFinalBuffValue(gunType, usedCardObj.RarityType, usedCardObj.CurrentLevel);
             FireEffectType fireEffect = FireEffectType.None;

@@ -9,13 +9,10 @@ using eSavca.Utils.Singletons;
 using GameplayCore.BaseModels.GameMode;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.GameModes.DeathMatch.States;
-using GameplayCore.Locations;
-using GameplayCore.Locations.BaseModels;
 using GameplayCore.Managers;
 using GameplayCore.UI;
 using GameplayCore.UI.StatisticPanel;
 using Photon;
-using Photon.Utilities;
 using UnityEngine;
 using Utils.Singletons;
 

@@ -9,13 +9,10 @@ using eSavca.Utils.Helper;
 using GameplayCore.BaseModels.GameMode;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.GameModes.SingleMode_Casual.States;
-using GameplayCore.Locations;
-using GameplayCore.Locations.BaseModels;
 using GameplayCore.Managers;
 using GameplayCore.UI.StatisticPanel;
 using eSavca.Utils.Singletons;
 using Photon;
-using Photon.Utilities;
 using UnityEngine;
 using Utils.Singletons;
 

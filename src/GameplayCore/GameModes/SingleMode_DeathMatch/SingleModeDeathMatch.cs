@@ -4,10 +4,9 @@ using GameplayCore.GameModes.SingleMode_DeathMatch.States;
 using GameplayCore.Managers;
 using GameplayCore.UI.StatisticPanel;
 using System.Linq;
-using sydaVio.Observer;
-using GameplayCore.UI.GameMode;
-using sydaVio.StateMachine;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.StateMachine;
+using eSavca.Utils.Singletons;
 using UnityEngine;
 
 namespace GameplayCore.GameModes.SingleMode_DeathMatch
@@ -146,10 +145,10 @@ namespace GameplayCore.GameModes.SingleMode_DeathMatch
             //-my warriers
             if (player == PhotonNetwork.player)
             {
-                var usredData = sydaVio.Utils.Singletons.SingletonEObject<Database.PlayerData.ProfManager>.Instance.DataGameProgress;
+                var usredData = eSavca.Utils.Singletons.SingletonEObject<Database.PlayerData.ProfManager>.Instance.DataGameProgress;
                 // Single() throws if no card, or more than one card, matches the equipped slot's
                 // ID. So the slot must hold exactly one known weapon card ID.
-                var curWeapn = sydaVio.Utils.Singletons.SingletonEMonoBehaviour<FirebaseRDB>.Instance.AllCardsWeapon.Where(card => card.ID == usredData.CardWeaponSlot[usredData.CurrentUsedCardIndex]).Single();
+                var curWeapn = eSavca.Utils.Singletons.SingletonEMonoBehaviour<FirebaseRDB>.Instance.AllCardsWeapon.Where(card => card.ID == usredData.CardWeaponSlot[usredData.CurrentUsedCardIndex]).Single();
                 if(curWeapn != null)
                     MyWarrion.InstallWeapon(usredData.CurrentSettedSkins[curWeapn.Type], curWeapn.RarityType, AmmoType.None);
 

@@ -2,11 +2,10 @@ using GameplayCore;
 using GameplayCore.BaseModels.GameMode;
 using GameplayCore.GameModes.SingleMode_RocketJump.States;
 using GameplayCore.Managers;
-using GameplayCore.SpecificModels.Checkers;
 using GameplayCore.SpecificModels.Other;
 using GameplayCore.UI.StatisticPanel;
-using sydaVio.StateMachine;
-using sydaVio.Observer;
+using eSavca.StateMachine;
+using eSavca.Observer;
 using UnityEngine;
 using Utils.Singletons;
 
@@ -36,7 +35,7 @@ namespace GameplayCore.GameModes.SingleMode_RocketJump
 
             PhotonNetwork.player.SetTeam(PunTeams.Team.none);
 
-            sydaVio.Utils.Singletons.SingletonMonoBehaviour<UIStatsPanel>.Instance.gameObject.SetActive(false);
+            eSavca.Utils.Singletons.SingletonMonoBehaviour<UIStatsPanel>.Instance.gameObject.SetActive(false);
 
             //-disable special weapon's controls&information
             SingletonPhotonPunBehaviour<LevelManager>.Instance.AttackCtrlView.Disable_meleeAttack();

@@ -1,10 +1,8 @@
 using Database;
-using Database.Constants;
 using Database.PlayerData;
 using eSavca.StateMachine;
 using eSavca.Utils.Singletons;
 using GameplayCore.BaseModels.GameMode;
-using GameplayCore.Entities;
 using GameplayCore.GameModes.TeamBattle.States;
 using GameplayCore.Managers;
 using GameplayCore.UI.StatisticPanel;
@@ -16,6 +14,8 @@ namespace GameplayCore.GameModes.TeamBattle {
     /// Team battle: the round ends when one team has no warriors left.
     /// </summary>
     public class SingleModeTeamDM : ABaseGameMode, IStateObject<IBasicTbState> {
+        public override SelectedGameType GameType { get { return SelectedGameType.TeamBattle; } }
+
         private const float _timeWarmUp = 0;
 
         /// <summary>

@@ -13,6 +13,12 @@ namespace GameplayCore.Managers.PathController {
 		private Dijkstras.Graph _g = new Dijkstras.Graph();
 		private Dictionary<PathNode, List<NodeConnStruct>> _nodesDetailedDic = new Dictionary<PathNode, List<NodeConnStruct>>();
 		//--------------------------------
+		[System.Serializable]
+		public struct NodeStruct {
+			public PathNode Node;
+			public PathNode[] ConnectedNodes;
+		}
+		//--------------------------------
 		struct NodeConnStruct {
 			public PathNode ConnectedNode;
 			public int Distance;
@@ -35,8 +41,8 @@ namespace GameplayCore.Managers.PathController {
 				Vector3.Distance( t1.transform.position, toPoint ).CompareTo( Vector3.Distance(t2.transform.position, toPoint) )
 			);
 			var lastPointID = nodes[0].ID;
-			//-- Shortest path
-			_g.ShortestPath(lastPointID, firstPointID).ForEach(id => {
+			//-- Shortest path (none when the target's node is not reachable: the path stays empty)
+			(_g.ShortestPath(lastPointID, firstPointID) ?? new List<string>()).ForEach(id => {
 				for( int a = 0; a < Nodes.Length; a++) {
 					if( Nodes[a].Node.ID == id ) {
 						resultPath.Add( Nodes[a].Node.transform.position );

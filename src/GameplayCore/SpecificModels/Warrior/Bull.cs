@@ -4,14 +4,11 @@ using ExitGames.Client.Photon;
 using eSavca.StateMachine;
 using GameplayCore.SpecificModels.Warrior.BullStates;
 using eSavca.Reference;
-using Database.CardArmor;
 
 using GameplayCore.BaseModels.GameObj;
 using Database.PlayerData;
 using eSavca.Utils.Singletons;
-using DragonWarriors.Extra;
-using GameplayCore.Bots;
-using GameplayCore.BaseModels.Weapons;
+using Bots;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.SpecificModels.Other;
 
@@ -117,8 +114,8 @@ namespace GameplayCore.SpecificModels.Warrior
 
                 DressUpArmor(Settings.DragonWarriorSlots[PlayerWarriorType],
                     Settings.DragonWarriorArmorSet[PlayerWarriorType][dragonArmorType],
-                    bonusType: dragonArmorType,
-                    bonusPass: (int)botData[Settings.CustomPhotonData[PhotonCustomDataType.Bot_Armor_Level]]
+                    dragonArmorType: dragonArmorType,
+                    level: (int)botData[Settings.CustomPhotonData[PhotonCustomDataType.Bot_Armor_Level]]
                 );
                 // Returns early so a bot never gets the local player's armor.
                 return;
@@ -127,8 +124,8 @@ namespace GameplayCore.SpecificModels.Warrior
             // Local players wear the main armor card read from Firebase data.
             DressUpArmor(Settings.DragonWarriorSlots[PlayerWarriorType],
                 Settings.DragonWarriorArmorSet[PlayerWarriorType][SingletonEMonoBehaviour<FirebaseRDB>.Instance.CardArmor_MainWagon.Type],
-                bonusType: SingletonEMonoBehaviour<FirebaseRDB>.Instance.CardArmor_MainWagon.Type,
-                bonusPass: SingletonEMonoBehaviour<FirebaseRDB>.Instance.CardArmor_MainWagon.CurrentLevel);
+                dragonArmorType: SingletonEMonoBehaviour<FirebaseRDB>.Instance.CardArmor_MainWagon.Type,
+                level: SingletonEMonoBehaviour<FirebaseRDB>.Instance.CardArmor_MainWagon.CurrentLevel);
 
             #endregion
         }
@@ -195,6 +192,10 @@ namespace GameplayCore.SpecificModels.Warrior
             catch (System.Exception) { }
             if (bonusWeapon != null && !IsReloading())
             {
+                // The pickup arms the warrior with the chosen skin of its weapon type.
+                var skin = ProfManager.Instance.DataGameProgress.CurrentSettedSkins[bonusWeapon.Type];
+                if (IsBotObject) InstallBotWeapon(skin, WeaponRariryType.Simply, 0);
+                else InstallWeapon(skin, WeaponRariryType.Simply);
             }
 
             if (_currState != null)

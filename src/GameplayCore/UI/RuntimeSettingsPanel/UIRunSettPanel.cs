@@ -244,8 +244,16 @@ namespace GameplayCore.UI.RuntimeSettingsPanel
 		}
 		
 		
+		/// <summary>
+		/// Arms the local warrior, if alive, with its chosen skin of that weapon type.
+		/// </summary>
 		void InstallWeapon(WeaponType type)
 		{
+			var warrior = Utils.Singletons.SingletonPhotonPunBehaviour<Managers.LevelManager>.Instance.Game.MyWarrion;
+			if (warrior != null)
+			{
+				warrior.InstallWeapon(Database.PlayerData.ProfManager.Instance.DataGameProgress.CurrentSettedSkins[type], WeaponRariryType.Simply);
+			}
 		}
 		
 		

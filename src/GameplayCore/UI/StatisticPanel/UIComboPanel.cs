@@ -1,6 +1,5 @@
 using System;
 using eSavca.Utils.Singletons;
-using GameplayCore.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;

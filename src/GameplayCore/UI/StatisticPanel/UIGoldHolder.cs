@@ -1,6 +1,5 @@
 using eSavca.Observer;
 using eSavca.Utils.Singletons;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 using Database.PlayerData;

@@ -53,7 +53,7 @@ namespace GameplayCore.UI.WarriorKillerData
 
             Action action = () =>
             {
-                _avaBorder.sprite = SingletonObject<ObjectsFactory>.Instance.SPRITE_GetAvaBorder();
+                _avaBorder.sprite = SingletonObject<ObjectsFactory>.Instance.SPRITE_GetAvaBorder(killerLvl);
                 _killerFace.sprite = faceKiller;
                 _killerGun.sprite = gunSprite;
                 _killerGunRarBg.color = Database.Utils.DataUtils.GetRarityProp(weaponRarType).ColorRarity;

@@ -1,9 +1,6 @@
 using CardService = GiveCardChestScene.CardManager.CardController;
 using Database;
-using Database.CardArmorDatabase;
-using Database.GunsDatabase;
 using Database.Utils;
-using Database.WeaponSkinsDatabase;
 using eSavca.Observer;
 using eSavca.Reference;
 using eSavca.Utils;

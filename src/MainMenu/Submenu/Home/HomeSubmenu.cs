@@ -12,8 +12,6 @@ using Factory;
 using GameplayCore;
 using GameplayCore.BaseModels;
 using GameplayCore.BaseModels.Warrior.AttackSystem;
-using GameplayCore.Nexts.InputDispatcher;
-using GameplayCore.Nexts.PlayerSystems;
 using MainMenu.Submenu.CORE;
 using MainMenu.Submenu.Home.Btns;
 using MainMenu.Submenu.Home.Warrior;
@@ -21,7 +19,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Utils.Command;
-using Wagon;
 
 namespace MainMenu.Submenu.Home
 {

@@ -1,5 +1,4 @@
 using MainMenu.Submenu.SettingMenu.States;
-using Utils.StateMachine;
 using eSavca.Observer.Unity;
 using eSavca.StateMachine;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using sydaVio.Command;
+using eSavca.Command;
 using Utils.Command;
 using TweenFuncComm;
 using MainMenu.Submenu.CORE;
@@ -23,7 +23,7 @@ namespace MainMenu.Submenu.Shop
         private ShopController _shopCtrl;
 
 
-        public override void Init(sydaVio.Command.Liniar.LiniarCommandManager<CommandHelper> linManager)
+        public override void Init(eSavca.Command.Liniar.LiniarCommandManager<CommandHelper> linManager)
         {
             base.Init(linManager);
 

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 
 using Database;
-using sydaVio.Utils;
+using eSavca.Utils;
 
 namespace ChestBox.UI.Components.RewardsCards
 {

@@ -1,4 +1,4 @@
-using sydaVio.StateMachine;
+using eSavca.StateMachine;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
 
-using sydaVio.Observer;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.StateMachine;
 
 namespace ChestBox.UI.Components.States
 {

@@ -1,5 +1,5 @@
-using sydaVio.Observer;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.StateMachine;
 
 namespace ChestBox.UI.Components.States
 {

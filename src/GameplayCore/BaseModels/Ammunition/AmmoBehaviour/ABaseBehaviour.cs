@@ -2,9 +2,9 @@
 
 using System;
 using DragonBones;
-using sydaVio.Observer;
-using sydaVio.StateMachine;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.StateMachine;
+using eSavca.Utils.Singletons;
 using Factory;
 using GameplayCore.BaseModels.GameObj;
 using GameplayCore.BaseModels.Warrior;

@@ -291,7 +291,7 @@ namespace GameplayCore.BaseModels.GameMode.States
 
                         // Stats are saved locally before they are sent to the database.
                         ProfManager.Instance.Save();
-                        SingletonEMonoBehaviour<FirebaseRDB>.Instance.UpdateStats();
+                        SingletonEMonoBehaviour<FirebaseRDB>.Instance.UpdateStats(false, null);
                         break;
                     }
             }

@@ -3,12 +3,10 @@ using eSavca.StateMachine;
 using System;
 using Object = UnityEngine.Object;
 using GameplayCore.BaseModels.Warrior;
-using GameplayCore.BaseModels.GameObj.BasicBehaviour.Enums;
 using GameplayCore.BaseModels.GameObj.Interfaces;
 using GameplayCore.BaseModels.Ammunition;
 using UnityEngine;
 using eSavca.Utils.Singletons;
-using GameplayCore.BaseModels.GameObj.AmmoBehaviour.Enums;
 using eSavca.Reference;
 using eSavca.Utils.ResourceHelper;
 
@@ -17,7 +15,7 @@ namespace GameplayCore.BaseModels.GameObj.BasicBehaviour
     /// <summary>
     /// Need to inherit this class from not MonoBehaviour
     /// </summary>
-    public abstract class ABaseBehaviour : ABaseState<ADynamicObject, ABaseBehaviour, IBaseBehaviour>
+    public abstract class ABaseBehaviour : ABaseState<ADynamicObject, ABaseBehaviour, IBaseBehaviour>, IBaseBehaviour
     {
         public ABaseBehaviour(ADynamicObject item) : base(item)
         {

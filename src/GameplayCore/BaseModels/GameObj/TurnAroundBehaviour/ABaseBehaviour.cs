@@ -1,6 +1,5 @@
 using eSavca.Observer;
 using eSavca.StateMachine;
-using GameplayCore.BaseModels.GameObj.TurnAroundBehaviour.Enums;
 using System;
 
 namespace GameplayCore.BaseModels.GameObj.TurnAroundBehaviour
@@ -9,7 +8,7 @@ namespace GameplayCore.BaseModels.GameObj.TurnAroundBehaviour
     /// Shared base for the facing states. A state that does not override the members reports
     /// Unknown and ignores turn requests.
     /// </summary>
-    public abstract class ABaseBehaviour : ABaseState<ADynamicTurnAroundObject, ABaseBehaviour, IBaseBehaviour>
+    public abstract class ABaseBehaviour : ABaseState<ADynamicTurnAroundObject, ABaseBehaviour, IBaseBehaviour>, IBaseBehaviour
     {
         public ABaseBehaviour(ADynamicTurnAroundObject item) : base(item)
         {

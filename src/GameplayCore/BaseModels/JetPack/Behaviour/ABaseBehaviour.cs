@@ -1,5 +1,4 @@
 using eSavca.StateMachine;
-using GameplayCore.BaseModels.JetPackNamespace;
 using GameplayCore.BaseModels.JetPack;
 using UnityEngine.UI;
 using UnityEngine;

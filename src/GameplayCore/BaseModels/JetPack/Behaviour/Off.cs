@@ -1,8 +1,6 @@
 using eSavca.Observer;
 using eSavca.Reference;
 using eSavca.StateMachine;
-using GameplayCore.BaseModels.JetPackNamespace;
-using GameplayCore.Models.Players;
 using UnityEngine;
 
 namespace GameplayCore.BaseModels.JetPack.Behaviour

@@ -2,9 +2,7 @@ using eSavca.Observer;
 using eSavca.Reference;
 using eSavca.StateMachine;
 using eSavca.Utils.Singletons;
-using GameplayCore.BaseModels.JetPackNamespace;
 using GameplayCore.Managers;
-using GameplayCore.Models.Players;
 using UnityEngine;
 
 namespace GameplayCore.BaseModels.JetPack.Behaviour

@@ -1,6 +1,6 @@
 using DragonBones;
-using sydaVio.Observer;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.Utils.Singletons;
 using GameplayCore.Managers;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-using sydaVio.Observer;
+using eSavca.Observer;
 
 namespace GameplayCore.BaseModels.Warrior.BasicBehaviour
 {

@@ -1,8 +1,8 @@
 using System;
 using DragonBones;
-using sydaVio.Observer;
-using sydaVio.Reference;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.Reference;
+using eSavca.Utils.Singletons;
 using GameplayCore.Managers;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using eSavca.Observer;
 using eSavca.Utils.Singletons;
 using GameplayCore.BaseModels.Warrior;
-using GameplayCore.Locations;
-using GameplayCore.Locations.BaseModels;
 using GameplayCore.Managers;
 using UnityEngine;
 

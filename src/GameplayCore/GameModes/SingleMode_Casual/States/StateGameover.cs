@@ -6,7 +6,6 @@ using eSavca.Observer;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.UI.StatisticPanel;
 using eSavca.Utils.Singletons;
-using GameplayCore.Locations;
 using Photon;
 using UnityEngine;
 

@@ -7,11 +7,8 @@ using eSavca.Utils;
 using eSavca.Utils.Helper;
 using eSavca.Utils.Singletons;
 using GameplayCore.BaseModels.Warrior;
-using GameplayCore.Locations;
-using GameplayCore.Locations.BaseModels;
 using GameplayCore.Managers;
 using Photon;
-using Up;
 using UnityEngine;
 using Utils.SomeHeplers;
 

@@ -1,7 +1,7 @@
 using GameplayCore.BaseModels.GameMode;
 using UnityEngine;
-using sydaVio.Utils.Singletons;
-using sydaVio.Observer;
+using eSavca.Utils.Singletons;
+using eSavca.Observer;
 using GameplayCore.UI.GameModePanels.TB;
 
 namespace GameplayCore.GameModes.SingleMode_Casual.States

@@ -24,7 +24,7 @@ namespace GameplayCore.GameModes.SingleMode_Casual.States
             }
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 

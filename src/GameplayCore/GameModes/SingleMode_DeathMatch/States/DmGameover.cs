@@ -1,6 +1,6 @@
 using Bots;
-using sydaVio.Observer;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.Utils.Singletons;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.UI.StatisticPanel;
 using Photon;
@@ -87,7 +87,7 @@ namespace GameplayCore.GameModes.SingleMode_DeathMatch.States
             }
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 

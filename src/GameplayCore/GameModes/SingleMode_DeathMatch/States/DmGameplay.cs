@@ -1,5 +1,5 @@
-using sydaVio.Observer;
-using sydaVio.Utils;
+using eSavca.Observer;
+using eSavca.Utils;
 using GameplayCore.BaseModels.Warrior;
 using System.Collections.Generic;
 using UnityEngine;
@@ -60,7 +60,7 @@ namespace GameplayCore.GameModes.SingleMode_DeathMatch.States
             StateOwner.AddEventListener(OnEventHandler);
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 

@@ -1,5 +1,5 @@
-using sydaVio.Observer;
-using sydaVio.Utils;
+using eSavca.Observer;
+using eSavca.Utils;
 using GameplayCore;
 
 namespace GameplayCore.GameModes.SingleMode_DeathMatch.States
@@ -20,7 +20,7 @@ namespace GameplayCore.GameModes.SingleMode_DeathMatch.States
         {
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 

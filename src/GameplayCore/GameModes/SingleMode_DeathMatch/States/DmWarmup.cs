@@ -28,7 +28,7 @@ namespace GameplayCore.GameModes.SingleMode_DeathMatch.States
             }
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 

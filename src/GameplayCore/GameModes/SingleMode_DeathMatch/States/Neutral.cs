@@ -14,7 +14,7 @@ namespace GameplayCore.GameModes.SingleMode_DeathMatch.States
         /// </summary>
         public override void Enabled() { }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 

@@ -1,7 +1,7 @@
-using sydaVio.StateMachine;
+using eSavca.StateMachine;
 using Utils.Singletons;
 using GameplayCore.Managers;
-using sydaVio.Utils;
+using eSavca.Utils;
 
 namespace GameplayCore.GameModes.SingleMode_RocketJump.States
 {

@@ -22,7 +22,7 @@ namespace GameplayCore.GameModes.SingleMode_RocketJump.States
             }
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 

@@ -4,8 +4,8 @@ using Photon;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using sydaVio.Utils.Singletons;
-using sydaVio.Observer;
+using eSavca.Utils.Singletons;
+using eSavca.Observer;
 
 namespace GameplayCore.GameModes.SingleMode_RocketJump.States
 {
@@ -81,7 +81,7 @@ namespace GameplayCore.GameModes.SingleMode_RocketJump.States
             }
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Bots;
-using Database.Constants;
 using eSavca.Observer;
 using eSavca.Utils;
 using eSavca.Utils.Singletons;

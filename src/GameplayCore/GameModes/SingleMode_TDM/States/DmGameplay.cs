@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Bots;
-using Database.Constants;
 using eSavca.Observer;
 using GameplayCore.BaseModels.Warrior;
 

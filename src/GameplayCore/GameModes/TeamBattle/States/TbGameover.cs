@@ -1,3 +1,5 @@
+using System.Linq;
+using eSavca.Observer;
 using eSavca.Utils.Singletons;
 using GameplayCore.Managers;
 using GameplayCore.UI.StatisticPanel;
@@ -17,6 +19,15 @@ namespace GameplayCore.GameModes.TeamBattle.States {
 
         public override void Enabled()
         {
+            // The side with more round wins wins; the place counts the players with a higher score.
+            var roomProps = PhotonNetwork.room.CustomProperties;
+            int redWins = (int)(roomProps[Settings.CustomPhotonData[PhotonCustomDataType.Room_TeamRedWinsCount]] ?? 0);
+            int blueWins = (int)(roomProps[Settings.CustomPhotonData[PhotonCustomDataType.Room_TeamBlueWinsCount]] ?? 0);
+            var myTeam = PhotonNetwork.player.GetTeam();
+            bool win = myTeam == PunTeams.Team.red ? redWins > blueWins : myTeam == PunTeams.Team.blue && blueWins > redWins;
+            int place = PhotonNetwork.playerList.Count(p => p.GetScore() > PhotonNetwork.player.GetScore());
+            StateOwner.DispatchEvent(new ERespond(DispatchedType.GameMode_OnReward, new Pack { Parameters = new object[] { win, place } }));
+
             // The pending respawn is cancelled first, so no warrior appears after the wipe.
             StateOwner.AbortMyWarriorCreation();
             if (StateOwner.MyWarrion != null) {
@@ -24,6 +35,7 @@ namespace GameplayCore.GameModes.TeamBattle.States {
             }
 
             SingletonMonoBehaviour<UIStatsPanel>.Instance.gameObject.SetActive(true);
+            SingletonMonoBehaviour<UIStatsPanel>.Instance.UpdateInfo();
         }
 
         public override void Enabled(eSavca.Observer.Pack data) {}

@@ -52,29 +52,10 @@ namespace GameplayCore.GameModes.TeamBattle.States {
 
                 // Blue is checked first; if both teams are empty at once, red is given the win.
                 if (bluePlayers == 0) {
-                    // Read, add one and write the room win count; the cast throws if the key was
-                    // never set.
-                    var h = PhotonNetwork.room.CustomProperties;
-                    var val =
-                        (int)h[
-                            Settings.CustomPhotonData[PhotonCustomDataType.Room_TeamRedWinsCount]];
-                    val++;
-                    PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable {
-                        {Settings.CustomPhotonData[PhotonCustomDataType.Room_TeamRedWinsCount], val}
-                    });
-
+                    // The base RoundEnd state counts the win for the cause.
                     StateOwner.DoRoundEnd(RoundEndCauseType.RedTeamWin);
                 }
                 else if (redPlayers == 0) {
-                    var h = PhotonNetwork.room.CustomProperties;
-                    var val =
-                        (int)h[
-                            Settings.CustomPhotonData[PhotonCustomDataType.Room_TeamBlueWinsCount]];
-                    val++;
-                    PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable {
-                        {Settings.CustomPhotonData[PhotonCustomDataType.Room_TeamBlueWinsCount], val}
-                    });
-
                     StateOwner.DoRoundEnd(RoundEndCauseType.BlueTeamWin);
                 }
             }

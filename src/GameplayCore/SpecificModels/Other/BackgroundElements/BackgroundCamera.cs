@@ -2,7 +2,6 @@ using UnityEngine;
 using eSavca.Utils.Singletons;
 using UnityStandardAssets.ImageEffects;
 
-using DragonWarriors.Extra;
 
 
 namespace GameplayCore.SpecificModels.Other.BackgroundElements

@@ -3,12 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using Bots;
 using eSavca.Utils.Singletons;
-using Factory.GameManager;
 using Factory;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
-using GameplayCore.Utils;
 using Utils;
 
 namespace GameplayCore.UI.GameModePanels.TB
@@ -67,7 +64,9 @@ namespace GameplayCore.UI.GameModePanels.TB
 			_gameType =  (SelectedGameType) ( prop[ Settings.CustomPhotonData[ PhotonCustomDataType.Room_GameMode] ] ?? SelectedGameType.DeathMatch );
 			
 			// ---- update text values
-			_roundCount.text = redTeamWinCount + ":" + blueTeamWinCount;
+			_roundCount.text = currentRoundCount.ToString();
+			_roundWins_teamRed.text = redTeamWinCount.ToString();
+			_roundWins_teamBlue.text = blueTeamWinCount.ToString();
 		}
 
 		/// <summary>

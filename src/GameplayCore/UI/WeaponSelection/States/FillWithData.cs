@@ -28,8 +28,7 @@ namespace GameplayCore.UI.WeaponSelection.States
             var weaponDB = (Database.WeaponSkinsDatabase)SingletonObject<ObjectsFactory>.Instance.GetDatabase(DatabaseType.GunSkins);
             var userData = SingletonEObject<ProfManager>.Instance.DataGameProgress;
             
-            // count is the card's position in AllCardsWeapon and becomes the item's card index,
-            // not its slot index.
+            // The item gets the card's slot index, which CurrentUsedCardIndex holds.
             SingletonEMonoBehaviour<FirebaseRDB>.Instance.AllCardsWeapon.Each((card, count) =>
             {
                 var index = userData.CardWeaponSlot.IndexOf(card.ID);
@@ -51,7 +50,7 @@ namespace GameplayCore.UI.WeaponSelection.States
                                         // Parented to PanelGroup so Idle can clear all items in
                                         // one go.
                                         pref.transform.SetParent(StateOwner.PanelGroup);
-                                        pref.Init(item.Sprite, count);
+                                        pref.Init(item.Sprite, index);
                                         break;
                                     }
                             }

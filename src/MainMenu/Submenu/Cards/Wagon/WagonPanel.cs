@@ -50,7 +50,7 @@ namespace MainMenu.Submenu.Cards.Wagon
         /// </summary>
         public virtual void OnDragStart()
         {
-            TellInfo(WagonItemEventTypes.UnSelect);
+            TellInfo(WagonItemEventTypes.UnSelect, default(Pack), null);
         }
 
         public virtual void OnDragEnd()
@@ -59,7 +59,7 @@ namespace MainMenu.Submenu.Cards.Wagon
 
         public virtual void ResetWagon()
         {
-            TellInfo(WagonItemEventTypes.UnSelect);
+            TellInfo(WagonItemEventTypes.UnSelect, default(Pack), null);
         }
 
         public virtual void OnWagonFocus()

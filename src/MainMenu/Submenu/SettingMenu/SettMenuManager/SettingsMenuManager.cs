@@ -1,12 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using sydaVio.Observer;
-using sydaVio.Observer.Unity;
-using sydaVio.EventSystem.Streams;
-using sydaVio.Utils.Extensions;
-using sydaVio.Utils.Singletons;
-using sydaVio.StateMachine;
+using eSavca.Observer;
+using eSavca.Observer.Unity;
+using eSavca.EventSystem.Streams;
+using eSavca.Utils.Extensions;
+using eSavca.Utils.Singletons;
+using eSavca.StateMachine;
 
 using MainMenu.Submenu.SettingMenu.UI;
 using MainMenu.Submenu.SettingMenu.SettMenuManager.States;

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
 using System.Collections.Generic;
-using sydaVio.Observer;
-using sydaVio.Observer.Unity;
+using eSavca.Observer;
+using eSavca.Observer.Unity;
 
 namespace MainMenu.Submenu.SettingMenu.UI
 {

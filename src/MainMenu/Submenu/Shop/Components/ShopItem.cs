@@ -3,8 +3,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-using sydaVio.Observer;
-using sydaVio.Observer.Unity;
+using eSavca.Observer;
+using eSavca.Observer.Unity;
 
 using Utils.SomeHeplers;
 

@@ -38,7 +38,7 @@ namespace MainMenu.Submenu.Cards.SwipeSystem.States
         }
 
         /// <summary>
-        /// Every flagged wagon asks for a move to the paused state, but OnPreDrag is entered last.
+        /// A flagged wagon moves the swipe system to the paused state; otherwise OnPreDrag is entered.
         /// </summary>
         public override void OnDragAction()
         {
@@ -51,6 +51,7 @@ namespace MainMenu.Submenu.Cards.SwipeSystem.States
                     GotoState<Paused>();
                 }
             });
+            if (StateOwner.CurrentState is Paused) return;
 
             GotoState<OnPreDrag>();
         }

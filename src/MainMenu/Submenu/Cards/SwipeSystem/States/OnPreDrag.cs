@@ -44,6 +44,7 @@ namespace MainMenu.Submenu.Cards.SwipeSystem.States
                     GotoState<Paused>();
                 }
             });
+            if (StateOwner.CurrentState is Paused) return;
 
             // check distance
             float dist = GetCurrentFingerXPos() - _firstTouchXPos;

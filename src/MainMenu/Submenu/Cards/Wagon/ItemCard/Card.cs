@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Error;
 using Database;
 using Database.Utils;
 using Database.PlayerData;
@@ -8,7 +7,6 @@ using eSavca.Utils.Singletons;
 using eSavca.Reference;
 using eSavca.Utils;
 using eSavca.Observer;
-using Systems.Sound;
 using Factory;
 using MainMenu.Submenu.Cards.Wagon.OtherComponents;
 using MainMenu.Submenu.Cards.Wagon.CORE;

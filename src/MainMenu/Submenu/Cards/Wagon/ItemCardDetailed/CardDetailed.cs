@@ -1,9 +1,9 @@
 using Database.PlayerData;
-using sydaVio.EventSystem.Streams;
-using sydaVio.Observer;
-using sydaVio.Reference;
-using sydaVio.StateMachine;
-using sydaVio.Utils;
+using eSavca.EventSystem.Streams;
+using eSavca.Observer;
+using eSavca.Reference;
+using eSavca.StateMachine;
+using eSavca.Utils;
 using MainMenu.Submenu.Cards.Wagon.CORE;
 using MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.Components;
 using MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.States;

@@ -4,11 +4,10 @@ using MainMenu.Submenu.Cards.Wagon.OtherComponents;
 using eSavca.StateMachine;
 using UnityEngine;
 using UnityEngine.UI;
-using Database.CardWeaponDatabase;
 using Database.Utils;
 using Factory;
 using eSavca.Reference;
-using Database.WeaponSkinsDatabase;
+using static Database.WeaponSkinsDatabase;
 
 
 namespace MainMenu.Submenu.Cards.Wagon.ItemCardSkin
@@ -113,8 +112,8 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCardSkin
 namespace MainMenu.Submenu.Cards.Wagon.ItemCardSkin.States
 {
     using Database.PlayerData;
-    using Database.GunsDatabase;
-    using Database.RaritySkinsPropsDatabase;
+    using static Database.GunsDatabase;
+    using static Database.RaritySkinsPropsDatabase;
     using eSavca.Utils.Singletons;
     using eSavca.Reference;
     using static Database.Utils.DataUtils;

@@ -2,8 +2,7 @@ using MainMenu.Submenu.Cards.Wagon.CORE;
 using MainMenu.Submenu.Cards.Wagon.ItemCardSkinDetailed.Components;
 using UnityEngine;
 using UnityEngine.UI;
-using Database.CardWeaponDatabase;
-using Database.WeaponSkinsDatabase;
+using static Database.WeaponSkinsDatabase;
 using Database.PlayerData;
 
 namespace MainMenu.Submenu.Cards.Wagon.ItemCardSkinDetailed

@@ -68,7 +68,7 @@ namespace MainMenu.Submenu.Cards.Wagon.MyDeck
         public override void RemoveAll()
         {
             base.RemoveAll();
-            MainMenu.Submenu.Cards.Wagon.Utils.Utils.ClearContainer(_cardsContainer);
+            Utils.Utils.ClearContainer(_cardsContainer);
         }
         /// <summary>
         /// Does nothing before Start has created the states.

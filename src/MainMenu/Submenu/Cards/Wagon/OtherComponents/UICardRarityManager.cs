@@ -1,5 +1,4 @@
-using Database.CardWeaponDatabase;
-using Database.RarityPropsDatabase;
+using static Database.RarityPropsDatabase;
 using Database.Utils;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace MainMenu.Submenu.Cards.Wagon.OtherComponents
 {
-    using Database.CardWeaponDatabase;
+    using static Database.CardWeaponDatabase;
     using Database.PlayerData;
     using eSavca.Reference;
     using eSavca.Utils.Singletons;

@@ -5,6 +5,7 @@ using eSavca.Observer;
 using eSavca.StateMachine;
 using eSavca.Utils.Singletons;
 using Factory;
+using MainMenu.Submenu.Cards.Wagon.CORE;
 using MainMenu.Submenu.Cards.Wagon.WeaponDeck.States;
 using UnityEngine;
 using Utils;

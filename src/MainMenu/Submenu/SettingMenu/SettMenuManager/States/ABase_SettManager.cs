@@ -1,4 +1,4 @@
-using sydaVio.StateMachine;
+using eSavca.StateMachine;
 
 namespace MainMenu.Submenu.SettingMenu.SettMenuManager.States
 {

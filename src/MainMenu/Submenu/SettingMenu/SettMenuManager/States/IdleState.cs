@@ -19,7 +19,7 @@ namespace MainMenu.Submenu.SettingMenu.SettMenuManager.States
 			StateOwner.UISettPanel.gameObject.SetActive(false);
 		}
 
-		public override void Enabled (sydaVio.Observer.Pack data)
+		public override void Enabled (eSavca.Observer.Pack data)
 		{
 		}
 	}

@@ -1,6 +1,6 @@
-using sydaVio.Observer;
-using sydaVio.EventSystem.Streams;
-using sydaVio.Utils.Singletons;
+using eSavca.Observer;
+using eSavca.EventSystem.Streams;
+using eSavca.Utils.Singletons;
 
 using Database.PlayerData;
 
@@ -23,7 +23,7 @@ namespace MainMenu.Submenu.SettingMenu.SettMenuManager.States
 			StateOwner.UISettPanel.RefreshView();
 		}
 
-		public override void Enabled (sydaVio.Observer.Pack data) //объект Pack, любой необходимый объект
+		public override void Enabled (eSavca.Observer.Pack data) //объект Pack, любой необходимый объект
 		{
 		}
 
@@ -32,7 +32,7 @@ namespace MainMenu.Submenu.SettingMenu.SettMenuManager.States
 			switch((DispatchedType)e.EnumType)
 			{
 			case DispatchedType.UI_Btn_OK: 
-					Pack pack = e.Data as Pack;
+					Pack pack = (Pack)e.Data;
 					SingletonEObject<ProfManager>.Instance.DataGameProgress.SettTemp_CurrLanguage = (int)((object[])(pack.Parameters))[0];
 					SingletonEObject<ProfManager>.Instance.DataGameProgress.SettTemp_UseScreenAim = (int)((object[])(pack.Parameters))[1];
 					SingletonMonoBehaviour<MySceneLoader>.Instance.LoadScene("MainSettingData", false);

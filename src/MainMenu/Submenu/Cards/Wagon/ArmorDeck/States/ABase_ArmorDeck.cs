@@ -1,6 +1,5 @@
 using UnityEngine;
 using eSavca.Observer;
-using Database.PlayerData.Data;
 using eSavca.StateMachine;
 
 namespace MainMenu.Submenu.Cards.Wagon.ArmorDeck.States

@@ -30,8 +30,9 @@ namespace MainMenu.Submenu.Cards.Wagon.ArmorDeck.States
 
         public override void Enabled()
         {
-            // The container is cleared first so a rebuild never shows the same card twice.
-            StateOwner.ItemsContainer.ClearContainer();
+            // Drops the old cards (and their listeners) and empties the container, so a rebuild
+            // does not stack a second copy of the cards.
+            StateOwner.RemoveAll();
 
             List<UserCard_ARMORS> armorCards = FirebaseRDB.Instance.AllCardsArmors;
             List<Pack> myArmorListPack = new List<Pack>();

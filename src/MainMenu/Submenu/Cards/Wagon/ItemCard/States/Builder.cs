@@ -1,8 +1,8 @@
 using Database;
 using Database.PlayerData;
 using Database.Utils;
-using sydaVio.Observer;
-using sydaVio.Utils;
+using eSavca.Observer;
+using eSavca.Utils;
 using Factory;
 using System;
 using UnityEngine;
@@ -65,9 +65,9 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCard.States
        
 
             //buttons
-            StateOwner.BtnInfo.SetData(Localizator.LocalizationDictionary[Settings.CurrentLanguage][32]);
-            StateOwner.BtnSwitch.SetData(Localizator.LocalizationDictionary[Settings.CurrentLanguage][33]);
-            StateOwner.BtnUse.SetData(Localizator.LocalizationDictionary[Settings.CurrentLanguage][34]);
+            StateOwner.BtnInfo.SetData(Localizator.LocalizationDictionary[Settings.CurrentLanguage][32], new Pack());
+            StateOwner.BtnSwitch.SetData(Localizator.LocalizationDictionary[Settings.CurrentLanguage][33], new Pack());
+            StateOwner.BtnUse.SetData(Localizator.LocalizationDictionary[Settings.CurrentLanguage][34], new Pack());
 
             //progress
             int totalPoints = 0;

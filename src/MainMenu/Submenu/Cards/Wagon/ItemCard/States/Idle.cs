@@ -35,7 +35,7 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCard.States
             StateOwner.NotReadyForUpgrade.SetActive(!StateOwner.CardFLAG_readyToImprove);
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 
@@ -43,7 +43,7 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCard.States
         {
             // A press counts only when the parent wagon reports focus; the parent's answer arrives
             // in the callback.
-            var issueCommand = new sydaVio.Observer.ERespond(
+            var issueCommand = new eSavca.Observer.ERespond(
 
               (wagonFocus) =>
               {

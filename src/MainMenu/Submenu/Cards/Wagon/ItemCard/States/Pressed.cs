@@ -1,5 +1,5 @@
-using sydaVio.Observer;
-using sydaVio.Utils;
+using eSavca.Observer;
+using eSavca.Utils;
 using Factory;
 using MainMenu.Submenu.Cards.Wagon.CORE;
 using UnityEngine;
@@ -70,7 +70,7 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCard.States
                                                  {
                                                      if (StateOwner.FLAG_IsWeaponCard)
                                                      {
-StateOwner.BtnSwitch.Show(0.35f);
+StateOwner.BtnSwitch.Show(0.35f, true);
 
 // Delays let the buttons appear one after another; when the card is ready to improve, Upgrade is
 // shown and Info is not.
@@ -85,7 +85,7 @@ StateOwner.BtnUpgrade.Show(StateOwner.CardFLAG_readyToImprove ? 0.2f : 0f, State
                 if (StateOwner.FLAG_IsWeaponCard == false)
                 {
                     StateOwner.BtnSwitch.Show(0f, false);
-                    StateOwner.BtnInfo.Show(0.2f);
+                    StateOwner.BtnInfo.Show(0.2f, true);
                     // Upgrade is shown only if the card is ready to improve.
                     StateOwner.BtnUpgrade.Show(0.35f, StateOwner.CardFLAG_readyToImprove);
                 }
@@ -130,7 +130,7 @@ StateOwner.BtnUpgrade.Show(StateOwner.CardFLAG_readyToImprove ? 0.2f : 0f, State
                     else
                         card.InitArmorCard(StateOwner.ArmorCardData);
 
-                    ((ACompositeObj)father).Add(card);
+                    ((ACompositeObj)father).Add(card, new Pack());
                 }
 
 

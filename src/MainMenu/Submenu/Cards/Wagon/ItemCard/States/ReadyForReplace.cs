@@ -26,15 +26,15 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCard.States
             _timeCount = 1f;
         }
 
-        public override void Enabled(sydaVio.Observer.Pack data)
+        public override void Enabled(eSavca.Observer.Pack data)
         {
         }
 
         public override void OnCardPress()
         {
             // A press here completes the swap in the parent instead of selecting the card.
-            StateOwner.DispatchEvent(new sydaVio.Observer.ERespond(DispatchedType.CompositeCall_OnChildAction
-                   , new sydaVio.Observer.Pack { Parameters = new object[] { WagonItemEventTypes.OnSwitchCall_End} }));
+            StateOwner.DispatchEvent(new eSavca.Observer.ERespond(DispatchedType.CompositeCall_OnChildAction
+                   , new eSavca.Observer.Pack { Parameters = new object[] { WagonItemEventTypes.OnSwitchCall_End} }));
         }
 
         public override void OnFrameUpdate()

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using EntityDatabase;
 using eSavca.Utils;
 
 namespace MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.Components

@@ -29,8 +29,9 @@ namespace MainMenu.Submenu.Cards.Wagon.WeaponDeck.States
 
         public override void Enabled()
         {
-            // Empties the container so a rebuild does not stack a second copy of the cards.
-            StateOwner.ItemsContainer.ClearContainer();
+            // Drops the old cards (and their listeners) and empties the container, so a rebuild
+            // does not stack a second copy of the cards.
+            StateOwner.RemoveAll();
 
             var weaponCards = SingletonEMonoBehaviour<FirebaseRDB>.Instance.AllCardsWeapon;
             var userData = SingletonEObject<ProfManager>.Instance.DataGameProgress;

@@ -1,6 +1,6 @@
 using Database;
 using Database.Utils;
-using Database.WeaponSkinsDatabase;
+using static Database.WeaponSkinsDatabase;
 using eSavca.StateMachine;
 using eSavca.Observer;
 using eSavca.Utils.Singletons;

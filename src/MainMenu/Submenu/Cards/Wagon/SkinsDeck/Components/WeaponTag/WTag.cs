@@ -10,7 +10,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using eSavca.Utils;
-using Database.WeaponSkinsDatabase;
 
 namespace MainMenu.Submenu.Cards.Wagon.SkinsDeck.Components.WeaponTag {
     /// <summary>

@@ -1,8 +1,8 @@
 using UnityEngine;
-using sydaVio.Utils;
-using sydaVio.EventSystem.Streams;
-using sydaVio.Observer;
-using sydaVio.StateMachine;
+using eSavca.Utils;
+using eSavca.EventSystem.Streams;
+using eSavca.Observer;
+using eSavca.StateMachine;
 
 namespace MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.Components.SelectorChecker.ArmorChecker
 {

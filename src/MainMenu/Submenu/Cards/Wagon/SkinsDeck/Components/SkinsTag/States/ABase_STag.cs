@@ -1,4 +1,4 @@
-using Database.WeaponSkinsDatabase;
+using static Database.WeaponSkinsDatabase;
 using eSavca.StateMachine;
 using eSavca.Observer;
 using Database;

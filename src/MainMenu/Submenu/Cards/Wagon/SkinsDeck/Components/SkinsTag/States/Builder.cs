@@ -1,5 +1,5 @@
 using Database.PlayerData;
-using Database.WeaponSkinsDatabase;
+using static Database.WeaponSkinsDatabase;
 using Database.Utils;
 using eSavca.StateMachine;
 using eSavca.Observer;
@@ -57,7 +57,7 @@ namespace MainMenu.Submenu.Cards.Wagon.SkinsDeck.Components.SkinsTag.States {
                 // count is the position in the filtered list, for example 0, 1 and 2 when three
                 // skins are owned.
                 cardItem.Init(gunType, gunItem, count);
-                StateOwner.Add(cardItem);
+                StateOwner.Add(cardItem, new Pack());
             });
 
             GotoState<Idle>();

@@ -2,7 +2,7 @@ using MainMenu.Submenu.Cards.Wagon.CORE;
 using MainMenu.Submenu.Cards.Wagon.ItemCardSkinDetailed;
 using eSavca.StateMachine;
 using Factory;
-using Database.WeaponSkinsDatabase;
+using static Database.WeaponSkinsDatabase;
 using eSavca.Observer;
 using eSavca.Utils.Singletons;
 

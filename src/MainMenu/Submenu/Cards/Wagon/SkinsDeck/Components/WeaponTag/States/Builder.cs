@@ -33,7 +33,7 @@ namespace MainMenu.Submenu.Cards.Wagon.SkinsDeck.Components.WeaponTag.States {
                 // No skin data is passed, so these cards stand for weapons; count becomes the card
                 // index used by clicks.
                 cardItem.Init(dicItem.Key, null, count);
-                StateOwner.Add(cardItem);
+                StateOwner.Add(cardItem, new Pack());
 
             });
 

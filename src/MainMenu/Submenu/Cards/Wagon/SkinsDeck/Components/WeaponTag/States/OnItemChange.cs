@@ -1,4 +1,3 @@
-using Database.WeaponSkinsDatabase;
 using eSavca.StateMachine;
 using eSavca.Observer;
 using MainMenu.Submenu.Cards.Wagon.CORE;

@@ -1,4 +1,4 @@
-using sydaVio.StateMachine;
+using eSavca.StateMachine;
 using UnityEngine;
 
 namespace MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.Components.SelectorChecker.ArmorChecker.States

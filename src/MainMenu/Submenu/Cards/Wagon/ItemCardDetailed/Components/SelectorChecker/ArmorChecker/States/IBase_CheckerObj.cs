@@ -1,0 +1,8 @@
+using eSavca.StateMachine;
+
+namespace MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.Components.SelectorChecker.ArmorChecker.States
+{
+    public interface IBase_CheckerObj : IBaseState
+    {
+    }
+}
