@@ -39,6 +39,17 @@ namespace Game.Tests
             PhotonNetwork.Disconnect();
         }
 
+        /// <summary>
+        /// Starts the game as the start program does (sign-in, cloud profile) and runs frames until
+        /// it has loaded its main scene.
+        /// </summary>
+        protected static void StartGame()
+        {
+            global::Start.LoadingScene.Build();
+            if (!RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main"))
+                throw new InvalidOperationException("The game did not reach its main scene.");
+        }
+
         protected static void Frames(int count, float delta = 1f / 60f)
         {
             for (int i = 0; i < count; i++)
