@@ -42,15 +42,13 @@ namespace MainMenu.Submenu.Cards.SwipeSystem.States
             
             _timeCount += Time.deltaTime*_speed;
 
+            // Lerp clamps at 1, so the final frame puts the camera on the wagon.
+            _cameraPos.x = Mathf.Lerp(_currXPos, _nextXPos, _timeCount);
+            StateOwner.ViewCamera.transform.position = _cameraPos;
+
             if (_timeCount >= 1)
             {
-                // The final frame does not set the camera; the last Lerp step stays in place.
                 GotoState<Idle>();
-            }
-            else
-            {
-                _cameraPos.x = Mathf.Lerp(_currXPos, _nextXPos, _timeCount);
-                StateOwner.ViewCamera.transform.position = _cameraPos;
             }
         }
 
