@@ -18,7 +18,13 @@ namespace DragonBones
             animation = new Animation(this, data);
             if (data != null)
                 foreach (string slotName in data.slotNames)
-                    _slots.Add(new Slot(slotName, this));
+                {
+                    Slot slot = new Slot(slotName, this);
+                    Vector3 position;
+                    if (data.slotPositions.TryGetValue(slotName, out position))
+                        ((GameObject)slot.display).transform.localPosition = position;
+                    _slots.Add(slot);
+                }
         }
 
         internal string name { get; private set; }

@@ -1,5 +1,6 @@
-// Stand-in for the DragonBones runtime: the armature data read from a DragonBones JSON file (armature names, slot names, animation lengths and play times).
+// Stand-in for the DragonBones runtime: the armature data read from a DragonBones JSON file (armature names, slot names and setup positions, animation lengths and play times).
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace DragonBones
 {
@@ -7,6 +8,8 @@ namespace DragonBones
     {
         public string name;
         public readonly List<string> slotNames = new List<string>();
+        /// <summary>Where each slot sits in the setup pose: its bone's position in the armature.</summary>
+        public readonly Dictionary<string, Vector3> slotPositions = new Dictionary<string, Vector3>();
         public readonly List<AnimationData> animations = new List<AnimationData>();
 
         public AnimationData GetAnimation(string animationName)

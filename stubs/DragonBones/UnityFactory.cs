@@ -16,7 +16,8 @@ namespace DragonBones
 
         /// <summary>
         /// Reads a DragonBones JSON file (a path to the file, or a Resources path under
-        /// &lt;app dir&gt;/Resources/ without ".json"): every "armature" with its "slot" names and each
+        /// &lt;app dir&gt;/Resources/ without ".json"): every "armature" with its "slot" names (each placed at
+        /// its "parent" bone's setup position, bone "transform" x/y summed up the chain) and each
         /// "animation" with "duration" (frames at "frameRate", default 24), "playTimes" (default 1)
         /// and "fadeInTime". Used by the host or a test, as scene data would in the engine.
         /// </summary>
@@ -31,8 +32,19 @@ namespace DragonBones
             {
                 ArmatureData data = new ArmatureData { name = armature.Value<string>("name") };
                 float frameRate = armature.Value<float?>("frameRate") ?? rootFrameRate;
+                // Bone positions of the setup pose (rotation and scale are not applied), y up, 100 pixels a unit.
+                Dictionary<string, JObject> bones = new Dictionary<string, JObject>();
+                foreach (JObject bone in armature["bone"] ?? new JArray())
+                    bones[bone.Value<string>("name")] = bone;
                 foreach (JObject slot in armature["slot"] ?? new JArray())
+                {
                     data.slotNames.Add(slot.Value<string>("name"));
+                    Vector3 position = Vector3.zero;
+                    JObject b;
+                    for (string name = slot.Value<string>("parent"); name != null && bones.TryGetValue(name, out b); name = b.Value<string>("parent"))
+                        position += new Vector3(b["transform"]?.Value<float?>("x") ?? 0f, -(b["transform"]?.Value<float?>("y") ?? 0f), 0f) * 0.01f;
+                    data.slotPositions[slot.Value<string>("name")] = position;
+                }
                 foreach (JObject anim in armature["animation"] ?? new JArray())
                 {
                     data.animations.Add(new AnimationData

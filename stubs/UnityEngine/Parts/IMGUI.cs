@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the immediate-mode GUI (GUI, GUILayout, GUISkin, GUIStyle); nothing is drawn and no button is pressed.
+// Stand-in for the Unity engine: the immediate-mode GUI (GUI, GUILayout, GUISkin, GUIStyle); box texts are recorded instead of drawn and no button is pressed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,8 +23,11 @@ namespace UnityEngine
 
     public class GUI
     {
+        // The texts of the boxes drawn so far, in order, for a test to read (and clear); nothing else is kept.
+        public static readonly List<string> DrawnForTests = new List<string>();
+
         public static GUISkin skin { get; set; }
-        public static void Box(Rect position, string text) { }
+        public static void Box(Rect position, string text) { DrawnForTests.Add(text); }
         public static bool Button(Rect position, string text) { return false; }
     }
 
@@ -36,7 +39,7 @@ namespace UnityEngine
         public static void EndScrollView() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
-        public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { }
+        public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.DrawnForTests.Add(text); }
         public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
         public static void Space(float pixels) { }
         public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }

@@ -1,0 +1,189 @@
+using System.Linq;
+using Bots.Behaviour;
+using Database.PlayerData;
+using eSavca.StateMachine;
+using GameplayCore.BaseModels.Ammunition;
+using GameplayCore.BaseModels.JetPack.Behaviour;
+using GameplayCore.BaseModels.Warrior;
+using GameplayCore.BaseModels.Warrior.AimSystem;
+using GameplayCore.BaseModels.Warrior.AimSystem.States;
+using GameplayCore.BaseModels.Warrior.BasicBehaviour;
+using GameplayCore.BaseModels.Weapon;
+using GameplayCore.SpecificModels.Warrior;
+using GameplayCore.SpecificModels.Warrior.BullStates;
+using GameplayCore.UI.JetPackActivator;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Warrior
+{
+    public class WarriorTests : WarriorMatch
+    {
+        static int Magazine => ProfManager.Instance.DataGameProgress.CurrentMagazineAmmunition;
+        static AGun Gun => Me.GetComponentInChildren<AGun>();
+        static ABaseAmmo[] Ammo => Object.FindObjectsOfType<ABaseAmmo>();
+
+        [Fact]
+        public void PressedMoveStickRunsTheWarriorAndReleaseStopsIt()
+        {
+            Join();
+            MoveStick.OnPointerDown(null);
+            MoveStick.SetAxes(1, 0);
+            Assert.True(RunUntil(() => Me.CurrentState_AUX is Run, 3));
+            Assert.Equal("Run_01", Me.BodyWarrior.animation.lastAnimationName);
+            Assert.True(Me.RigBody2D.velocity.x > 0);
+
+            MoveStick.OnPointerUp(null);
+            Frames(3);
+            Assert.IsType<Idle>(Me.CurrentState_AUX);
+            Assert.Equal(Vector2.zero, Me.RigBody2D.velocity);
+        }
+
+        [Fact]
+        public void AimStickAimsTheHandsAndTurnsTheBody()
+        {
+            Join();
+            Hold(AimStick, -0.5f, -0.8f, 2);
+
+            Assert.True(Me.transform.Find("Body").localScale.x < 0);
+            IAimBasicState aim = ((IStateObject<IAimBasicState>)Me.AimController).CurrentState;
+            Assert.IsType<AimDown>(aim);
+            // The folded angle: atan2(-0.8, -0.5) is -122 degrees, folded to -58 of 90.
+            Assert.Equal(0.64f, ((DragonBones.AnimationState)WarriorPrefabs.Get(aim, "AimState")).weight, 2);
+        }
+
+        [Fact]
+        public void AimStickFiresOneShotPerCooldownAndTheAmmoFlies()
+        {
+            Join();
+            int full = Gun.TotalBulletsLeftInMagazine;
+            Hold(AimStick, 1, 0, 3);
+
+            Assert.Equal(full - 1, Gun.TotalBulletsLeftInMagazine);
+            Assert.Equal(full - 1, Magazine);
+            ABaseAmmo bullet = Assert.Single(Ammo);
+            Assert.Equal(Gun.Damage, bullet.HitForce);
+            float x = bullet.transform.position.x;
+            Frames(2);
+            Assert.True(bullet.transform.position.x > x);
+
+            // Kalashnikov fires 1/SpeedAttack apart: held for a second, a few more shots, not one per frame.
+            Frames(60);
+            Assert.InRange(full - Magazine, 2, 10);
+        }
+
+        [Fact]
+        public void ReloadButtonRefillsTheMagazineBulletByBullet()
+        {
+            Join();
+            int full = Magazine;
+            Hold(AimStick, 1, 0, 3);
+            AimStick.OnPointerUp(null);
+            Frames(2);
+            Assert.Equal(full - 1, Magazine);
+
+            AttackView.ReloadBtn.Btn.onClick.Invoke();
+            Assert.True(Me.IsReloading());
+            Assert.True(RunUntil(() => !Me.IsReloading(), 600));
+            Assert.Equal(full, Magazine);
+        }
+
+        [Fact]
+        public void AnEmptyMagazineReloadsByItself()
+        {
+            Join();
+            AimStick.OnPointerDown(null);
+            AimStick.SetAxes(1, 0);
+            Assert.True(RunUntil(() => Me.IsReloading(), 1200));
+            Assert.Equal(0, Magazine);
+            AimStick.OnPointerUp(null);
+            Assert.True(RunUntil(() => !Me.IsReloading(), 600));
+            Assert.True(Magazine > 0);
+        }
+
+        [Fact]
+        public void ShotsHitABotTakingArmourThenHealthDownToItsDeath()
+        {
+            Join(waitBots: true);
+            ABasePlayer bot = Bot(0);
+            bot.Armor = Gun.Damage * 1.5f;
+            for (int shot = 1; bot.Health > 0 && shot < 50; shot++)
+            {
+                ABaseAmmo[] before = Ammo;
+                Hold(AimStick, 1, 0, 3);
+                ABaseAmmo bullet = Ammo.Except(before).Single(a => a.FamilyID == Me.FamilyID);
+                AimStick.OnPointerUp(null);
+                // Armour takes the hit first; what it cannot take comes off health.
+                float armor = bot.Armor - bullet.HitForce;
+                (float, float) expected = (System.Math.Max(armor, 0), bot.Health + System.Math.Min(armor, 0));
+                // The engine sends the contact to both bodies.
+                EngineLoop.CallMessage(bot, "OnCollisionEnter2D", new Collision2D { collider = bullet.Coll2D });
+                EngineLoop.CallMessage(bullet, "OnCollisionEnter2D", new Collision2D { collider = bot.Coll2D });
+                Assert.Equal(expected, (bot.Armor, bot.Health));
+                if (Me.IsReloading()) RunUntil(() => !Me.IsReloading(), 600);
+                Frames(60);
+            }
+            Assert.True(bot.Health <= 0);
+            Assert.IsType<Death>(bot.CurrentState_AUX);
+            Assert.IsType<Bots.Behaviour.States.Death>(bot.GetComponent<BotBehaviour>().CurrentState);
+            Assert.Equal(1, (int)PhotonNetwork.player.CustomProperties[Settings.CustomPhotonData[PhotonCustomDataType.Player_TotalKills]]);
+        }
+
+        [Fact]
+        public void JetPackLiftsOnStickUpBurnsFuelAndRefillsWhenOff()
+        {
+            Join();
+            Hold(MoveStick, 0, 1, 20);
+            Assert.IsType<On>(Me.JetPack.CurrentState);
+            Assert.True(Me.RigBody2D.velocity.y > 0);
+            float fuel = (float)WarriorPrefabs.Get(Me.JetPack, "_currentFuelValue");
+            Assert.True(fuel < 3f);
+
+            MoveStick.OnPointerUp(null);
+            Frames(20);
+            Assert.IsType<Off>(Me.JetPack.CurrentState);
+            Assert.True((float)WarriorPrefabs.Get(Me.JetPack, "_currentFuelValue") > fuel);
+        }
+
+        [Fact]
+        public void JetPackButtonTurnsTheJetPackOffAndOn()
+        {
+            Join();
+            Button btn = UIJetPackBtn.Instance.GetComponent<Button>();
+            btn.onClick.Invoke();
+            btn.onClick.Invoke();
+            Frames(1);
+            Assert.IsType<Sleep>(Me.JetPack.CurrentState);
+            Hold(MoveStick, 0, 1, 5);
+            Assert.IsNotType<On>(Me.JetPack.CurrentState);
+
+            MoveStick.OnPointerUp(null);
+            btn.onClick.Invoke();
+            Hold(MoveStick, 0, 1, 5);
+            Assert.IsType<On>(Me.JetPack.CurrentState);
+        }
+
+        [Fact]
+        public void SpecialButtonDashesTheBullUnhurtThenCoolsDown()
+        {
+            Join();
+            Bull bull = (Bull)Me;
+            AttackView.SpecialAttackBtn.OnPointerDown(null);
+            AttackView.SpecialAttackBtn.OnPointerUp(null);
+            Frames(10);
+            Assert.IsType<GameplayCore.SpecificModels.Warrior.BullStates.SpecialAttack>(((IStateObject<IBullState>)bull).CurrentState);
+            Assert.True(bull.Undestructible);
+            Assert.True(bull.RigBody2D.velocity.magnitude > 0);
+
+            Assert.True(RunUntil(() => ((IStateObject<IBullState>)bull).CurrentState is DefaultBehaviour, 120));
+            Frames(10);
+            Assert.False(bull.Undestructible);
+            // The button sleeps for the cooldown: a press now starts nothing.
+            AttackView.SpecialAttackBtn.OnPointerDown(null);
+            AttackView.SpecialAttackBtn.OnPointerUp(null);
+            Frames(2);
+            Assert.IsType<DefaultBehaviour>(((IStateObject<IBullState>)bull).CurrentState);
+        }
+    }
+}
