@@ -41,6 +41,8 @@ namespace Game.Tests.Warrior
             Settings.TotalBots = bots;
             EngineLoop.RegisterScene("GameScene", () => { MatchScene.Build(); Hud(); });
             StartGame();
+            // The menu's warrior panel names the player before a match.
+            PhotonNetwork.player.NickName = FirebaseRDB.Instance.UserNickName;
             new GameObject("WarCall").AddComponent<FirstScene>().ON_WAR_CALL();
             if (!RunUntil(() => SceneManager.GetActiveScene().name == "GameScene" && LevelManager.Instance != null
                     && Level.Game.CurrentStateType == GameModeStates.GameOn && Me != null && (!waitBots || Bot(bots - 1) != null), 1500))

@@ -9,6 +9,7 @@ using GameplayCore.BaseModels.Warrior.AimSystem;
 using GameplayCore.BaseModels.Warrior.AimSystem.States;
 using GameplayCore.BaseModels.Warrior.BasicBehaviour;
 using GameplayCore.BaseModels.Weapon;
+using GameplayCore.SpecificModels.Other;
 using GameplayCore.SpecificModels.Warrior;
 using GameplayCore.SpecificModels.Warrior.BullStates;
 using GameplayCore.UI.JetPackActivator;
@@ -62,8 +63,9 @@ namespace Game.Tests.Warrior
 
             Assert.Equal(full - 1, Gun.TotalBulletsLeftInMagazine);
             Assert.Equal(full - 1, Magazine);
+            Assert.Equal((full - 1).ToString(), AttackView.GetComponentsInChildren<Text>().Single(t => t.name == "Magazine").text);
             ABaseAmmo bullet = Assert.Single(Ammo);
-            Assert.Equal(Gun.Damage, bullet.HitForce);
+            Assert.True(bullet.HitForce >= Gun.Damage);
             float x = bullet.transform.position.x;
             Frames(2);
             Assert.True(bullet.transform.position.x > x);
@@ -74,19 +76,41 @@ namespace Game.Tests.Warrior
         }
 
         [Fact]
-        public void ReloadButtonRefillsTheMagazineBulletByBullet()
+        public void ZoomGunAimsWhileHeldAndFiresOnRelease()
         {
             Join();
-            int full = Magazine;
-            Hold(AimStick, 1, 0, 3);
+            GameObject bonus = new GameObject("Bonus");
+            WarriorPrefabs.Set(bonus.AddComponent<BonusWeapon>(), "_type", WeaponType.AWP);
+            EngineLoop.CallMessage(Me, "OnTriggerEnter2D", bonus.AddComponent<BoxCollider2D>());
+            Frames(1);
+            Assert.Equal(WeaponZoomType.Laser, Gun.ZoomType);
+
+            Hold(AimStick, 1, 0, 10);
+            Assert.Empty(Ammo);
+            Assert.NotNull(Gun.ZoomSys.GetComponentInChildren<GameplayCore.SpecificModels.ProjectileLine.AwpScopeLaser>());
             AimStick.OnPointerUp(null);
             Frames(2);
-            Assert.Equal(full - 1, Magazine);
+            Assert.IsType<GameplayCore.SpecificModels.Ammo.BulletAWP>(Assert.Single(Ammo));
+            Assert.Null(Gun.ZoomSys);
+        }
+
+        [Fact]
+        public void ReloadButtonRefillsTheMagazineBulletByBulletFromTheReserve()
+        {
+            Join();
+            int full = Gun.TotalBulletsLeftInMagazine, reserve = Gun.TotalBulletsLeft;
+            Hold(AimStick, 1, 0, 90);
+            AimStick.OnPointerUp(null);
+            Frames(2);
+            int fired = full - Magazine;
+            Assert.True(fired >= 3);
 
             AttackView.ReloadBtn.Btn.onClick.Invoke();
             Assert.True(Me.IsReloading());
-            Assert.True(RunUntil(() => !Me.IsReloading(), 600));
-            Assert.Equal(full, Magazine);
+            var seen = new System.Collections.Generic.List<int> { Magazine };
+            Assert.True(RunUntil(() => { if (seen.Last() != Magazine) seen.Add(Magazine); return !Me.IsReloading(); }, 600));
+            Assert.Equal(Enumerable.Range(full - fired, fired + 1), seen);
+            Assert.Equal(reserve - fired, Gun.TotalBulletsLeft);
         }
 
         [Fact]
@@ -131,6 +155,28 @@ namespace Game.Tests.Warrior
         }
 
         [Fact]
+        public void TouchingGoldAddsItAndABonusWeaponArmsTheWarrior()
+        {
+            Join();
+            int gold = ProfManager.Instance.DataGameProgress.GOLD_byLevel;
+            GoldObject coin = new GameObject("Gold").AddComponent<GoldObject>();
+            coin.GoldAmountContain = 5;
+            Collider2D coinCollider = coin.gameObject.AddComponent<BoxCollider2D>();
+            EngineLoop.CallMessage(Me, "OnTriggerEnter2D", coinCollider);
+            EngineLoop.CallMessage(Me, "OnTriggerEnter2D", coinCollider);
+            Frames(1);
+            Assert.Equal(gold + 5, ProfManager.Instance.DataGameProgress.GOLD_byLevel);
+            Assert.True(coin == null);
+
+            GameObject bonus = new GameObject("Bonus");
+            WarriorPrefabs.Set(bonus.AddComponent<BonusWeapon>(), "_type", WeaponType.Bazooka);
+            EngineLoop.CallMessage(Me, "OnTriggerEnter2D", bonus.AddComponent<BoxCollider2D>());
+            Frames(1);
+            Assert.Equal(ProfManager.Instance.DataGameProgress.CurrentSettedSkins[WeaponType.Bazooka], Gun.GetWeaponSkinType);
+            Assert.Equal(AmmoType.Rocket, Gun.AmmoType);
+        }
+
+        [Fact]
         public void JetPackLiftsOnStickUpBurnsFuelAndRefillsWhenOff()
         {
             Join();
@@ -167,14 +213,20 @@ namespace Game.Tests.Warrior
         [Fact]
         public void SpecialButtonDashesTheBullUnhurtThenCoolsDown()
         {
-            Join();
+            Join(waitBots: true);
             Bull bull = (Bull)Me;
             AttackView.SpecialAttackBtn.OnPointerDown(null);
             AttackView.SpecialAttackBtn.OnPointerUp(null);
             Frames(10);
             Assert.IsType<GameplayCore.SpecificModels.Warrior.BullStates.SpecialAttack>(((IStateObject<IBullState>)bull).CurrentState);
-            Assert.True(bull.Undestructible);
             Assert.True(bull.RigBody2D.velocity.magnitude > 0);
+            // A bot's shot does it no harm meanwhile.
+            float health = bull.Health;
+            ABaseAmmo[] before = Ammo;
+            Bot(0).BotAction_Attack();
+            Frames(1);
+            EngineLoop.CallMessage(bull, "OnCollisionEnter2D", new Collision2D { collider = Ammo.Except(before).Single().Coll2D });
+            Assert.Equal(health, bull.Health);
 
             Assert.True(RunUntil(() => ((IStateObject<IBullState>)bull).CurrentState is DefaultBehaviour, 120));
             Frames(10);

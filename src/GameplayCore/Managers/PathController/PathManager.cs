@@ -41,7 +41,7 @@ namespace GameplayCore.Managers.PathController {
 				Vector3.Distance( t1.transform.position, toPoint ).CompareTo( Vector3.Distance(t2.transform.position, toPoint) )
 			);
 			var lastPointID = nodes[0].ID;
-			//-- Shortest path (none when the target's node is not reachable: the path stays empty)
+			//-- Shortest path (none when the target's node is not reachable)
 			(_g.ShortestPath(lastPointID, firstPointID) ?? new List<string>()).ForEach(id => {
 				for( int a = 0; a < Nodes.Length; a++) {
 					if( Nodes[a].Node.ID == id ) {
