@@ -28,7 +28,6 @@ public class PhotonStream
         if (incomingData != null) data.AddRange(incomingData);
     }
 
-    public bool isWriting { get { return write; } }
     public bool isReading { get { return !write; } }
 
     public void SendNext(object obj) { data.Add(obj); }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         // The game is built for Android, so the stand-in reports that platform.
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get { return "1.0"; } }
 

@@ -42,7 +42,6 @@ namespace UnityEngine
                 if (owner != null && !destroyed) EngineLoop.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && owner != null && owner.activeInHierarchy; } }
     }
 
     public partial class MonoBehaviour : Behaviour
@@ -67,7 +66,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.Root == routine); }
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
-        public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time); }
         public void CancelInvoke() { Invokes.Cancel(this, null); }

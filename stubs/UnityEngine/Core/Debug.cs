@@ -14,7 +14,6 @@ namespace UnityEngine
         }
         public static void Log(object message) { Write(Text(message), LogType.Log, null); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write("Warning: " + Text(message), LogType.Warning, null); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write("Error: " + Text(message), LogType.Error, null); }

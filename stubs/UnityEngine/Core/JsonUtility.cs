@@ -22,11 +22,6 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(json)) return null;
             return JsonConvert.DeserializeObject(json, type, EngineJson.Settings());
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
-            JsonConvert.PopulateObject(json, objectToOverwrite, EngineJson.Settings());
-        }
     }
 
     internal static class EngineJson

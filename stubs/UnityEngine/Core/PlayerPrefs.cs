@@ -30,7 +30,6 @@ namespace UnityEngine
         static void Set(string key, JToken value) { Data[key] = value; Save(); }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
@@ -51,8 +50,6 @@ namespace UnityEngine
             return t != null && t.Type == JTokenType.String ? (string)t : defaultValue;
         }
         public static bool HasKey(string key) { return Data[key] != null; }
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-        public static void DeleteAll() { Data.RemoveAll(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, Data.ToString(Formatting.Indented)); }
     }
 }

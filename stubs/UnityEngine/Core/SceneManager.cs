@@ -25,9 +25,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         internal string sceneName;
-        internal int index;
         public string name { get { return sceneName; } }
-        public int buildIndex { get { return index; } }
     }
 
     public static class SceneManager
@@ -37,7 +35,7 @@ namespace UnityEngine.SceneManagement
         static readonly List<AsyncOperation> pendingAsync = new List<AsyncOperation>();
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static Scene GetActiveScene() { return new Scene { sceneName = activeName, index = IndexOf(activeName) }; }
+        public static Scene GetActiveScene() { return new Scene { sceneName = activeName }; }
 
         static int IndexOf(string name)
         {
