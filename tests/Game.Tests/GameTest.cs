@@ -50,6 +50,18 @@ namespace Game.Tests
                 throw new InvalidOperationException("The game did not reach its main scene.");
         }
 
+        /// <summary>A component on an inactive object whose serialized fields are filled before it wakes.</summary>
+        protected static T Build<T>(string name, params object[] fieldsAndValues) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            T c = go.AddComponent<T>();
+            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+                Start.LoadingScene.SetField(c, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
+            go.SetActive(true);
+            return c;
+        }
+
         protected static void Frames(int count, float delta = 1f / 60f)
         {
             for (int i = 0; i < count; i++)

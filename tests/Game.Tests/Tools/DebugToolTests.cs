@@ -35,8 +35,8 @@ namespace Game.Tests.Tools
         [Fact]
         public void PhotonTestTools_ShowThePing_AndKeepTheScreenAwake()
         {
-            PhotonPingShow ping = ToolsScene.Make<PhotonPingShow>();
-            ToolsScene.Make<SecondScene>();
+            PhotonPingShow ping = Build<PhotonPingShow>("PhotonPingShow");
+            Build<SecondScene>("SecondScene");
             Frames(1);
 
             EngineLoop.CallMessage(ping, "OnGUI");
@@ -50,7 +50,7 @@ namespace Game.Tests.Tools
         {
             GameObject panel = new GameObject("Panel");
             panel.SetActive(false);
-            ToolsScene.Make<TripleTapCommander>("_goToActivate", panel);
+            Build<TripleTapCommander>("TripleTapCommander", "_goToActivate", panel);
             Frames(1);
 
             Tap(20); Tap(20); Tap(20);
@@ -69,9 +69,9 @@ namespace Game.Tests.Tools
         [Fact]
         public void SyncTest_OwnerSendsItsPosition_RemoteCopyGlidesToIt()
         {
-            SyncTest owner = ToolsScene.Make<SyncTest>();
+            SyncTest owner = Build<SyncTest>("SyncTest");
             owner.gameObject.AddComponent<PhotonView>().ownerId = PhotonNetwork.player.ID;
-            SyncTest remote = ToolsScene.Make<SyncTest>();
+            SyncTest remote = Build<SyncTest>("SyncTest");
             remote.gameObject.AddComponent<PhotonView>().ownerId = PhotonNetwork.player.ID + 1;
             Frames(1);
             owner.transform.position = new Vector3(4, 2, 0);
@@ -100,7 +100,7 @@ namespace Game.Tests.Tools
                 new PathManager.NodeStruct { Node = d, ConnectedNodes = new[] { c } },
             };
             graph.SetActive(true);
-            TestDijkstra tool = ToolsScene.Make<TestDijkstra>();
+            TestDijkstra tool = Build<TestDijkstra>("TestDijkstra");
             tool.point1 = new GameObject("From");
             tool.point2 = new GameObject("To");
             tool.point2.transform.position = new Vector3(10, 0.5f, 0);

@@ -26,7 +26,7 @@ namespace Game.Tests.Tools
         [Fact]
         public void ErrorLog_ShowsLogMessages_ErrorsCollapsed_WarningsLeftOut()
         {
-            ErrorLog log = ToolsScene.Make<ErrorLog>("MySkin", new GUISkin());
+            ErrorLog log = Build<ErrorLog>("ErrorLog", "MySkin", new GUISkin());
             Frames(1);
 
             Debug.Log("hello");
@@ -40,7 +40,7 @@ namespace Game.Tests.Tools
         [Fact]
         public void Fps_CountsTheFramesPerSecond()
         {
-            FPS fps = ToolsScene.Make<FPS>();
+            FPS fps = Build<FPS>("FPS");
             Frames(120, 1f / 30f);
 
             EngineLoop.CallMessage(fps, "OnGUI");
@@ -66,7 +66,7 @@ namespace Game.Tests.Tools
         {
             Image image = Part<Image>("Indicator");
             image.color = Color.red;
-            ToolsScene.Make<IndicatorImage>("_image", image);
+            Build<IndicatorImage>("IndicatorImage", "_image", image);
             Assert.Equal(Color.white, image.color);
 
             IndicatorImage.Instance.Activate();
@@ -146,7 +146,7 @@ namespace Game.Tests.Tools
             entry.GetType().GetField("AllyType").SetValue(entry, PlayerAllyType.MyWarrior);
             entry.GetType().GetField("color").SetValue(entry, Color.green);
             colors.SetValue(entry, 0);
-            DataPlayerViewer view = ToolsScene.Make<DataPlayerViewer>("_nickNameText", nick, "_armor", armor, "_healt", health, "_healtWhite", white,
+            DataPlayerViewer view = Build<DataPlayerViewer>("DataPlayerViewer", "_nickNameText", nick, "_armor", armor, "_healt", health, "_healtWhite", white,
                 "_healthText", hpText, "_playerLvlText", lvl, "_bgLvl", bg, "_healthColors", colors);
             white.fillAmount = 1;
 
