@@ -57,7 +57,7 @@ namespace Game.Tests
             go.SetActive(false);
             T c = go.AddComponent<T>();
             for (int i = 0; i < fieldsAndValues.Length; i += 2)
-                Start.LoadingScene.SetField(c, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
+                SceneParts.Set(c, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
             go.SetActive(true);
             return c;
         }

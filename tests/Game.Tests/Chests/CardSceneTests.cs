@@ -31,7 +31,7 @@ namespace Game.Tests.Chests
             SceneManager.LoadScene("ChestOpen");
             TapBtnController tap = Object.FindObjectOfType<TapBtnController>();
             CardController card = Object.FindObjectOfType<CardController>();
-            TextMesh title = (TextMesh)ChestScenes.Get(tap, "_btnTitleField");
+            TextMesh title = (TextMesh)SceneParts.Get(tap, "_btnTitleField");
 
             System.Func<string> state = () => tap.CurrentState == null ? null : tap.CurrentState.GetType().Name;
             List<string> shown = new List<string>();
@@ -40,7 +40,7 @@ namespace Game.Tests.Chests
             {
                 Assert.True(RunUntil(() => state() == "AwatingTap", 600));
                 shown.Add(title.text);
-                if (shown.Count == 1) goldShown = ((TextMesh)ChestScenes.Get(card, "_tField_gold_quantity")).text;
+                if (shown.Count == 1) goldShown = ((TextMesh)SceneParts.Get(card, "_tField_gold_quantity")).text;
                 Input.TouchesForTests.Add(new Touch());
                 Frames(1);
                 Input.TouchesForTests.Clear();

@@ -128,10 +128,10 @@ namespace Game.Tests.Chests
             System.Collections.Generic.Dictionary<int, string> loc = Localizator.LocalizationDictionary[Settings.CurrentLanguage];
             Assert.True(home.Window.gameObject.activeSelf);
             Assert.Equal("Idle", home.Window.CurrentState.GetType().Name);
-            Assert.Equal(loc[112], ChestScenes.Text(home.Window, "_chestTitle"));
-            Assert.Equal("50", ChestScenes.Text(home.Window, "_reward_gold_tField"));
-            Assert.Equal("3", ChestScenes.Text(home.Window, "_reward_cardQuantity_tField"));
-            Assert.Equal("10 " + loc[14], ChestScenes.Text(home.Window.BtnStartOpening, "_value"));
+            Assert.Equal(loc[112], SceneParts.Shown(home.Window, "_chestTitle"));
+            Assert.Equal("50", SceneParts.Shown(home.Window, "_reward_gold_tField"));
+            Assert.Equal("3", SceneParts.Shown(home.Window, "_reward_cardQuantity_tField"));
+            Assert.Equal("10 " + loc[14], SceneParts.Shown(home.Window.BtnStartOpening, "_value"));
             Assert.True(home.Window.BtnStartOpening.gameObject.activeSelf);
             Assert.False(home.Window.BtnSpeedUp.gameObject.activeSelf);
             Assert.False(home.Window.BtnCrystalPay.gameObject.activeSelf);

@@ -75,18 +75,18 @@ namespace Game.Tests.Chests
             StartGame();
             EndMatch(false, 20, 10, ChestBoxesType.None);
 
-            Transform left = (Transform)ChestScenes.Get(_scene.Statistics, "_leftContainer");
+            Transform left = (Transform)SceneParts.Get(_scene.Statistics, "_leftContainer");
             Assert.True(_scene.Statistics.gameObject.activeSelf);
             Assert.False(_scene.WinPanel.activeSelf);
             Assert.False(_scene.LosePanel.activeSelf);
             Assert.Equal(2, left.childCount);
             UIWarriorLine first = left.GetChild(0).GetComponent<UIWarriorLine>();
             UIWarriorLine second = left.GetChild(1).GetComponent<UIWarriorLine>();
-            Assert.Equal(new[] { "1.", "Bot7", "4", "0", "1", "5" }, new[] { ChestScenes.Text(first, "_lineCounter"), ChestScenes.Text(first, "_playerNameField"),
-                ChestScenes.Text(first, "_killsField"), ChestScenes.Text(first, "_assistsField"), ChestScenes.Text(first, "_deathsField"), ChestScenes.Text(first, "_scoreField") });
-            Assert.Equal("Me", ChestScenes.Text(second, "_playerNameField"));
-            Assert.True(((Component)ChestScenes.Get(second, "_highLightLine")).gameObject.activeSelf);
-            Assert.False(((Component)ChestScenes.Get(first, "_highLightLine")).gameObject.activeSelf);
+            Assert.Equal(new[] { "1.", "Bot7", "4", "0", "1", "5" }, new[] { SceneParts.Shown(first, "_lineCounter"), SceneParts.Shown(first, "_playerNameField"),
+                SceneParts.Shown(first, "_killsField"), SceneParts.Shown(first, "_assistsField"), SceneParts.Shown(first, "_deathsField"), SceneParts.Shown(first, "_scoreField") });
+            Assert.Equal("Me", SceneParts.Shown(second, "_playerNameField"));
+            Assert.True(((Component)SceneParts.Get(second, "_highLightLine")).gameObject.activeSelf);
+            Assert.False(((Component)SceneParts.Get(first, "_highLightLine")).gameObject.activeSelf);
 
             _scene.Controller.OnContinuePress();
             Frames(2);
@@ -107,10 +107,10 @@ namespace Game.Tests.Chests
             Frames(240);
 
             Assert.True(_scene.WinPanel.activeSelf);
-            Assert.Equal("100", ChestScenes.Text(_scene.Win, "_goldReward"));
-            Assert.Equal("40", ChestScenes.Text(_scene.Win, "_expReward"));
-            Assert.Equal("+5", ChestScenes.Text(_scene.Win, "_raitingReward"));
-            Assert.Equal(Localizator.LocalizationDictionary[Settings.CurrentLanguage][113], ChestScenes.Text(_scene.Win, "_chestMsg"));
+            Assert.Equal("100", SceneParts.Shown(_scene.Win, "_goldReward"));
+            Assert.Equal("40", SceneParts.Shown(_scene.Win, "_expReward"));
+            Assert.Equal("+5", SceneParts.Shown(_scene.Win, "_raitingReward"));
+            Assert.Equal(Localizator.LocalizationDictionary[Settings.CurrentLanguage][113], SceneParts.Shown(_scene.Win, "_chestMsg"));
 
             _scene.Controller.OnContinuePress();
 
@@ -134,7 +134,7 @@ namespace Game.Tests.Chests
             _scene.Controller.OnContinuePress();
             Frames(60);
 
-            Assert.Equal("You have no free slot for new chest!", ChestScenes.Text(_scene.Win, "_chestMsg"));
+            Assert.Equal("You have no free slot for new chest!", SceneParts.Shown(_scene.Win, "_chestMsg"));
 
             _scene.Controller.OnContinuePress();
 

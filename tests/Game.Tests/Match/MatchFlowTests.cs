@@ -25,9 +25,9 @@ namespace Game.Tests.Match
         {
             LevelManager lm = Join(SelectedGameType.SingleMode_TDM);
 
-            List<MapObjectData> maps = (List<MapObjectData>)MatchScene.Get(lm, "_maps");
+            List<MapObjectData> maps = (List<MapObjectData>)SceneParts.Get(lm, "_maps");
             Assert.Equal(new[] { false, true }, maps.Select(m => m.MapObject.activeSelf));
-            SpawnPointObject red = ((List<SpawnPointData>)MatchScene.Get(lm, "_spawnPoints"))[(int)PunTeams.Team.red].SpawnPoint;
+            SpawnPointObject red = ((List<SpawnPointData>)SceneParts.Get(lm, "_spawnPoints"))[(int)PunTeams.Team.red].SpawnPoint;
             Assert.Equal(0f, red.transform.localScale.y);
             Assert.True(Object.FindObjectOfType<UITbTimePlayerView>(true).gameObject.activeSelf);
             Assert.False(Object.FindObjectOfType<UIDmTimePlayerView>(true).gameObject.activeSelf);
@@ -39,7 +39,7 @@ namespace Game.Tests.Match
 
             Assert.Equal(new Vector2(10, 0), lm.GetRandomSpawnPoint(PunTeams.Team.red));
             Frames(1);
-            Assert.True(((ParticleSystem)MatchScene.Get(red, "_particleSystem")).gameObject.activeSelf);
+            Assert.True(((ParticleSystem)SceneParts.Get(red, "_particleSystem")).gameObject.activeSelf);
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using GameplayCore.UI.GameModePanels.DM;
 using GameplayCore.UI.StatisticPanel;
 using GameplayCore.UI.WarriorKillerData;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Match
@@ -22,17 +21,17 @@ namespace Game.Tests.Match
             Assert.Equal("00:58", roster.TimerText.text);
 
             Hit(lm.Game.GetBotPlayerByID(1000), PhotonNetwork.player.ID);
-            Assert.Equal("+2", ((Text)MatchScene.Get(UIComboPanel.Instance, "_comboField")).text);
+            Assert.Equal("+2", SceneParts.Shown(UIComboPanel.Instance, "_comboField"));
             Frames(30);
-            Transform rows = (Transform)MatchScene.Get(roster, "_playerAvatarsContainer");
+            Transform rows = (Transform)SceneParts.Get(roster, "_playerAvatarsContainer");
             Assert.Equal(3, rows.childCount);
             UIDmPlayerAvatarItem top = rows.GetChild(0).GetComponent<UIDmPlayerAvatarItem>();
-            Assert.Equal("Tester", ((Text)MatchScene.Get(top, "_nickNameField")).text);
-            Assert.Equal("2", ((Text)MatchScene.Get(top, "_scoreField")).text);
+            Assert.Equal("Tester", SceneParts.Shown(top, "_nickNameField"));
+            Assert.Equal("2", SceneParts.Shown(top, "_scoreField"));
 
             Hit(lm.Game.MyWarrion, 1001);
             Assert.True(RunUntil(() => !UIControls.Instance.gameObject.activeSelf, 300));
-            Assert.True(RunUntil(() => ((Text)MatchScene.Get(UIKillerPanel.Instance, "_nickName")).text == "Bot 2", 300));
+            Assert.True(RunUntil(() => SceneParts.Shown(UIKillerPanel.Instance, "_nickName") == "Bot 2", 300));
             Assert.True(RunUntil(() => UIControls.Instance.gameObject.activeSelf, 600));
             Assert.NotNull(lm.Game.MyWarrion);
         }

@@ -5,19 +5,14 @@ using GameplayCore.UI.GameModePanels.TB;
 using GameplayCore.UI.StatisticPanel;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.SceneParts;
 
 namespace Game.Tests.Match
 {
     /// <summary>Issue 11, job 8 (the HUD panels not in MatchHudTests) and issue 10, job 2 (Casual's time-out rule).</summary>
     public class MatchPanelsTests : MatchTest
     {
-        static string Shown(object owner, string field)
-        {
-            return ((Text)MatchScene.Get(owner, field)).text;
-        }
-
         [Fact]
         public void CasualTimeOutGivesTheRoundToTheSideWithMoreWarriorsAndTheTbPanelShowsIt()
         {
@@ -31,8 +26,8 @@ namespace Game.Tests.Match
             Frames(30);
             UITbTimePlayerView panel = Object.FindObjectOfType<UITbTimePlayerView>();
             Assert.Equal(("1", "1", "0"), (Shown(panel, "_roundCount"), Shown(panel, "_roundWins_teamRed"), Shown(panel, "_roundWins_teamBlue")));
-            Assert.Equal(2, ((Transform)MatchScene.Get(panel, "_playerAvatarsContainer_teamRed")).childCount);
-            Assert.Equal(1, ((Transform)MatchScene.Get(panel, "_playerAvatarsContainer_teamBlue")).childCount);
+            Assert.Equal(2, ((Transform)SceneParts.Get(panel, "_playerAvatarsContainer_teamRed")).childCount);
+            Assert.Equal(1, ((Transform)SceneParts.Get(panel, "_playerAvatarsContainer_teamBlue")).childCount);
         }
 
         [Fact]
@@ -72,7 +67,7 @@ namespace Game.Tests.Match
 
             UIStatsPanel stats = UIStatsPanel.Instance;
             Assert.True(stats.gameObject.activeSelf);
-            Transform rows = (Transform)MatchScene.Get(stats, "_listTransform");
+            Transform rows = (Transform)SceneParts.Get(stats, "_listTransform");
             Assert.Equal(1, rows.childCount);
             UIItem row = rows.GetChild(0).GetComponent<UIItem>();
             Assert.Equal(("Tester", "0"), (Shown(row, "_playerNameField"), Shown(row, "_killsField")));
@@ -84,7 +79,7 @@ namespace Game.Tests.Match
         {
             LevelManager lm = Join(SelectedGameType.SingleMode_DeathMatch, roundSeconds: 60);
             RunUntilState(lm, GameModeStates.GameOn);
-            UINetworkMsg msg = (UINetworkMsg)MatchScene.Get(lm, "_networkMsg");
+            UINetworkMsg msg = (UINetworkMsg)SceneParts.Get(lm, "_networkMsg");
             Assert.False(msg.gameObject.activeSelf);
 
             PhotonNetwork.Disconnect();

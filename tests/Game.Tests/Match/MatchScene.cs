@@ -10,6 +10,7 @@ using GameplayCore.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using static Game.Tests.SceneParts;
 
 namespace Game.Tests.Match
 {
@@ -58,7 +59,7 @@ namespace Game.Tests.Match
 
         protected static string ModeInfo()
         {
-            return ((Text)MatchScene.Get(TimingInfo.Instance, "_gameModeInfo")).text;
+            return Shown(TimingInfo.Instance, "_gameModeInfo");
         }
     }
 
@@ -80,7 +81,7 @@ namespace Game.Tests.Match
 
             GameObject hud = new GameObject("Canvas");
             Make<TimingInfo>("TimingInfo", hud.transform);
-            GameObject kill = Child("KillingInfo", hud.transform);
+            GameObject kill = RectChild("KillingInfo", hud.transform);
             kill.AddComponent<Text>();
             kill.AddComponent<KillingInfo>();
             Make<GameplayCore.UI.StatisticPanel.UIStatsPanel>("Stats", hud.transform);
@@ -94,13 +95,13 @@ namespace Game.Tests.Match
             Make<MySceneLoader>("SceneLoader", hud.transform);
 
             // Path nodes: a row of three, linked in a chain.
-            GameObject pathsGo = Child("Paths", null);
+            GameObject pathsGo = RectChild("Paths", null);
             pathsGo.SetActive(false);
             PathManager paths = pathsGo.AddComponent<PathManager>();
             PathNode[] nodes = new PathNode[3];
             for (int i = 0; i < nodes.Length; i++)
             {
-                nodes[i] = Child("Node" + i, paths.transform).AddComponent<PathNode>();
+                nodes[i] = RectChild("Node" + i, paths.transform).AddComponent<PathNode>();
                 nodes[i].ID = "n" + i;
                 nodes[i].transform.position = new Vector3(i * 10, 0, 0);
             }
@@ -112,14 +113,13 @@ namespace Game.Tests.Match
             };
             pathsGo.SetActive(true);
 
-            GameObject level = new GameObject("LevelManager");
-            level.SetActive(false);
+            GameObject level = Inactive("LevelManager");
             level.AddComponent<PhotonView>();
             LevelManager lm = level.AddComponent<LevelManager>();
             Fill(lm, hud.transform);
             List<MapObjectData> maps = new List<MapObjectData>();
             foreach (MapGame m in Maps)
-                maps.Add(new MapObjectData { MapObject = Child(m.ToString(), null), MapType = m });
+                maps.Add(new MapObjectData { MapObject = RectChild(m.ToString(), null), MapType = m });
             Set(lm, "_maps", maps);
             List<SpawnPointData> spawns = new List<SpawnPointData>();
             foreach (PunTeams.Team team in new[] { PunTeams.Team.none, PunTeams.Team.red, PunTeams.Team.blue })
@@ -132,22 +132,8 @@ namespace Game.Tests.Match
             level.SetActive(true);
         }
 
-        public static void Set(object target, string field, object value)
-        {
-            Start.LoadingScene.SetField(target, field, value);
-        }
-
-        public static object Get(object target, string field)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
-
-        public static GameObject Child(string name, Transform parent)
+        /// <summary>A child object with a RectTransform, as the scene's UI objects have.</summary>
+        public static GameObject RectChild(string name, Transform parent)
         {
             GameObject go = new GameObject(name);
             go.AddComponent<RectTransform>();
@@ -158,7 +144,7 @@ namespace Game.Tests.Match
         /// <summary>A component on its own object, its serialized references filled as in the scene.</summary>
         public static T Make<T>(string name, Transform parent) where T : Component
         {
-            GameObject go = Child(name, parent);
+            GameObject go = RectChild(name, parent);
             go.SetActive(false);
             T c = go.AddComponent<T>();
             Fill(c, go.transform);
@@ -178,10 +164,10 @@ namespace Game.Tests.Match
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (f.GetValue(c) is UnityEngine.Object o && o != null) continue;
                     if (f.FieldType == typeof(GameObject))
-                        f.SetValue(c, Child(f.Name, c.transform));
+                        f.SetValue(c, RectChild(f.Name, c.transform));
                     else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && depth < 3)
                     {
-                        GameObject g = Child(f.Name, c.transform);
+                        GameObject g = RectChild(f.Name, c.transform);
                         g.SetActive(false);
                         Component comp = f.FieldType == typeof(Transform) ? g.transform : g.AddComponent(f.FieldType);
                         f.SetValue(c, comp);

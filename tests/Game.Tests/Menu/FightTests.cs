@@ -4,7 +4,6 @@ using MainMenu.Submenu.Home;
 using MainMenu.Submenu.Home.Btns;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Menu
@@ -28,18 +27,13 @@ namespace Game.Tests.Menu
             Settings.RoundSeconds = 60;
             Settings.CurrentMap = MapGame.RocketJumpMap;
 
-            GameObject loader = new GameObject("SceneLoader");
-            loader.SetActive(false);
-            MySceneLoader sceneLoader = loader.AddComponent<MySceneLoader>();
-            MenuScene.Set(sceneLoader, "_loaderViewer", MenuScene.Child("Viewer", loader.transform));
-            MenuScene.Set(sceneLoader, "_darkCover", MenuScene.Add<Image>("Cover", loader.transform));
-            loader.SetActive(true);
+            SceneParts.Loader(SceneParts.Inactive("SceneLoader")).gameObject.SetActive(true);
 
             GameObject root = new GameObject("Menu");
             root.SetActive(false);
             HomeSubmenu home = MenuScene.Home(root.transform);
             MenuBtn homeBtn = MenuScene.Button(root.transform, (MenuBtnType)0, true);
-            MenuScene.Set(MenuScene.Manager(root, homeBtn, home), "_TEMP_WarScene", MenuScene.Add<FirstScene>("War", root.transform));
+            SceneParts.Set(MenuScene.Manager(root, homeBtn, home), "_TEMP_WarScene", SceneParts.Add<FirstScene>("War", root.transform));
             root.SetActive(true);
             Frames(30);
 

@@ -29,13 +29,13 @@ namespace Game.Tests.Menu
             Frames(2);
 
             Assert.Equal("Tester", PhotonNetwork.player.NickName);
-            Assert.EndsWith(" 3", ((Text)MenuScene.Get(data, "_lvl")).text);
-            Assert.Equal("50/250", ((Text)MenuScene.Get(data, "_progressLvl")).text);
+            Assert.EndsWith(" 3", SceneParts.Shown(data, "_lvl"));
+            Assert.Equal("50/250", SceneParts.Shown(data, "_progressLvl"));
 
             // Avatar: open the panel, tap the third avatar, then Done.
             data.OnCallChangeAvatar();
             Frames(1);
-            Transform list = (Transform)MenuScene.Get(MenuScene.Get(data, "_avatarSelectionPanel"), "_listAvatars");
+            Transform list = (Transform)SceneParts.Get(SceneParts.Get(data, "_avatarSelectionPanel"), "_listAvatars");
             Assert.Equal(8, list.childCount);
             list.GetChild(2).GetComponent<Button>().onClick.Invoke();
             data.OnAvatarSelected();
@@ -52,7 +52,7 @@ namespace Game.Tests.Menu
             TouchScreenKeyboard.LastOpenedForTests.CloseForTests("Neo", false);
             Frames(2);
             Assert.Equal("Neo", PhotonNetwork.player.NickName);
-            Assert.Equal("Neo", ((Text)MenuScene.Get(data, "_nickName")).text);
+            Assert.Equal("Neo", SceneParts.Shown(data, "_nickName"));
             Assert.Equal("Neo", SingletonEMonoBehaviour<FirebaseRDB>.Instance.UserNickName);
             JObject db = JObject.Parse(File.ReadAllText(DbFile));
             Assert.Contains("Neo", db["users"]["user-1"]["NickNames"].ToString());

@@ -18,9 +18,9 @@ namespace Game.Tests.Menu
             GameObject go = new GameObject(typeof(T).Name);
             go.SetActive(false);
             T w = go.AddComponent<T>();
-            MenuScene.Set(w, "_mapSprite", MenuScene.Add<Image>("Map", go.transform));
+            SceneParts.Set(w, "_mapSprite", SceneParts.Add<Image>("Map", go.transform));
             foreach (string f in texts)
-                MenuScene.Set(w, f, MenuScene.Add<Text>(f, go.transform));
+                SceneParts.Set(w, f, SceneParts.Add<Text>(f, go.transform));
             return w;
         }
 
@@ -31,9 +31,9 @@ namespace Game.Tests.Menu
             Settings.TotalBots = 3;
             Settings.CurrentGameMode = SelectedGameType.SingleMode_Casual;
             QuickPlayWindow w = Window<QuickPlayWindow>("_mapDescTField", "_roundTimeTField", "_maxPlayersTField");
-            Toggle team = MenuScene.Add<Toggle>("Team", w.transform), casual = MenuScene.Add<Toggle>("Casual", w.transform);
-            MenuScene.Set(w, "_teamToggle", team);
-            MenuScene.Set(w, "_casualToggle", casual);
+            Toggle team = SceneParts.Add<Toggle>("Team", w.transform), casual = SceneParts.Add<Toggle>("Casual", w.transform);
+            SceneParts.Set(w, "_teamToggle", team);
+            SceneParts.Set(w, "_casualToggle", casual);
             w.gameObject.SetActive(true);
 
             Assert.Equal(SelectedGameType.SingleMode_TDM, Settings.CurrentGameMode);
@@ -43,19 +43,19 @@ namespace Game.Tests.Menu
             Assert.Equal(300, Settings.RoundSeconds);
             for (int i = 0; i < 5; i++) w.ChangeRoundTime(false);
             Assert.Equal(120, Settings.RoundSeconds);
-            Assert.StartsWith("2 ", ((Text)MenuScene.Get(w, "_roundTimeTField")).text);
+            Assert.StartsWith("2 ", SceneParts.Shown(w, "_roundTimeTField"));
 
             w.ChangeMaxPlayers(true);
             w.ChangeMaxPlayers(true);
             Assert.Equal(5, Settings.TotalBots);
-            Assert.EndsWith(" 6", ((Text)MenuScene.Get(w, "_maxPlayersTField")).text);
+            Assert.EndsWith(" 6", SceneParts.Shown(w, "_maxPlayersTField"));
             for (int i = 0; i < 3; i++) w.ChangeMaxPlayers(false);
             Assert.Equal(1, Settings.TotalBots);
 
             w.ChangeMap(true);
             Assert.Equal(MapGame.Aztec, Settings.CurrentMap);
             Assert.Equal(Localizator.LocalizationDictionary[Settings.CurrentLanguage][Database.Utils.DataUtils.GetMapData(MapGame.Aztec).NameID],
-                ((Text)MenuScene.Get(w, "_mapDescTField")).text);
+                SceneParts.Shown(w, "_mapDescTField"));
             w.ChangeMap(true);
             Assert.Equal(MapGame.None, Settings.CurrentMap);
 

@@ -26,8 +26,8 @@ namespace Game.Tests.Menu
             Transform banner = arsenal.transform.Find("_banner");
             Transform body = rating.transform.Find("_body");
             Assert.Equal(0f, banner.localPosition.y, 2);
-            Assert.StartsWith("Nick Name: ", ((TextMesh)MenuScene.Get(arsenal, "_tMesh_nickName")).text);
-            Assert.Equal(0, ((Transform)MenuScene.Get(rating, "_itemsContainer")).childCount);
+            Assert.StartsWith("Nick Name: ", ((TextMesh)SceneParts.Get(arsenal, "_tMesh_nickName")).text);
+            Assert.Equal(0, ((Transform)SceneParts.Get(rating, "_itemsContainer")).childCount);
 
             ratingBtn.OnMouseDown();
             Frames(90);

@@ -35,6 +35,7 @@ using MainMenu.Submenu.Home.Warrior;
 using MainMenu.Submenu.Rating;
 using UnityEngine;
 using UnityEngine.UI;
+using static Game.Tests.SceneParts;
 
 namespace Game.Tests.Menu
 {
@@ -72,33 +73,11 @@ namespace Game.Tests.Menu
             Settings.UseScreenAiming = false;
         }
 
-        public static void Set(object target, string field, object value)
-        {
-            Start.LoadingScene.SetField(target, field, value);
-        }
-
-        public static object Get(object target, string field)
-        {
-            return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-        }
-
         /// <summary>Makes an object built inactive a prefab asset (a serialized prefab reference or a Resources path).</summary>
         public static T Prefab<T>(T part, string path = null) where T : Component
         {
             EngineLoop.RegisterPrefab(path ?? "Tests/" + part.gameObject.name, part.gameObject);
             return part;
-        }
-
-        public static GameObject Child(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent);
-            return go;
-        }
-
-        public static T Add<T>(string name, Transform parent) where T : Component
-        {
-            return Child(name, parent).AddComponent<T>();
         }
 
         /// <summary>Fills an ASubmenu.AnimStruct field: the object that slides, its out and in positions.</summary>
@@ -129,8 +108,7 @@ namespace Game.Tests.Menu
         {
             RatingSubmenu s = Add<RatingSubmenu>("Rating", parent);
             Anim(s, "_body", s.transform, new Vector3(0, 10, 0), Vector3.zero);
-            GameObject line = Child("RatingLine", null);
-            line.SetActive(false);
+            GameObject line = Inactive("RatingLine");
             RatingLine rl = line.AddComponent<RatingLine>();
             foreach (string f in new[] { "_tfield_count", "_tfield_nick", "_tfield_rating" })
                 Set(rl, f, Add<Text>(f, line.transform));
@@ -153,8 +131,7 @@ namespace Game.Tests.Menu
             Set(data, "_fx_levelUp", Child("FX", t));
             Set(data, "_cameraSet", new[] { Add<Camera>("Cam", t) });
 
-            GameObject prefab = new GameObject("AvatarButton");
-            prefab.SetActive(false);
+            GameObject prefab = Inactive("AvatarButton");
             prefab.AddComponent<Button>();
             UIAvatarButton btn = prefab.AddComponent<UIAvatarButton>();
             Set(btn, "_checker", Child("Checker", prefab.transform));
@@ -173,8 +150,7 @@ namespace Game.Tests.Menu
         {
             for (int i = 1; i <= 3; i++)
             {
-                GameObject go = new GameObject("ChestType" + i);
-                go.SetActive(false);
+                GameObject go = Inactive("ChestType" + i);
                 Chest chest = go.AddComponent<Chest>();
                 foreach (string f in new[] { "_lockerObj", "_closedChestObj", "_openedChestObj", "_fx_openChest", "_fx_treasure" })
                     Set(chest, f, Child(f, go.transform));
@@ -272,8 +248,7 @@ namespace Game.Tests.Menu
         /// <summary>Builds an inactive prefab of type T, auto-filled, with extra parts, and registers it under path.</summary>
         public static T NewPrefab<T>(string path, Action<T> extra = null) where T : Component
         {
-            GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-            go.SetActive(false);
+            GameObject go = Inactive(path.Substring(path.LastIndexOf('/') + 1));
             go.AddComponent<RectTransform>();
             go.AddComponent<Image>();
             T part = go.AddComponent<T>();
@@ -313,8 +288,7 @@ namespace Game.Tests.Menu
             swipe.gameObject.AddComponent<BoxCollider2D>();
             Set(swipe, "_cameraView", Add<Camera>("WagonCamera", cards.transform));
 
-            GameObject selector = Child("Selector", null);
-            selector.SetActive(false);
+            GameObject selector = Inactive("Selector");
             Prefab(selector.transform);
             WTag wTag = Auto(Add<WTag>("WTag", null));
             Set(wTag, "_selectorPref", selector);
@@ -356,8 +330,7 @@ namespace Game.Tests.Menu
         /// <summary>Builds a submenu under a menu whose one button is selected, starts it and lets it open.</summary>
         public static T OpenAlone<T>(Func<Transform, T> build, int frames = 60) where T : ASubmenu
         {
-            GameObject root = new GameObject("Menu");
-            root.SetActive(false);
+            GameObject root = Inactive("Menu");
             T submenu = build(root.transform);
             Manager(root, Button(root.transform, (MenuBtnType)0, true), submenu);
             root.SetActive(true);
@@ -371,17 +344,10 @@ namespace Game.Tests.Menu
         {
             MenuManager m = root.AddComponent<MenuManager>();
             Set(m, "_cameraSubmenus", Add<Camera>("Camera", root.transform));
-            FieldInfo fi = typeof(MenuManager).GetField("_subMenues", BindingFlags.Instance | BindingFlags.NonPublic);
-            Type pair = fi.FieldType.GetElementType();
-            Array arr = Array.CreateInstance(pair, btnAndSubmenu.Length / 2);
-            for (int i = 0; i < arr.Length; i++)
-            {
-                object p = Activator.CreateInstance(pair);
-                pair.GetField("Btn").SetValue(p, btnAndSubmenu[2 * i]);
-                pair.GetField("SubMenu").SetValue(p, btnAndSubmenu[2 * i + 1]);
-                arr.SetValue(p, i);
-            }
-            fi.SetValue(m, arr);
+            object[][] pairs = new object[btnAndSubmenu.Length / 2][];
+            for (int i = 0; i < pairs.Length; i++)
+                pairs[i] = new[] { "Btn", btnAndSubmenu[2 * i], "SubMenu", btnAndSubmenu[2 * i + 1] };
+            Structs(m, "_subMenues", pairs);
             return m;
         }
     }

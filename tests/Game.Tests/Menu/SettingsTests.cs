@@ -30,17 +30,15 @@ namespace Game.Tests.Menu
 
             GameObject root = new GameObject("Settings");
             root.SetActive(false);
-            MySceneLoader loader = MenuScene.Add<MySceneLoader>("SceneLoader", root.transform);
-            MenuScene.Set(loader, "_loaderViewer", MenuScene.Child("Viewer", loader.transform));
-            MenuScene.Set(loader, "_darkCover", MenuScene.Add<Image>("Cover", loader.transform));
-            SettingsBtn btn = MenuScene.Add<SettingsBtn>("SettBtn", root.transform);
-            _panel = MenuScene.Add<UISettPanel>("Panel", root.transform);
-            MenuScene.Set(_panel, "_bgTrans", MenuScene.Add<Image>("Bg", _panel.transform));
-            MenuScene.Set(_panel, "_dropDownLang", MenuScene.Add<Dropdown>("Lang", _panel.transform));
-            MenuScene.Set(_panel, "_scraim", MenuScene.Add<Toggle>("Aim", _panel.transform));
+            SceneParts.Loader(SceneParts.Child("SceneLoader", root.transform));
+            SettingsBtn btn = SceneParts.Add<SettingsBtn>("SettBtn", root.transform);
+            _panel = SceneParts.Add<UISettPanel>("Panel", root.transform);
+            SceneParts.Set(_panel, "_bgTrans", SceneParts.Add<Image>("Bg", _panel.transform));
+            SceneParts.Set(_panel, "_dropDownLang", SceneParts.Add<Dropdown>("Lang", _panel.transform));
+            SceneParts.Set(_panel, "_scraim", SceneParts.Add<Toggle>("Aim", _panel.transform));
             SettingsMenuManager manager = root.AddComponent<SettingsMenuManager>();
-            MenuScene.Set(manager, "_settBtn", btn);
-            MenuScene.Set(manager, "_uiSettPanel", _panel);
+            SceneParts.Set(manager, "_settBtn", btn);
+            SceneParts.Set(manager, "_uiSettPanel", _panel);
             root.SetActive(true);
             Frames(2);
             Assert.False(_panel.gameObject.activeSelf);
@@ -49,15 +47,15 @@ namespace Game.Tests.Menu
             EngineLoop.CallMessage(btn, "OnMouseUp");
             Frames(40);
             Assert.True(_panel.gameObject.activeSelf);
-            Assert.Equal((int)Localizator.LanguageType.English, ((Dropdown)MenuScene.Get(_panel, "_dropDownLang")).value);
+            Assert.Equal((int)Localizator.LanguageType.English, ((Dropdown)SceneParts.Get(_panel, "_dropDownLang")).value);
         }
 
         [Fact]
         public void OkStoresLanguageAndAimingAndAppliesThemThroughTheSettingsScene()
         {
             OpenSettings();
-            ((Dropdown)MenuScene.Get(_panel, "_dropDownLang")).value = (int)Localizator.LanguageType.Русский;
-            ((Toggle)MenuScene.Get(_panel, "_scraim")).isOn = true;
+            ((Dropdown)SceneParts.Get(_panel, "_dropDownLang")).value = (int)Localizator.LanguageType.Русский;
+            ((Toggle)SceneParts.Get(_panel, "_scraim")).isOn = true;
             _panel.OnOK();
 
             Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "MainSettingData", 120));
@@ -75,7 +73,7 @@ namespace Game.Tests.Menu
             OpenSettings();
             UserData user = SingletonEObject<ProfManager>.Instance.DataGameProgress;
             int lang = user.SettTemp_CurrLanguage, aim = user.SettTemp_UseScreenAim;
-            ((Dropdown)MenuScene.Get(_panel, "_dropDownLang")).value = (int)Localizator.LanguageType.Русский;
+            ((Dropdown)SceneParts.Get(_panel, "_dropDownLang")).value = (int)Localizator.LanguageType.Русский;
             _panel.OnCancel();
             Frames(60);
 

@@ -34,54 +34,52 @@ namespace Game.Tests.Menu
 
         private static ShopItem Item(Transform parent, string name, bool inApp, CurrencyType buy, float buyValue, ChestBoxesType chest, CurrencyType cost, float costValue)
         {
-            GameObject go = MenuScene.Child(name, parent);
+            GameObject go = SceneParts.Child(name, parent);
             go.AddComponent<BoxCollider2D>();
             go.AddComponent<SimpleButton>();
             ShopItem item = go.AddComponent<ShopItem>();
-            MenuScene.Set(item, "_useInAppData", inApp);
-            MenuScene.Set(item, "_typeInApp", Purchaser.InAppEnum.Crystals_1);
-            MenuScene.Set(item, "_buy", new ShopItem.ShopPurchStruct { Currency = buy, Value = buyValue, ChestType = chest });
-            MenuScene.Set(item, "_cost", new ShopItem.ShopPurchStruct { Currency = cost, Value = costValue });
-            MenuScene.Set(item, "_buyValueTxt", MenuScene.Add<Text>("Buy", go.transform));
-            MenuScene.Set(item, "_costValueTxt", MenuScene.Add<Text>("Cost", go.transform));
+            SceneParts.Set(item, "_useInAppData", inApp);
+            SceneParts.Set(item, "_typeInApp", Purchaser.InAppEnum.Crystals_1);
+            SceneParts.Set(item, "_buy", new ShopItem.ShopPurchStruct { Currency = buy, Value = buyValue, ChestType = chest });
+            SceneParts.Set(item, "_cost", new ShopItem.ShopPurchStruct { Currency = cost, Value = costValue });
+            SceneParts.Set(item, "_buyValueTxt", SceneParts.Add<Text>("Buy", go.transform));
+            SceneParts.Set(item, "_costValueTxt", SceneParts.Add<Text>("Cost", go.transform));
             return item;
         }
 
         private static Text Viewer(Transform parent, CurrencyType type)
         {
-            ResourceViewer v = MenuScene.Add<ResourceViewer>("View" + type, parent);
-            MenuScene.Set(v, "_resourceType", type);
-            Text t = MenuScene.Add<Text>("Value", v.transform);
-            MenuScene.Set(v, "_dataField", t);
+            ResourceViewer v = SceneParts.Add<ResourceViewer>("View" + type, parent);
+            SceneParts.Set(v, "_resourceType", type);
+            Text t = SceneParts.Add<Text>("Value", v.transform);
+            SceneParts.Set(v, "_dataField", t);
             return t;
         }
 
         private ShopSubmenu Build(Transform root)
         {
-            MySceneLoader loader = MenuScene.Add<MySceneLoader>("SceneLoader", root);
-            MenuScene.Set(loader, "_loaderViewer", MenuScene.Child("Viewer", loader.transform));
-            MenuScene.Set(loader, "_darkCover", MenuScene.Add<Image>("Cover", loader.transform));
-            MenuScene.Add<Purchaser>("Purchaser", root);
+            SceneParts.Loader(SceneParts.Child("SceneLoader", root));
+            SceneParts.Add<Purchaser>("Purchaser", root);
             _goldView = Viewer(root, CurrencyType.Gold);
             _crystalView = Viewer(root, CurrencyType.Crystals);
 
-            ShopSubmenu shop = MenuScene.Add<ShopSubmenu>("Shop", root);
+            ShopSubmenu shop = SceneParts.Add<ShopSubmenu>("Shop", root);
             GameObject body = MenuScene.Anim(shop, "_bodyShop", shop.transform, new Vector3(0, 10, 0), Vector3.zero);
-            _ctrl = MenuScene.Add<ShopController>("Ctrl", body.transform);
-            GameObject packs = MenuScene.Child("GoldAndCrystals", _ctrl.transform), chests = MenuScene.Child("Chests", _ctrl.transform);
+            _ctrl = SceneParts.Add<ShopController>("Ctrl", body.transform);
+            GameObject packs = SceneParts.Child("GoldAndCrystals", _ctrl.transform), chests = SceneParts.Child("Chests", _ctrl.transform);
             ShopItem inApp = Item(packs.transform, "InApp", true, CurrencyType.Crystals, 0, ChestBoxesType.None, CurrencyType.Dollars, 0);
             ShopItem gold = Item(packs.transform, "Gold", false, CurrencyType.Gold, 500, ChestBoxesType.None, CurrencyType.Crystals, 60);
             ShopItem chest = Item(chests.transform, "Chest", false, CurrencyType.Crystals, 0, ChestBoxesType.TYPE1, CurrencyType.Crystals, 30);
-            Blocker blocker = MenuScene.Add<Blocker>("Blocker", inApp.transform);
-            MenuScene.Set(blocker, "_boxCollToDeactivate", inApp.GetComponent<BoxCollider2D>());
-            MenuScene.Set(_ctrl, "_shopItems", new List<ShopItem> { inApp, gold });
-            MenuScene.Set(_ctrl, "_chestItems", new List<ShopItem> { chest });
-            MenuScene.Set(_ctrl, "_blockers", new List<Blocker> { blocker });
-            MenuScene.Set(_ctrl, "_chestTag", MenuScene.Add<SimpleButton>("ChestTag", _ctrl.transform));
-            MenuScene.Set(_ctrl, "_backArrow", MenuScene.Add<SimpleButton>("Back", _ctrl.transform));
-            MenuScene.Set(_ctrl, "_chestsCollection", chests);
-            MenuScene.Set(_ctrl, "_goldAndCrystalsCollection", packs);
-            MenuScene.Set(shop, "_shopCtrl", _ctrl);
+            Blocker blocker = SceneParts.Add<Blocker>("Blocker", inApp.transform);
+            SceneParts.Set(blocker, "_boxCollToDeactivate", inApp.GetComponent<BoxCollider2D>());
+            SceneParts.Set(_ctrl, "_shopItems", new List<ShopItem> { inApp, gold });
+            SceneParts.Set(_ctrl, "_chestItems", new List<ShopItem> { chest });
+            SceneParts.Set(_ctrl, "_blockers", new List<Blocker> { blocker });
+            SceneParts.Set(_ctrl, "_chestTag", SceneParts.Add<SimpleButton>("ChestTag", _ctrl.transform));
+            SceneParts.Set(_ctrl, "_backArrow", SceneParts.Add<SimpleButton>("Back", _ctrl.transform));
+            SceneParts.Set(_ctrl, "_chestsCollection", chests);
+            SceneParts.Set(_ctrl, "_goldAndCrystalsCollection", packs);
+            SceneParts.Set(shop, "_shopCtrl", _ctrl);
             return shop;
         }
 

@@ -24,7 +24,7 @@ namespace Game.Tests.Menu
 
             ArsenalSubmenu arsenal = MenuScene.OpenAlone(MenuScene.Arsenal);
 
-            string Text(string f) => ((TextMesh)MenuScene.Get(arsenal, f)).text;
+            string Text(string f) => ((TextMesh)SceneParts.Get(arsenal, f)).text;
             Assert.Equal("Nick Name: Tester", Text("_tMesh_nickName"));
             Assert.Equal("ID: 0", Text("_tMesh_regID"));
             Assert.Equal("Level: 3", Text("_tMesh_level"));
@@ -48,15 +48,15 @@ namespace Game.Tests.Menu
 
             RatingSubmenu rating = MenuScene.OpenAlone(MenuScene.Rating);
 
-            Transform items = (Transform)MenuScene.Get(rating, "_itemsContainer");
+            Transform items = (Transform)SceneParts.Get(rating, "_itemsContainer");
             Assert.Equal(3, items.childCount);
-            string Row(int i, string f) => ((Text)MenuScene.Get(items.GetChild(i).GetComponent<RatingLine>(), f)).text;
+            string Row(int i, string f) => SceneParts.Shown(items.GetChild(i).GetComponent<RatingLine>(), f);
             Assert.Equal("1.", Row(0, "_tfield_count"));
             Assert.Equal("Alice", Row(0, "_tfield_nick"));
             Assert.Equal("300", Row(0, "_tfield_rating"));
             Assert.Equal("Tester", Row(2, "_tfield_nick"));
-            Assert.EndsWith(" 3", ((Text)MenuScene.Get(rating, "_tfield_currPosition")).text);
-            Assert.False(((GameObject)MenuScene.Get(rating, "_loadingGo")).activeSelf);
+            Assert.EndsWith(" 3", SceneParts.Shown(rating, "_tfield_currPosition"));
+            Assert.False(((GameObject)SceneParts.Get(rating, "_loadingGo")).activeSelf);
         }
     }
 }

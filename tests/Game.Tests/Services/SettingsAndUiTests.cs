@@ -21,7 +21,7 @@ namespace Game.Tests.Services
             GameObject go = new GameObject("Label");
             go.SetActive(false);
             Text text = go.AddComponent<Text>();
-            Start.LoadingScene.SetField(go.AddComponent<LocalizationItem>(), "_locKey", key);
+            SceneParts.Set(go.AddComponent<LocalizationItem>(), "_locKey", key);
             go.SetActive(true);
             return text;
         }

@@ -136,7 +136,7 @@ namespace Game.Tests.Tools
         {
             UnityArmatureComponent warrior = new GameObject("Warrior").AddComponent<UnityArmatureComponent>();
             warrior.gameObject.AddComponent<TestDB>();
-            Start.LoadingScene.SetField(warrior.gameObject.AddComponent<TestDB_newSet>(), "_setName", "iron");
+            SceneParts.Set(warrior.gameObject.AddComponent<TestDB_newSet>(), "_setName", "iron");
             Frames(1);
 
             Input.KeysDownForTests.Add(KeyCode.Space);

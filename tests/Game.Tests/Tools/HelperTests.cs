@@ -1,11 +1,11 @@
 using System;
-using System.Reflection;
 using Mobile.Utils.Mono;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;
 using Utils.SomeHeplers;
 using Xunit;
+using static Game.Tests.SceneParts;
 
 namespace Game.Tests.Tools
 {
@@ -16,11 +16,6 @@ namespace Game.Tests.Tools
         {
             GUI.DrawnForTests.Clear();
             base.Dispose();
-        }
-
-        private static T Part<T>(string name) where T : Component
-        {
-            return new GameObject(name).AddComponent<T>();
         }
 
         [Fact]
@@ -54,7 +49,7 @@ namespace Game.Tests.Tools
         [Fact]
         public void CameraOrtoResizer_SetsTheOrthographicSize()
         {
-            Camera cam = Part<Camera>("Camera");
+            Camera cam = Add<Camera>("Camera");
             cam.gameObject.AddComponent<CameraOrtoResizer>();
             Frames(1);
 
@@ -64,7 +59,7 @@ namespace Game.Tests.Tools
         [Fact]
         public void IndicatorImage_IsWhite_GreenWhileActive()
         {
-            Image image = Part<Image>("Indicator");
+            Image image = Add<Image>("Indicator");
             image.color = Color.red;
             Build<IndicatorImage>("IndicatorImage", "_image", image);
             Assert.Equal(Color.white, image.color);
@@ -98,7 +93,7 @@ namespace Game.Tests.Tools
         [Fact]
         public void FollowTarget_FollowsTheLastLiveTarget()
         {
-            FollowTarget cam = Part<FollowTarget>("Camera");
+            FollowTarget cam = Add<FollowTarget>("Camera");
             Transform first = new GameObject("First").transform;
             first.position = new Vector3(10, 5, 0);
             Transform second = new GameObject("Second").transform;
@@ -119,7 +114,7 @@ namespace Game.Tests.Tools
         {
             GameObject rocket = new GameObject("Rocket");
             rocket.SetActive(false);
-            Start.LoadingScene.SetField(rocket.AddComponent<LookAtMoveDirection>(), "_bodyHostMoved", rocket.transform);
+            Set(rocket.AddComponent<LookAtMoveDirection>(), "_bodyHostMoved", rocket.transform);
             rocket.SetActive(true);
             Frames(1);
 
@@ -138,14 +133,9 @@ namespace Game.Tests.Tools
         [Fact]
         public void DataPlayerViewer_ShowsNickHealthAndArmour_InTheAllyColour()
         {
-            Image armor = Part<Image>("Armor"), health = Part<Image>("Health"), white = Part<Image>("White"), bg = Part<Image>("Bg");
-            Text nick = Part<Text>("Nick"), hpText = Part<Text>("Hp"), lvl = Part<Text>("Lvl");
-            FieldInfo colorsField = typeof(DataPlayerViewer).GetField("_healthColors", BindingFlags.Instance | BindingFlags.NonPublic);
-            Array colors = Array.CreateInstance(colorsField.FieldType.GetElementType(), 1);
-            object entry = Activator.CreateInstance(colorsField.FieldType.GetElementType());
-            entry.GetType().GetField("AllyType").SetValue(entry, PlayerAllyType.MyWarrior);
-            entry.GetType().GetField("color").SetValue(entry, Color.green);
-            colors.SetValue(entry, 0);
+            Image armor = Add<Image>("Armor"), health = Add<Image>("Health"), white = Add<Image>("White"), bg = Add<Image>("Bg");
+            Text nick = Add<Text>("Nick"), hpText = Add<Text>("Hp"), lvl = Add<Text>("Lvl");
+            Array colors = Rows(typeof(DataPlayerViewer), "_healthColors", new object[] { "AllyType", PlayerAllyType.MyWarrior, "color", Color.green });
             DataPlayerViewer view = Build<DataPlayerViewer>("DataPlayerViewer", "_nickNameText", nick, "_armor", armor, "_healt", health, "_healtWhite", white,
                 "_healthText", hpText, "_playerLvlText", lvl, "_bgLvl", bg, "_healthColors", colors);
             white.fillAmount = 1;
@@ -168,7 +158,7 @@ namespace Game.Tests.Tools
         [Fact]
         public void SimpleButton_SendsOneClickOnRelease_NoneWhenDraggedOff()
         {
-            SimpleButton button = Part<SimpleButton>("Button");
+            SimpleButton button = Add<SimpleButton>("Button");
             int clicks = 0;
             button.AddEventListener((s, e) => { if (e.EnumType.Equals(DispatchedType.UI_Btn_Click)) clicks++; });
 

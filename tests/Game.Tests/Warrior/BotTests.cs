@@ -47,7 +47,7 @@ namespace Game.Tests.Warrior
             bot.transform.position = new Vector3(0, 1, 0);
             Me.transform.position = new Vector3(20, 1, 0);
             Assert.True(RunUntil(() => brain.CurrentState.GetType().Name == "MoveToTarget" && brain.LeftJoystick.x > 0, 300));
-            List<Vector2> path = (List<Vector2>)WarriorPrefabs.Get(brain.CurrentState, "_path");
+            List<Vector2> path = (List<Vector2>)SceneParts.Get(brain.CurrentState, "_path");
             Assert.Equal(new[] { new Vector2(10, 0), new Vector2(20, 0) }, path);
             Frames(2);
             Assert.True(bot.RigBody2D.velocity.x > 0);
@@ -64,7 +64,7 @@ namespace Game.Tests.Warrior
             go.SetActive(false);
             PathNode[] n = Enumerable.Range(0, 4).Select(i =>
             {
-                PathNode node = WarriorPrefabs.Child<PathNode>("N" + i, go.transform);
+                PathNode node = SceneParts.Add<PathNode>("N" + i, go.transform);
                 node.ID = "n" + i;
                 node.transform.position = new Vector3(i * 10, 0, 0);
                 return node;

@@ -25,14 +25,14 @@ namespace Game.Tests.Warrior
         public void MySpawnPointRisesAndFlattensAndTheBackgroundCameraTiltsWithTheMainCamera()
         {
             Join();
-            SpawnPointObject spawn = ((List<SpawnPointData>)WarriorPrefabs.Get(Level, "_spawnPoints"))[(int)PunTeams.Team.none].SpawnPoint;
-            GameObject sparks = ((ParticleSystem)WarriorPrefabs.Get(spawn, "_particleSystem")).gameObject;
+            SpawnPointObject spawn = ((List<SpawnPointData>)SceneParts.Get(Level, "_spawnPoints"))[(int)PunTeams.Team.none].SpawnPoint;
+            GameObject sparks = ((ParticleSystem)SceneParts.Get(spawn, "_particleSystem")).gameObject;
             Assert.True(RunUntil(() => spawn.transform.localScale.y == 1f && sparks.activeSelf, 30));
             Assert.True(RunUntil(() => spawn.transform.localScale.y == 0f && !sparks.activeSelf, 200));
 
             BackgroundCamera back = new GameObject("BackgroundCamera").AddComponent<BackgroundCamera>();
             Transform cam = Camera.main.transform;
-            WarriorPrefabs.Set(cam.gameObject.AddComponent<BackgroundCameraController>(), "_backgrCamera", back);
+            SceneParts.Set(cam.gameObject.AddComponent<BackgroundCameraController>(), "_backgrCamera", back);
             // The engine stand-in moves no body by its velocity: the warrior is put further on.
             Me.transform.position = new Vector3(30, 15, 0);
             Frames(30);
@@ -46,7 +46,7 @@ namespace Game.Tests.Warrior
         public void AMovingGroundCarriesTheWarriorInRocketJump()
         {
             Join(SelectedGameType.SingleMode_RockJump, bots: 0);
-            GameObject map = ((List<MapObjectData>)WarriorPrefabs.Get(Level, "_maps"))[0].MapObject;
+            GameObject map = ((List<MapObjectData>)SceneParts.Get(Level, "_maps"))[0].MapObject;
             GameObject platform = new GameObject("Platform");
             platform.transform.SetParent(map.transform, false);
             platform.AddComponent<GroundObject>().IsMoving = true;
@@ -72,13 +72,13 @@ namespace Game.Tests.Warrior
             Assert.False(panel.gameObject.activeSelf);
             panel.gameObject.SetActive(true);
 
-            ((Button)WarriorPrefabs.Get(panel, "_bazookaBtn")).onClick.Invoke();
+            ((Button)SceneParts.Get(panel, "_bazookaBtn")).onClick.Invoke();
             Frames(1);
             WeaponSkinsType bazooka = Database.PlayerData.ProfManager.Instance.DataGameProgress.CurrentSettedSkins[WeaponType.Bazooka];
             Assert.Equal(bazooka, Me.GetComponentInChildren<AGun>().GetWeaponSkinType);
 
             float jump = Settings.PLAYER_ForceJump;
-            InputField field = (InputField)WarriorPrefabs.Get(panel, "_jumpInp");
+            InputField field = (InputField)SceneParts.Get(panel, "_jumpInp");
             Assert.Equal(jump.ToString(), field.text);
             field.text = "70";
             field.onEndEdit.Invoke("70");

@@ -15,6 +15,7 @@ using GameplayCore.UI.JetPackActivator;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using static Game.Tests.SceneParts;
 
 namespace Game.Tests.Warrior
 {
@@ -27,8 +28,8 @@ namespace Game.Tests.Warrior
     {
         protected static LevelManager Level => LevelManager.Instance;
         protected static ABasePlayer Me => LevelManager.Instance.Game.MyWarrion;
-        protected static SimpleJoystick MoveStick => (SimpleJoystick)WarriorPrefabs.Get(UIControls.Instance, "_leftJoystick");
-        protected static SimpleJoystick AimStick => (SimpleJoystick)WarriorPrefabs.Get(UIControls.Instance, "_rightJoystick");
+        protected static SimpleJoystick MoveStick => (SimpleJoystick)Get(UIControls.Instance, "_leftJoystick");
+        protected static SimpleJoystick AimStick => (SimpleJoystick)Get(UIControls.Instance, "_rightJoystick");
         protected static UIAttackControllerView AttackView => LevelManager.Instance.AttackCtrlView;
 
         /// <summary>Joins the match as the menu does and runs frames until the round is on and my warrior stands (and the bots, if asked).</summary>
@@ -76,7 +77,7 @@ namespace Game.Tests.Warrior
 
             Transform hud = UIControls.Instance.transform.parent;
             GameObject indicator = Inactive("Indicator", hud);
-            WarriorPrefabs.Set(indicator.AddComponent<Utils.IndicatorImage>(), "_image", indicator.AddComponent<Image>());
+            Set(indicator.AddComponent<Utils.IndicatorImage>(), "_image", indicator.AddComponent<Image>());
             indicator.SetActive(true);
 
             GameObject jet = Inactive("JetPackBtn", hud);
@@ -88,39 +89,31 @@ namespace Game.Tests.Warrior
             GameObject view = Inactive("AttackView", hud);
             UIAttackControllerView attack = view.AddComponent<UIAttackControllerView>();
             GameObject melee = Inactive("Melee", view.transform);
-            WarriorPrefabs.Set(attack, "_meleeAttackBtn", melee.AddComponent<Button>());
+            Set(attack, "_meleeAttackBtn", melee.AddComponent<Button>());
             melee.AddComponent<UIBtn>();
             GameObject special = Inactive("Special", view.transform);
             special.AddComponent<Button>();
             UIBtnCooldown cooldown = special.AddComponent<UIBtnCooldown>();
-            WarriorPrefabs.Set(cooldown, "_coverDeactivateImg", WarriorPrefabs.Child<Image>("Cover", special.transform));
-            WarriorPrefabs.Set(cooldown, "_cooldownTimer", WarriorPrefabs.Child<Text>("Timer", special.transform));
-            WarriorPrefabs.Set(attack, "_specialAttackBtn", cooldown);
+            Set(cooldown, "_coverDeactivateImg", Add<Image>("Cover", special.transform));
+            Set(cooldown, "_cooldownTimer", Add<Text>("Timer", special.transform));
+            Set(attack, "_specialAttackBtn", cooldown);
             GameObject reload = Inactive("Reload", view.transform);
             UIReloadBtn reloadBtn = reload.AddComponent<UIReloadBtn>();
-            WarriorPrefabs.Set(reloadBtn, "_btn", reload.AddComponent<Button>());
-            WarriorPrefabs.Set(reloadBtn, "_arrowReload", WarriorPrefabs.Child<Image>("Arrow", reload.transform));
-            WarriorPrefabs.Set(attack, "_reloadBtn", reloadBtn);
-            WarriorPrefabs.Set(attack, "_reloadCountdown", WarriorPrefabs.Child<Image>("Countdown", view.transform));
-            WarriorPrefabs.Set(attack, "_attackJoystick", aim);
+            Set(reloadBtn, "_btn", reload.AddComponent<Button>());
+            Set(reloadBtn, "_arrowReload", Add<Image>("Arrow", reload.transform));
+            Set(attack, "_reloadBtn", reloadBtn);
+            Set(attack, "_reloadCountdown", Add<Image>("Countdown", view.transform));
+            Set(attack, "_attackJoystick", aim);
             GameObject bullets = Inactive("Bullets", view.transform);
             UIBulletsCountView count = bullets.AddComponent<UIBulletsCountView>();
-            WarriorPrefabs.Set(count, "_magazineAmmu", WarriorPrefabs.Child<Text>("Magazine", bullets.transform));
-            WarriorPrefabs.Set(count, "_totalAmmu", WarriorPrefabs.Child<Text>("Total", bullets.transform));
+            Set(count, "_magazineAmmu", Add<Text>("Magazine", bullets.transform));
+            Set(count, "_totalAmmu", Add<Text>("Total", bullets.transform));
             foreach (Transform t in view.transform) t.gameObject.SetActive(true);
             view.SetActive(true);
 
             // The level's attack view is this one, initialised as LevelManager.Awake does.
-            WarriorPrefabs.Set(LevelManager.Instance, "_attackCtrlView", attack);
+            Set(LevelManager.Instance, "_attackCtrlView", attack);
             attack.Init();
-        }
-
-        static GameObject Inactive(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            go.transform.SetParent(parent, false);
-            return go;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using DragonBones;
 using GameplayCore.BaseModels.Ammunition;
 using GameplayCore.BaseModels.JetPack;
@@ -16,6 +15,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Utils.SomeHeplers;
 using Weapon.ShootEffects;
+using static Game.Tests.SceneParts;
 
 namespace Game.Tests.Warrior
 {
@@ -50,11 +50,11 @@ namespace Game.Tests.Warrior
             none.AddComponent<EmptyFireEffect>();
             EngineLoop.RegisterPrefab(Settings.WeaponFireEffectPaths[FireEffectType.None], none);
             GameObject ak = Inactive("AKShootEffect");
-            Set(ak.AddComponent<AKShootEffect>(), "_effectSprite", Child<SpriteRenderer>("Flash", ak.transform));
+            Set(ak.AddComponent<AKShootEffect>(), "_effectSprite", Add<SpriteRenderer>("Flash", ak.transform));
             EngineLoop.RegisterPrefab(Settings.WeaponFireEffectPaths[FireEffectType.AKBulletEffect], ak);
 
             GameObject hint = Inactive("HintAim");
-            Set(hint.AddComponent<HintAimObject>(), "_hints", new[] { Child<SpriteRenderer>("Hint", hint.transform) });
+            Set(hint.AddComponent<HintAimObject>(), "_hints", new[] { Add<SpriteRenderer>("Hint", hint.transform) });
             EngineLoop.RegisterPrefab("Others/GunUtils/HintAim", hint);
 
             GameObject awp = Inactive("AwpScope");
@@ -67,7 +67,7 @@ namespace Game.Tests.Warrior
             EngineLoop.RegisterPrefab("ZoomSystems/ParaLaser", para);
 
             GameObject dmg = Inactive("Damage");
-            Set(dmg.AddComponent<UIDamageObject>(), "_tField", Child<Text>("Text", dmg.transform));
+            Set(dmg.AddComponent<UIDamageObject>(), "_tField", Add<Text>("Text", dmg.transform));
             EngineLoop.RegisterPrefab("UI/Damage", dmg);
         }
 
@@ -90,38 +90,35 @@ namespace Game.Tests.Warrior
             root.AddComponent<Rigidbody2D>();
             root.AddComponent<BoxCollider2D>();
             // Bull's special attack takes the first child with a collider as its own collider.
-            Child<BoxCollider2D>("SpecialCollider", root.transform);
+            Add<BoxCollider2D>("SpecialCollider", root.transform);
             Bull bull = root.AddComponent<Bull>();
 
-            Transform body = new GameObject("Body").transform;
-            body.SetParent(root.transform, false);
-            UnityArmatureComponent armature = Child<UnityArmatureComponent>("Bull", body);
-            Transform weapons = new GameObject("WeaponContainer").transform;
-            weapons.SetParent(body, false);
+            Transform body = Child("Body", root.transform).transform;
+            UnityArmatureComponent armature = Add<UnityArmatureComponent>("Bull", body);
+            Transform weapons = Child("WeaponContainer", body).transform;
 
-            GroundChecker ground = Child<GroundChecker>("GroundChecker", root.transform);
-            GameObject center = new GameObject("Center");
-            center.transform.SetParent(root.transform, false);
+            GroundChecker ground = Add<GroundChecker>("GroundChecker", root.transform);
+            GameObject center = Child("Center", root.transform);
 
-            SpecialAttackHead head = Child<SpecialAttackHead>("SpecialAttackHead", root.transform);
+            SpecialAttackHead head = Add<SpecialAttackHead>("SpecialAttackHead", root.transform);
             Set(head, "_parentTypedObj", bull);
-            ParticleSystem specialEffect = Child<ParticleSystem>("SpecialEffect", root.transform);
+            ParticleSystem specialEffect = Add<ParticleSystem>("SpecialEffect", root.transform);
 
-            DataPlayerViewer viewer = Child<DataPlayerViewer>("PlayerView", root.transform);
-            Set(viewer, "_nickNameText", Child<Text>("Nick", viewer.transform));
-            Set(viewer, "_armor", Child<Image>("Armor", viewer.transform));
-            Set(viewer, "_healt", Child<Image>("Health", viewer.transform));
-            Set(viewer, "_healtWhite", Child<Image>("HealthWhite", viewer.transform));
-            Set(viewer, "_healthText", Child<Text>("HealthText", viewer.transform));
-            Set(viewer, "_playerLvlText", Child<Text>("Level", viewer.transform));
-            Set(viewer, "_bgLvl", Child<Image>("LevelBg", viewer.transform));
-            Set(viewer, "_healthColors", Array.CreateInstance(typeof(DataPlayerViewer).GetField("_healthColors", BindingFlags.Instance | BindingFlags.NonPublic).FieldType.GetElementType(), 0));
+            DataPlayerViewer viewer = Add<DataPlayerViewer>("PlayerView", root.transform);
+            Set(viewer, "_nickNameText", Add<Text>("Nick", viewer.transform));
+            Set(viewer, "_armor", Add<Image>("Armor", viewer.transform));
+            Set(viewer, "_healt", Add<Image>("Health", viewer.transform));
+            Set(viewer, "_healtWhite", Add<Image>("HealthWhite", viewer.transform));
+            Set(viewer, "_healthText", Add<Text>("HealthText", viewer.transform));
+            Set(viewer, "_playerLvlText", Add<Text>("Level", viewer.transform));
+            Set(viewer, "_bgLvl", Add<Image>("LevelBg", viewer.transform));
+            Structs(viewer, "_healthColors");
 
-            SimpleJetPack jetPack = Child<SimpleJetPack>("JetPack", root.transform);
-            Set(jetPack, "_fireBreath", Child<ParticleSystem>("FireBreath", jetPack.transform));
-            Set(jetPack, "_superTemperature", Child<ParticleSystem>("Overheat", jetPack.transform));
-            Set(jetPack, "_spriteJetPack", Child<SpriteRenderer>("Sprite", jetPack.transform));
-            Image fuel = Child<Image>("Fuel", jetPack.transform);
+            SimpleJetPack jetPack = Add<SimpleJetPack>("JetPack", root.transform);
+            Set(jetPack, "_fireBreath", Add<ParticleSystem>("FireBreath", jetPack.transform));
+            Set(jetPack, "_superTemperature", Add<ParticleSystem>("Overheat", jetPack.transform));
+            Set(jetPack, "_spriteJetPack", Add<SpriteRenderer>("Sprite", jetPack.transform));
+            Image fuel = Add<Image>("Fuel", jetPack.transform);
             Set(jetPack, "_UI_canvasGameObj", fuel.gameObject);
             Set(jetPack, "_UI_fuelGasImage", fuel);
             Set(jetPack, "_maxFuelVolume", 3f);
@@ -150,50 +147,9 @@ namespace Game.Tests.Warrior
             root.AddComponent<BoxCollider2D>();
             T ammo = root.AddComponent<T>();
             Set(ammo, "_explodingType", name == "Rocket" ? ExplosionType.ExplodeType1 : ExplosionType.None);
-            if (particles) Set(ammo, "_effectFly", Child<ParticleSystem>("Trail", root.transform));
-            else if (typeof(T) == typeof(Bullet) || typeof(T) == typeof(BulletAWP)) Set(ammo, "_effectFly", new GameObject("Trail").With(root.transform));
+            if (particles) Set(ammo, "_effectFly", Add<ParticleSystem>("Trail", root.transform));
+            else if (typeof(T) == typeof(Bullet) || typeof(T) == typeof(BulletAWP)) Set(ammo, "_effectFly", Child("Trail", root.transform));
             return root;
-        }
-
-        static GameObject With(this GameObject go, Transform parent)
-        {
-            go.transform.SetParent(parent, false);
-            return go;
-        }
-
-        static GameObject Inactive(string name)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            return go;
-        }
-
-        public static T Child<T>(string name, Transform parent) where T : Component
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
-        }
-
-        /// <summary>Fills a serialized field (private ones of base classes too) as the prefab file would.</summary>
-        public static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
-
-        public static object Get(object target, string field)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Game.Tests.Warrior
             IAimBasicState aim = ((IStateObject<IAimBasicState>)Me.AimController).CurrentState;
             Assert.IsType<AimDown>(aim);
             // The folded angle: atan2(-0.8, -0.5) is -122 degrees, folded to -58 of 90.
-            Assert.Equal(0.64f, ((DragonBones.AnimationState)WarriorPrefabs.Get(aim, "AimState")).weight, 2);
+            Assert.Equal(0.64f, ((DragonBones.AnimationState)SceneParts.Get(aim, "AimState")).weight, 2);
         }
 
         [Fact]
@@ -80,7 +80,7 @@ namespace Game.Tests.Warrior
         {
             Join();
             GameObject bonus = new GameObject("Bonus");
-            WarriorPrefabs.Set(bonus.AddComponent<BonusWeapon>(), "_type", WeaponType.AWP);
+            SceneParts.Set(bonus.AddComponent<BonusWeapon>(), "_type", WeaponType.AWP);
             EngineLoop.CallMessage(Me, "OnTriggerEnter2D", bonus.AddComponent<BoxCollider2D>());
             Frames(1);
             Assert.Equal(WeaponZoomType.Laser, Gun.ZoomType);
@@ -169,7 +169,7 @@ namespace Game.Tests.Warrior
             Assert.True(coin == null);
 
             GameObject bonus = new GameObject("Bonus");
-            WarriorPrefabs.Set(bonus.AddComponent<BonusWeapon>(), "_type", WeaponType.Bazooka);
+            SceneParts.Set(bonus.AddComponent<BonusWeapon>(), "_type", WeaponType.Bazooka);
             EngineLoop.CallMessage(Me, "OnTriggerEnter2D", bonus.AddComponent<BoxCollider2D>());
             Frames(1);
             Assert.Equal(ProfManager.Instance.DataGameProgress.CurrentSettedSkins[WeaponType.Bazooka], Gun.GetWeaponSkinType);
@@ -183,13 +183,13 @@ namespace Game.Tests.Warrior
             Hold(MoveStick, 0, 1, 20);
             Assert.IsType<On>(Me.JetPack.CurrentState);
             Assert.True(Me.RigBody2D.velocity.y > 0);
-            float fuel = (float)WarriorPrefabs.Get(Me.JetPack, "_currentFuelValue");
+            float fuel = (float)SceneParts.Get(Me.JetPack, "_currentFuelValue");
             Assert.True(fuel < 3f);
 
             MoveStick.OnPointerUp(null);
             Frames(20);
             Assert.IsType<Off>(Me.JetPack.CurrentState);
-            Assert.True((float)WarriorPrefabs.Get(Me.JetPack, "_currentFuelValue") > fuel);
+            Assert.True((float)SceneParts.Get(Me.JetPack, "_currentFuelValue") > fuel);
         }
 
         [Fact]
