@@ -10,10 +10,6 @@ namespace GooglePlayGames
     {
         /// <summary>Test switch: while true, Social.localUser.Authenticate reports failure.</summary>
         public static bool FailAuthenticationForTests;
-        /// <summary>Test switch: while true, GetServerAuthCode returns an empty string.</summary>
-        public static bool EmptyServerAuthCodeForTests;
-        /// <summary>Test switch: while true, GetAnotherServerAuthCode hands out an empty string.</summary>
-        public static bool EmptyAnotherServerAuthCodeForTests;
 
         private static PlayGamesPlatform _instance;
         private readonly PlayGamesLocalUser _localUser;
@@ -44,14 +40,14 @@ namespace GooglePlayGames
         /// <summary>Makes this platform the one behind UnityEngine.Social.</summary>
         public static PlayGamesPlatform Activate()
         {
-            Social.activeLocalUser = Instance.localUser;
+            Social.localUser = Instance.localUser;
             return Instance;
         }
 
         /// <summary>The code of the signed-in user; empty before sign-in.</summary>
         public string GetServerAuthCode()
         {
-            if (!_localUser.authenticated || EmptyServerAuthCodeForTests)
+            if (!_localUser.authenticated)
                 return string.Empty;
             return NewCode();
         }
@@ -60,7 +56,7 @@ namespace GooglePlayGames
         {
             if (!_localUser.authenticated && reAuthenticateIfNeeded)
                 _localUser.Authenticate(ok => { });
-            string code = !_localUser.authenticated || EmptyAnotherServerAuthCodeForTests ? string.Empty : NewCode();
+            string code = !_localUser.authenticated ? string.Empty : NewCode();
             if (callback != null)
                 callback(code);
         }

@@ -49,13 +49,6 @@ public static class PhotonNetwork
         return true;
     }
 
-    public static bool JoinRoom(string roomName)
-    {
-        if (!EnterRoom("JoinRoom")) return false;
-        SendMonoMessage("OnJoinedRoom");
-        return true;
-    }
-
     static bool EnterRoom(string call)
     {
         if (!connected || room != null)

@@ -7,6 +7,7 @@ using GooglePlayGames;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -24,9 +25,11 @@ namespace Game.Tests
         public void MasterSignsInCreatesTheUserAndLoadsMain()
         {
             Start.LoadingScene.Build();
+            Text info = (Text)SceneParts.Get(Object.FindObjectOfType<LoaderInfo>(), "_infoTField");
 
             Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Main"));
 
+            Assert.StartsWith("Loading: ", info.text);
             JObject db = JObject.Parse(File.ReadAllText(DbFile));
             Assert.NotNull(db["users"]["user-1"]);
             Assert.Single((JObject)db["users"]);

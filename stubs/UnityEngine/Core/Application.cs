@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Application (platform, paths, OpenURL and Quit logged, the log event).
+// Stand-in for the Unity engine: Application (platform, paths, OpenURL logged, the log event).
 using System;
 using System.IO;
 
@@ -14,7 +14,6 @@ namespace UnityEngine
         // The game is built for Android, so the stand-in reports that platform.
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
 
         public static string persistentDataPath
         {
@@ -28,7 +27,6 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
-        public static void Quit() { Debug.Log("[Application] Quit"); }
 
         static bool raising;
         internal static void RaiseLog(string text, string stack, LogType type)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (coroutines).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,21 +11,15 @@ namespace UnityEngine
         internal bool awoken, started, enabledCalled;
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner == null ? null : owner.tr; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public override string name { get { return owner == null ? base.name : owner.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
-        public bool CompareTag(string t) { return owner.tag == t; }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-
-        public void SendMessage(string methodName) { EngineLoop.CallMessage(owner, methodName); }
-        public void SendMessage(string methodName, object value) { EngineLoop.CallMessage(owner, methodName, value); }
     }
 
     public partial class Behaviour : Component
@@ -63,13 +57,6 @@ namespace UnityEngine
             if (e == null || owner == null || !owner.activeInHierarchy) return null;
             return Coroutines.Start(this, e, methodName);
         }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.Root == routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
-
-        public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time); }
-        public void CancelInvoke() { Invokes.Cancel(this, null); }
-        public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: coroutines, the yield instructions and Invoke timers, run by EngineLoop.Frame.
+// Stand-in for the Unity engine: coroutines, the yield instructions, run by EngineLoop.Frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,27 +15,11 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public class CustomYieldInstruction : IEnumerator
-    {
-        public virtual bool keepWaiting { get { return false; } }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal IEnumerator Root;
         internal bool done;
         internal object waitingOn;
         internal int resumeFrame;
@@ -50,7 +34,7 @@ namespace UnityEngine
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            Coroutine c = new Coroutine { owner = owner, methodName = methodName, Root = routine };
+            Coroutine c = new Coroutine { owner = owner, methodName = methodName };
             c.stack.Push(routine);
             running.Add(c);
             Step(c);
@@ -127,34 +111,6 @@ namespace UnityEngine
         {
             foreach (Coroutine c in running.ToArray())
                 if (!c.done && Ready(c, endOfFrame)) Step(c);
-        }
-    }
-
-    // Invoke / InvokeRepeating timers.
-    internal static class Invokes
-    {
-        class Entry { public MonoBehaviour owner; public string name; public float time; }
-        static readonly List<Entry> entries = new List<Entry>();
-
-        internal static void Add(MonoBehaviour owner, string name, float delay)
-        {
-            entries.Add(new Entry { owner = owner, name = name, time = Time.time + delay });
-        }
-        internal static void Cancel(MonoBehaviour owner, string name)
-        {
-            entries.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name));
-        }
-        internal static void Clear() { entries.Clear(); }
-        internal static void Run()
-        {
-            foreach (Entry e in entries.ToArray())
-            {
-                if (!entries.Contains(e)) continue;
-                if (e.owner.destroyed) { entries.Remove(e); continue; }
-                if (Time.time < e.time) continue;
-                entries.Remove(e);
-                if (e.owner.owner.activeInHierarchy) EngineLoop.Invoke(e.owner, e.name, new object[0]);
-            }
         }
     }
 }

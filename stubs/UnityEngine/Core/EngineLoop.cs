@@ -44,7 +44,7 @@ namespace UnityEngine
             return prefabs.TryGetValue(path, out go) && go != null ? go : null;
         }
 
-        public static IEnumerable<MonoBehaviour> LiveBehaviours()
+        internal static IEnumerable<MonoBehaviour> LiveBehaviours()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
@@ -65,7 +65,6 @@ namespace UnityEngine
             objects.Clear();
             pendingDestroys.Clear();
             Coroutines.running.Clear();
-            Invokes.Clear();
             SceneManager.ResetState();
             Resources.ClearCache();
             Time.ResetClock();
@@ -93,7 +92,6 @@ namespace UnityEngine
                 }
                 if (steps == 10) fixedAccumulator = 0f;
                 RunMessage("Update");
-                Invokes.Run();
                 Coroutines.Run(false);
                 RunMessage("LateUpdate");
                 Coroutines.Run(true);
@@ -173,7 +171,6 @@ namespace UnityEngine
         // ---- the object list ----
 
         internal static void AddObject(GameObject go) { objects.Add(go); }
-        internal static IEnumerable<GameObject> SceneObjects() { return objects.ToArray(); }
         internal static IEnumerable<GameObject> Roots()
         {
             List<GameObject> l = new List<GameObject>();
@@ -325,7 +322,6 @@ namespace UnityEngine
                 c.destroyed = true;
                 c.owner.components.Remove(c);
                 Coroutines.Stop(c as MonoBehaviour, x => true);
-                Invokes.Cancel(c as MonoBehaviour, null);
                 return;
             }
             if (obj is ScriptableObject) CallMessage2(obj, "OnDestroy");
@@ -341,11 +337,7 @@ namespace UnityEngine
             foreach (Transform ch in go.tr.children.ToArray()) DestroyTree(ch.owner, false);
             foreach (Component c in go.components.ToArray())
                 if (c.awoken && !c.destroyed) CallMessage(c, "OnDestroy");
-            foreach (Component c in go.components.ToArray())
-            {
-                c.destroyed = true;
-                if (c is MonoBehaviour) Invokes.Cancel((MonoBehaviour)c, null);
-            }
+            foreach (Component c in go.components.ToArray()) c.destroyed = true;
             Coroutines.StopFor(go);
             go.destroyed = true;
             if (top && go.tr.parentTr != null) go.tr.parentTr.children.Remove(go.tr);

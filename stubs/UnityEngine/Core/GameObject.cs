@@ -128,16 +128,6 @@ namespace UnityEngine
         }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = tr; t != null; t = t.parentTr)
-            {
-                Component c = t.owner.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
         public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
@@ -167,17 +157,6 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             activeSelfFlag = value;
             EngineLoop.ActivationChanged(this, was);
-        }
-
-        public bool CompareTag(string t) { return tag == t; }
-        public void SendMessage(string methodName) { EngineLoop.CallMessage(this, methodName); }
-        public void SendMessage(string methodName, object value) { EngineLoop.CallMessage(this, methodName, value); }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in EngineLoop.SceneObjects())
-                if (go.activeInHierarchy && go.name == name) return go;
-            return null;
         }
     }
 }

@@ -15,13 +15,6 @@ namespace UnityEngine
             if (obj == null) return "";
             return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, EngineJson.Settings());
         }
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type)
-        {
-            if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            if (string.IsNullOrEmpty(json)) return null;
-            return JsonConvert.DeserializeObject(json, type, EngineJson.Settings());
-        }
     }
 
     internal static class EngineJson

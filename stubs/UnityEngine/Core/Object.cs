@@ -53,9 +53,13 @@ namespace UnityEngine
             GameObject go = target as GameObject;
             if ((object)go == null && target is Component) go = ((Component)target).gameObject;
             if ((object)go == null) return;
-            Transform t = go.transform;
-            while (t.parent != null) t = t.parent;
-            t.gameObject.keptOnLoad = true;
+            // As in the engine, a child object is not kept: only a warning is logged.
+            if (go.transform.parent != null)
+            {
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                return;
+            }
+            go.keptOnLoad = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T), false); }

@@ -37,12 +37,6 @@ namespace UnityEngine
             JToken t = Data[key];
             return t != null && t.Type == JTokenType.Integer ? (int)t : defaultValue;
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            JToken t = Data[key];
-            return t != null && (t.Type == JTokenType.Float || t.Type == JTokenType.Integer) ? (float)t : defaultValue;
-        }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {
@@ -50,6 +44,6 @@ namespace UnityEngine
             return t != null && t.Type == JTokenType.String ? (string)t : defaultValue;
         }
         public static bool HasKey(string key) { return Data[key] != null; }
-        public static void Save() { File.WriteAllText(FilePath, Data.ToString(Formatting.Indented)); }
+        internal static void Save() { File.WriteAllText(FilePath, Data.ToString(Formatting.Indented)); }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal int startFrame;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
         internal void Complete()
         {
             isDone = true; progress = 1f;
@@ -33,7 +32,6 @@ namespace UnityEngine.SceneManagement
         static string activeName = "";
         static string pendingLoad;
         static readonly List<AsyncOperation> pendingAsync = new List<AsyncOperation>();
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() { return new Scene { sceneName = activeName }; }
 
@@ -76,7 +74,6 @@ namespace UnityEngine.SceneManagement
             foreach (AsyncOperation op in pendingAsync.ToArray())
             {
                 if (op.startFrame >= Time.frameCount) continue;
-                if (!op.allowSceneActivation) { op.progress = 0.9f; continue; }
                 pendingAsync.Remove(op);
                 Load(op.sceneName);
                 op.Complete();
@@ -97,8 +94,6 @@ namespace UnityEngine.SceneManagement
                 catch (Exception e) { Debug.LogException(e); }
             }
             else Debug.Log("[SceneManager] Scene '" + sceneName + "' has no builder; it loaded empty");
-            Action<Scene, LoadSceneMode> h = sceneLoaded;
-            if (h != null) h(GetActiveScene(), LoadSceneMode.Single);
         }
 
         internal static void ResetState()

@@ -5,27 +5,21 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1f;
+        public static float timeScale { get; internal set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
-            realtimeSinceStartup += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
         }
 
         internal static void ResetClock()
         {
-            time = 0f; deltaTime = 0f; unscaledDeltaTime = 0f; unscaledTime = 0f;
-            frameCount = 0; realtimeSinceStartup = 0f; timeScale = 1f; fixedDeltaTime = 0.02f;
+            time = 0f; deltaTime = 0f;
+            frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
         }
     }
 }

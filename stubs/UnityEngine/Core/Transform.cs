@@ -32,16 +32,14 @@ namespace UnityEngine
         {
             get { return parentTr == null ? localScl : Vector3.Scale(parentTr.lossyScale, localScl); }
         }
-        public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 w = rotation * Vector3.Scale(lossyScale, p) + position;
             return w;
         }
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 l = Quaternion.Inverse(rotation) * (p - position);
             Vector3 s = lossyScale;

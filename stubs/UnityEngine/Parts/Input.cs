@@ -21,12 +21,11 @@ namespace UnityEngine
         public static readonly HashSet<KeyCode> KeysUpForTests = new HashSet<KeyCode>();
         public static readonly HashSet<int> MouseButtonsDownForTests = new HashSet<int>();
         public static Vector3 MousePositionForTests;
-        public static string InputStringForTests = "";
 
         public static int touchCount { get { return TouchesForTests.Count; } }
         public static Touch GetTouch(int index) { return TouchesForTests[index]; }
         public static Vector3 mousePosition { get { return MousePositionForTests; } }
-        public static string inputString { get { return InputStringForTests ?? ""; } }
+        public static string inputString { get { return ""; } }
         public static bool GetKeyDown(KeyCode key) { return KeysDownForTests.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return KeysUpForTests.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return MouseButtonsDownForTests.Contains(button); }
@@ -40,11 +39,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int WidthForTests = 1920;
-        public static int HeightForTests = 1080;
-
-        public static int width { get { return WidthForTests; } }
-        public static int height { get { return HeightForTests; } }
+        public static int width { get { return 1920; } }
+        public static int height { get { return 1080; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 

@@ -103,8 +103,11 @@ namespace Game.Tests.Chests
             StartGame();
             EndMatch(true, 100, 40, ChestBoxesType.TYPE2);
             int gold = Gold();
+            FirebaseRDB.Instance.RegBuyer(1.99f);
             _scene.Controller.OnContinuePress();
             Frames(240);
+
+            Assert.DoesNotContain(_logs, l => l.Contains("show ad type"));
 
             Assert.True(_scene.WinPanel.activeSelf);
             Assert.Equal("100", SceneParts.Shown(_scene.Win, "_goldReward"));

@@ -9,6 +9,7 @@ using GameplayCore.SpecificModels.Other;
 using GameplayCore.UI;
 using GameplayCore.UI.GameModePanels.DM;
 using GameplayCore.UI.GameModePanels.TB;
+using GameplayCore.UI.StatisticPanel;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -63,15 +64,20 @@ namespace Game.Tests.Match
         }
 
         [Fact]
-        public void SingleModeTdmWinsOnTheTeamScoreTotal()
+        public void SingleModeTdmLosesOnTheTeamScoreTotalThoughThePlayerScored()
         {
-            // The player is red with bot 1001; bot 1000 is blue. The player's kill gives red the higher total.
-            LevelManager lm = Join(SelectedGameType.SingleMode_TDM);
+            // The player is red with bot 1001; bot 1000 is blue. The player's kill gives red 2,
+            // bot 1000's two kills give blue 4: red loses though the player made the top three.
+            LevelManager lm = Join(SelectedGameType.SingleMode_TDM, roundSeconds: 10);
             RunUntilState(lm, GameModeStates.GameOn);
+            Assert.True(RunUntil(() => lm.Game.MyWarrion != null && lm.Game.GetBotPlayerByID(1001) != null));
             Hit(lm.Game.GetBotPlayerByID(1000), PhotonNetwork.player.ID);
+            Hit(lm.Game.GetBotPlayerByID(1001), 1000);
+            Hit(lm.Game.MyWarrion, 1000);
+            Assert.Equal((2, 4), (PhotonNetwork.player.GetScore(), Bots.BotScoreExtensions.GetScore(Bots.BotManager.GetPlayerWithID(1000))));
 
             RunToEndScene();
-            Assert.True(ProfManager.Instance.DataGameProgress.TempReward.YouAreAWinner);
+            Assert.False(ProfManager.Instance.DataGameProgress.TempReward.YouAreAWinner);
         }
 
         [Fact]
@@ -142,6 +148,14 @@ namespace Game.Tests.Match
             Assert.Equal("Red team WON !!!", ModeInfo());
             Assert.Equal(1, (int)PhotonNetwork.room.CustomProperties["R_redW"]);
 
+            RunUntilState(lm, GameModeStates.GameOver);
+            UIStatsPanel stats = UIStatsPanel.Instance;
+            Assert.True(stats.gameObject.activeSelf);
+            Transform rows = (Transform)SceneParts.Get(stats, "_listTransform");
+            UIItem row = Assert.Single(rows.Cast<Transform>()).GetComponent<UIItem>();
+            Assert.Equal(("Tester", "0"), (SceneParts.Shown(row, "_playerNameField"), SceneParts.Shown(row, "_killsField")));
+            Assert.NotEqual("", SceneParts.Shown(stats, "_levelUserName"));
+
             RunToEndScene();
             Assert.True(ProfManager.Instance.DataGameProgress.TempReward.YouAreAWinner);
         }
@@ -193,6 +207,8 @@ namespace Game.Tests.Match
             int gold = ProfManager.Instance.DataGameProgress.GOLD_byLevel;
 
             RunToEndScene();
+            // The reward is read back from the save file.
+            ProfManager.Instance.Initialize();
             RewardData reward = ProfManager.Instance.DataGameProgress.TempReward;
             Assert.True(reward.YouAreAWinner);
             Assert.Equal(4, PlayerPrefs.GetInt("winCount"));

@@ -29,12 +29,15 @@ namespace Game.Tests.Menu
             Assert.True(home.transform.Find("Block").gameObject.activeSelf);
             UnityArmatureComponent bull = home.GetComponentInChildren<UnityArmatureComponent>();
             Assert.NotNull(bull.armature.GetSlots().Find(s => s.childArmature != null));
+            Transform weapon = bull.transform.parent.Find("Weapon");
+            Assert.Equal(WeaponSkinsType.AK47_default, weapon.GetComponentInChildren<GameplayCore.BaseModels.Weapon.AGun>().GetWeaponSkinType);
 
             GameObject block = home.transform.Find("Block").gameObject;
             Assert.True(RunUntil(() => !block.activeSelf, 1200));
 
             FirebaseRDB cloud = SingletonEMonoBehaviour<FirebaseRDB>.Instance;
-            Assert.Empty(user.StepRewards);
+            SingletonEObject<ProfManager>.Instance.Initialize();
+            Assert.Empty(SingletonEObject<ProfManager>.Instance.DataGameProgress.StepRewards);
             Assert.Equal(300, cloud.UserCurrency[CurrencyType.Gold]);
             Assert.Equal(3, cloud.UserCurrency[CurrencyType.Crystals]);
             Assert.Equal(150, cloud.UserXP);

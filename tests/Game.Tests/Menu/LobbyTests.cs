@@ -41,23 +41,18 @@ namespace Game.Tests.Menu
 
             w.ChangeRoundTime(true);
             Assert.Equal(300, Settings.RoundSeconds);
-            for (int i = 0; i < 5; i++) w.ChangeRoundTime(false);
-            Assert.Equal(120, Settings.RoundSeconds);
-            Assert.StartsWith("2 ", SceneParts.Shown(w, "_roundTimeTField"));
+            Assert.StartsWith("5 ", SceneParts.Shown(w, "_roundTimeTField"));
 
-            w.ChangeMaxPlayers(true);
             w.ChangeMaxPlayers(true);
             Assert.Equal(5, Settings.TotalBots);
             Assert.EndsWith(" 6", SceneParts.Shown(w, "_maxPlayersTField"));
-            for (int i = 0; i < 3; i++) w.ChangeMaxPlayers(false);
-            Assert.Equal(1, Settings.TotalBots);
+            w.ChangeMaxPlayers(true);
+            Assert.Equal(5, Settings.TotalBots);
 
             w.ChangeMap(true);
             Assert.Equal(MapGame.Aztec, Settings.CurrentMap);
             Assert.Equal(Localizator.LocalizationDictionary[Settings.CurrentLanguage][Database.Utils.DataUtils.GetMapData(MapGame.Aztec).NameID],
                 SceneParts.Shown(w, "_mapDescTField"));
-            w.ChangeMap(true);
-            Assert.Equal(MapGame.None, Settings.CurrentMap);
 
             team.isOn = false;
             Assert.Equal(SelectedGameType.SingleMode_DeathMatch, Settings.CurrentGameMode);

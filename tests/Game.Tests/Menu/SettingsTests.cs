@@ -62,6 +62,7 @@ namespace Game.Tests.Menu
             Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Main", 120));
             Assert.Equal(Localizator.LanguageType.Русский, Settings.CurrentLanguage);
             Assert.True(Settings.UseScreenAiming);
+            SingletonEObject<ProfManager>.Instance.Initialize();
             UserData saved = SingletonEObject<ProfManager>.Instance.DataGameProgress;
             Assert.Equal(0, saved.SettTemp_CurrLanguage);
             Assert.Equal(1, saved.SettTemp_UseScreenAim);

@@ -5,7 +5,10 @@ using Database.PlayerData;
 using Database.Utils;
 using eSavca.Observer;
 using eSavca.Reference;
+using GameplayCore.UI;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Services
@@ -45,6 +48,8 @@ namespace Game.Tests.Services
             StartGame();
             Profile.AddCurrency(CurrencyType.Gold, 100);
             Profile.AddCurrency(CurrencyType.Crystals, 10);
+            Text shown = new GameObject("AlertText").AddComponent<Text>();
+            Build<UIAlertMessage>("AlertMessage", "_textField", shown);
             bool succeeded = false;
 
             Profile.AddCurrency(CurrencyType.Gold, -101, () => succeeded = true);
@@ -53,6 +58,8 @@ namespace Game.Tests.Services
             Assert.False(succeeded);
             Assert.Equal(new[] { Settings.AlertMessages[AlertMsgType.NotEnoughGold].Value,
                 Settings.AlertMessages[AlertMsgType.NotEnoughCrystals].Value }, Alerts);
+            Assert.Equal(Alerts[1], shown.text);
+            Assert.True(shown.gameObject.activeSelf);
             Assert.Equal(100, Db.UserCurrency[CurrencyType.Gold]);
             Assert.Equal(10, Db.UserCurrency[CurrencyType.Crystals]);
             Assert.Equal(100, (int)CloudUser()["Currency"]["Gold"]);
@@ -82,20 +89,16 @@ namespace Game.Tests.Services
             Profile.AddCurrency(CurrencyType.Gold, 100);
 
             Assert.False(Db.AddWeaponCard(WeaponType.AK47, WeaponRariryType.Simply, 3));
-            UserCard_WEAPONS ak = Db.GetUserCard(WeaponType.AK47, WeaponRariryType.Simply);
-            Db.UpgradeCardToNextLevel(new Ref<UserCard_WEAPONS>(() => ak));
             UserCard_ARMORS grey = Db.GetUserArmorCard(WarriorType.Bull, DragonArmorType.GreySet_Simple);
             grey.CurrentPoints = 2;
             Db.UpgradeArmorCardToNextLevel(new Ref<UserCard_ARMORS>(() => grey));
             Assert.True(Db.AddArmorCard(WarriorType.Bull, DragonArmorType.GreenSet_Rare, 5));
 
-            Assert.Equal(1, ak.CurrentLevel);
-            Assert.Equal(1, ak.CurrentPoints);
+            Assert.Equal(3, Db.GetUserCard(WeaponType.AK47, WeaponRariryType.Simply).CurrentPoints);
             Assert.Equal(1, grey.CurrentLevel);
-            Assert.Equal(60, Db.UserCurrency[CurrencyType.Gold]);
+            Assert.Equal(80, Db.UserCurrency[CurrencyType.Gold]);
             JObject cards = (JObject)CloudUser()["Cards"];
-            Assert.Equal(1, (int)cards["Weapons"]["Card_0"]["Lvl"]);
-            Assert.Equal(1, (int)cards["Weapons"]["Card_0"]["Points"]);
+            Assert.Equal(3, (int)cards["Weapons"]["Card_0"]["Points"]);
             Assert.Equal(1, (int)cards["Armors"]["Card_0"]["Lvl"]);
             Assert.Equal("GreenSet_Rare", (string)cards["Armors"]["Card_1"]["Type"]);
             Assert.Contains(1, Profile.CardArmorSlot);

@@ -36,20 +36,19 @@ namespace Game.Tests.Services
         [Fact]
         public void AnUpgradeCostsTheCurrentLevelsPriceInEveryCurrencyOrNothing()
         {
+            Game.Tests.Menu.MenuScene.WriteProfile(DbFile, (user, root) =>
+            {
+                user["Cards"]["Weapons"]["Card_0"]["Lvl"] = 3;
+                user["Cards"]["Weapons"]["Card_0"]["Points"] = 25;
+                user["Currency"]["Gold"] = 500;
+                user["Currency"]["Crystals"] = 4;
+            });
             StartGame();
             CardWeaponDatabase.CardWeaponLevelStruct price = WeaponType.AK47.GetCardLevelData(WeaponRariryType.Simply, 3);
             Assert.Equal(20, price.PointsNextLevel);
             Assert.Equal(new[] { (CurrencyType.Gold, 400), (CurrencyType.Crystals, 5) },
                 System.Array.ConvertAll(price.CurrencyPrice, p => (p.Currency, p.Amount)));
-            // Levels 0-2 cost 20, 50 and 150 gold and 2, 4 and 10 points; the cloud lets a card
-            // rise one level per sync, so it climbs to level 3 by upgrades.
-            Db.AddWeaponCard(WeaponType.AK47, WeaponRariryType.Simply, 16 + 25);
-            Profile.AddCurrency(CurrencyType.Gold, 220 + 500);
-            Profile.AddCurrency(CurrencyType.Crystals, 4);
             UserCard_WEAPONS ak = Db.GetUserCard(WeaponType.AK47, WeaponRariryType.Simply);
-            for (int i = 0; i < 3; i++)
-                Db.UpgradeCardToNextLevel(new Ref<UserCard_WEAPONS>(() => ak));
-            Assert.Equal(25, ak.CurrentPoints);
 
             Db.UpgradeCardToNextLevel(new Ref<UserCard_WEAPONS>(() => ak));
             Assert.Equal(3, ak.CurrentLevel);

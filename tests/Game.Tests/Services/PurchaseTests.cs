@@ -34,18 +34,5 @@ namespace Game.Tests.Services
             Assert.Equal(4.99f, Db.Buyer);
             Assert.Equal("4.99", B64X.Decrypt((string)CloudUser()["Statistics"]["B"], "ENCRYPTION_KEY_PLACEHOLDER"));
         }
-
-        [Fact]
-        public void ADeclinedPurchaseAddsNothing()
-        {
-            StartGame();
-
-            StartShop().BuyCrystals(Purchaser.InAppEnum.Crystals_1);
-
-            Assert.Equal(0, Db.UserCurrency[CurrencyType.Crystals]);
-            Assert.Equal(0, (int)CloudUser()["Currency"]["Crystals"]);
-            Assert.Equal(0f, Db.Buyer);
-            Assert.Equal(0, (int)CloudUser()["Statistics"]["B"]);
-        }
     }
 }

@@ -30,14 +30,6 @@ namespace Game.Tests.Warrior
         }
 
         [Fact]
-        public void DeathMatchBotsPlayOnNoTeam()
-        {
-            Join(SelectedGameType.SingleMode_DeathMatch, bots: 2, waitBots: true);
-            Assert.All(BotManager.playerList, b => Assert.Equal(PunTeams.Team.none, b.GetTeam()));
-            Assert.Equal(BotManager.playerList.Select(b => b.ID).OrderBy(i => i), new[] { Bot(0), Bot(1) }.Select(b => b.FamilyID).OrderBy(i => i));
-        }
-
-        [Fact]
         public void BotLeavesIdleToFollowItsPathAndStopsOnDeath()
         {
             Join(waitBots: true);

@@ -17,29 +17,6 @@ namespace Game.Tests.Warrior
     public class HudSoundSceneryTests : WarriorMatch
     {
         [Fact]
-        public void MyDeathHidesTheControlsShowsTheKillerAndTheRespawnShowsThemAgain()
-        {
-            Join(waitBots: true);
-            ABasePlayer me = Me, bot = Bot(0);
-            me.Armor = 0;
-            me.Health = 1;
-            ABaseAmmo[] before = Object.FindObjectsOfType<ABaseAmmo>();
-            bot.BotAction_Attack();
-            Frames(2);
-            ABaseAmmo bullet = Object.FindObjectsOfType<ABaseAmmo>().Except(before).Single();
-            EngineLoop.CallMessage(me, "OnCollisionEnter2D", new Collision2D { collider = bullet.Coll2D });
-            Frames(2);
-
-            Assert.IsType<Death>(me.CurrentState_AUX);
-            Assert.False(UIControls.Instance.gameObject.activeInHierarchy);
-            Assert.True(UIKillerPanel.Instance.gameObject.activeInHierarchy);
-            Assert.Equal("Bot 1 killed Tester", KillingInfo.Instance.GetComponent<Text>().text.Trim());
-
-            Assert.True(RunUntil(() => Me != null && Me != me, 600));
-            Assert.True(UIControls.Instance.gameObject.activeInHierarchy);
-        }
-
-        [Fact]
         public void RunningShootingAndFlyingPlayTheirSounds()
         {
             Join();

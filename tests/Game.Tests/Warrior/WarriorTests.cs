@@ -1,4 +1,5 @@
 using System.Linq;
+using Bots;
 using Bots.Behaviour;
 using Database.PlayerData;
 using eSavca.StateMachine;
@@ -131,24 +132,29 @@ namespace Game.Tests.Warrior
         {
             Join(waitBots: true);
             ABasePlayer bot = Bot(0);
-            bot.Armor = Gun.Damage * 1.5f;
-            for (int shot = 1; bot.Health > 0 && shot < 50; shot++)
+            // A DeathMatch bot plays on no team, in a family of its own: my shots hurt it.
+            Assert.Equal(PunTeams.Team.none, BotManager.playerList.Single().GetTeam());
+            Assert.Equal(BotManager.playerList.Single().ID, bot.FamilyID);
+            // No critical hits, so each shot takes the gun's damage d. Armour and health 1.5 d:
+            // the first shot takes armour only, the second the rest of it and then health, the third kills.
+            SceneParts.Set(Gun, "_critCh", 0f);
+            float d = Gun.Damage;
+            bot.Armor = 1.5f * d;
+            bot.Health = 1.5f * d;
+            foreach ((float, float) expected in new[] { (0.5f * d, 1.5f * d), (0f, d), (0f, 0f) })
             {
                 ABaseAmmo[] before = Ammo;
                 Hold(AimStick, 1, 0, 3);
                 ABaseAmmo bullet = Ammo.Except(before).Single(a => a.FamilyID == Me.FamilyID);
                 AimStick.OnPointerUp(null);
-                // Armour takes the hit first; what it cannot take comes off health.
-                float armor = bot.Armor - bullet.HitForce;
-                (float, float) expected = (System.Math.Max(armor, 0), bot.Health + System.Math.Min(armor, 0));
                 // The engine sends the contact to both bodies.
                 EngineLoop.CallMessage(bot, "OnCollisionEnter2D", new Collision2D { collider = bullet.Coll2D });
                 EngineLoop.CallMessage(bullet, "OnCollisionEnter2D", new Collision2D { collider = bot.Coll2D });
                 Assert.Equal(expected, (bot.Armor, bot.Health));
-                if (Me.IsReloading()) RunUntil(() => !Me.IsReloading(), 600);
+                // The damage number shows above the bot.
+                Assert.Equal("-" + d, GameplayCore.UI.DamageView.UIDamageManager.Instance.GetComponentsInChildren<Text>().Last().text);
                 Frames(60);
             }
-            Assert.True(bot.Health <= 0);
             Assert.IsType<Death>(bot.CurrentState_AUX);
             Assert.IsType<Bots.Behaviour.States.Death>(bot.GetComponent<BotBehaviour>().CurrentState);
             Assert.Equal(1, (int)PhotonNetwork.player.CustomProperties[Settings.CustomPhotonData[PhotonCustomDataType.Player_TotalKills]]);

@@ -54,7 +54,7 @@ namespace UnityEngine
     public sealed class CanvasRenderer : Component
     {
         public bool cull { get; set; }
-        public Mesh mesh { get; private set; }
+        internal Mesh mesh { get; private set; }
         public void SetMesh(Mesh mesh) { this.mesh = mesh; }
     }
 
