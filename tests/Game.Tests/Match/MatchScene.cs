@@ -119,7 +119,16 @@ namespace Game.Tests.Match
             Fill(lm, hud.transform);
             List<MapObjectData> maps = new List<MapObjectData>();
             foreach (MapGame m in Maps)
-                maps.Add(new MapObjectData { MapObject = RectChild(m.ToString(), null), MapType = m });
+            {
+                // Each map's floor: a ground strip whose top is y = 1, where the warriors stand (they spawn one
+                // unit above the spawn points, and no body falls here).
+                GameObject map = RectChild(m.ToString(), null);
+                GameObject ground = RectChild("Ground", map.transform);
+                ground.transform.position = new Vector3(10, 0.5f, 0);
+                ground.AddComponent<BoxCollider2D>().size = new Vector2(60, 1);
+                ground.AddComponent<GroundObject>();
+                maps.Add(new MapObjectData { MapObject = map, MapType = m });
+            }
             Set(lm, "_maps", maps);
             List<SpawnPointData> spawns = new List<SpawnPointData>();
             foreach (PunTeams.Team team in new[] { PunTeams.Team.none, PunTeams.Team.red, PunTeams.Team.blue })

@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Bots;
 using Bots.Behaviour;
+using GameplayCore.BaseModels.Ammunition;
 using GameplayCore.BaseModels.Warrior;
 using GameplayCore.BaseModels.Weapon;
 using GameplayCore.Managers.PathController;
+using GameplayCore.SpecificModels.Other;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +49,31 @@ namespace Game.Tests.Warrior
             bot.DirectHit(Me.FamilyID, bot.Armor + bot.Health, WeaponSkinsType.AK47_default, WeaponRariryType.Simply, 1);
             Assert.IsType<Bots.Behaviour.States.Death>(brain.CurrentState);
             Assert.Equal(Vector2.zero, brain.LeftJoystick);
+        }
+
+        [Fact]
+        public void BotFiresAtMeOnlyWhileNoObstacleStandsBetweenUs()
+        {
+            Join(waitBots: true);
+            ABasePlayer bot = Bot(0);
+            AGun gun = bot.GetComponentInChildren<AGun>();
+            int full = gun.TotalBulletsLeftInMagazine;
+            System.Func<ABaseAmmo[]> botAmmo = () => Object.FindObjectsOfType<ABaseAmmo>().Where(a => a.FamilyID == bot.FamilyID).ToArray();
+            // Both stand on the ground, eight units apart; the bot turns to me as it sets out along its path.
+            bot.transform.position = new Vector3(0, 1, 0);
+            Me.transform.position = new Vector3(8, 1, 0);
+            // A wall between us: a typed object that is not a player blocks the aim ray.
+            GameObject wall = new GameObject("Wall");
+            wall.transform.position = new Vector3(4, 2, 0);
+            wall.AddComponent<BoxCollider2D>().size = new Vector2(1, 3);
+            wall.AddComponent<GroundObject>();
+
+            Assert.False(RunUntil(() => botAmmo().Length > 0, 300));
+            Assert.Equal(full, gun.TotalBulletsLeftInMagazine);
+
+            Object.Destroy(wall);
+            Assert.True(RunUntil(() => botAmmo().Length > 0, 300));
+            Assert.True(gun.TotalBulletsLeftInMagazine < full);
         }
 
         [Fact]

@@ -42,6 +42,10 @@ namespace Game.Tests.Warrior
             EngineLoop.RegisterPrefab("Ammo/JumpRocket", Ammo<RocketJump>("JumpRocket", true));
 
             foreach (string path in Settings.ExplosionsPaths.Values) EngineLoop.RegisterPrefab(path, Inactive(path));
+            // The rocket's blast carries the area effector that its wave damage needs.
+            GameObject blast = Inactive("ExplosionType1");
+            blast.AddComponent<Effector2D>();
+            EngineLoop.RegisterPrefab(Settings.ExplosionsPaths[ExplosionType.ExplodeType1], blast);
             EngineLoop.RegisterPrefab("Explosions/Debris", Inactive("Debris"));
             EngineLoop.RegisterPrefab("Others/PlayerViewMapComponents/Ally", Inactive("Ally"));
             EngineLoop.RegisterPrefab("Others/PlayerViewMapComponents/Enemy", Inactive("Enemy"));
@@ -86,9 +90,11 @@ namespace Game.Tests.Warrior
         static GameObject Bull()
         {
             GameObject root = Inactive("Bull");
+            // Players lie on the "PLAYER" layer, which explosions look for; the pivot is at the feet, the body above it.
+            root.layer = System.Numerics.BitOperations.Log2((uint)LayerMask.GetMask("PLAYER"));
             root.AddComponent<PhotonView>();
             root.AddComponent<Rigidbody2D>();
-            root.AddComponent<BoxCollider2D>();
+            root.AddComponent<BoxCollider2D>().offset = new Vector2(0, 0.5f);
             // Bull's special attack takes the first child with a collider as its own collider.
             Add<BoxCollider2D>("SpecialCollider", root.transform);
             Bull bull = root.AddComponent<Bull>();
@@ -99,6 +105,7 @@ namespace Game.Tests.Warrior
 
             GroundChecker ground = Add<GroundChecker>("GroundChecker", root.transform);
             GameObject center = Child("Center", root.transform);
+            center.transform.localPosition = new Vector3(0, 0.5f, 0);
 
             SpecialAttackHead head = Add<SpecialAttackHead>("SpecialAttackHead", root.transform);
             Set(head, "_parentTypedObj", bull);
@@ -147,6 +154,12 @@ namespace Game.Tests.Warrior
             root.AddComponent<BoxCollider2D>();
             T ammo = root.AddComponent<T>();
             Set(ammo, "_explodingType", name == "Rocket" ? ExplosionType.ExplodeType1 : ExplosionType.None);
+            if (name == "Rocket")
+            {
+                // Its wave: half the rocket's force at the blast point, none four units away.
+                Set(ammo, "_waveHitForce", 50f);
+                Set(ammo, "_waveRadius", 4f);
+            }
             if (particles) Set(ammo, "_effectFly", Add<ParticleSystem>("Trail", root.transform));
             else if (typeof(T) == typeof(Bullet) || typeof(T) == typeof(BulletAWP)) Set(ammo, "_effectFly", Child("Trail", root.transform));
             return root;

@@ -27,13 +27,15 @@ namespace Game.Tests.Warrior
         static ABaseAmmo[] Ammo => Object.FindObjectsOfType<ABaseAmmo>();
 
         [Fact]
-        public void PressedMoveStickRunsTheWarriorAndReleaseStopsIt()
+        public void PressedMoveStickRunsTheWarriorOnTheGroundAndReleaseStopsIt()
         {
             Join();
             MoveStick.OnPointerDown(null);
             MoveStick.SetAxes(1, 0);
             Assert.True(RunUntil(() => Me.CurrentState_AUX is Run, 3));
             Assert.Equal("Run_01", Me.BodyWarrior.animation.lastAnimationName);
+            // The ground checker finds the scene's ground strip: it runs on while the stick is held.
+            Assert.False(RunUntil(() => !(Me.CurrentState_AUX is Run), 120));
             Assert.True(Me.RigBody2D.velocity.x > 0);
 
             MoveStick.OnPointerUp(null);
@@ -180,6 +182,36 @@ namespace Game.Tests.Warrior
             Frames(1);
             Assert.Equal(ProfManager.Instance.DataGameProgress.CurrentSettedSkins[WeaponType.Bazooka], Gun.GetWeaponSkinType);
             Assert.Equal(AmmoType.Rocket, Gun.AmmoType);
+        }
+
+        [Fact]
+        public void ARocketBlastHurtsTheBotWithinItsRadiusAndNotTheOneBeyond()
+        {
+            Join(bots: 2, waitBots: true);
+            GameObject bonus = new GameObject("Bonus");
+            SceneParts.Set(bonus.AddComponent<BonusWeapon>(), "_type", WeaponType.Bazooka);
+            EngineLoop.CallMessage(Me, "OnTriggerEnter2D", bonus.AddComponent<BoxCollider2D>());
+            Frames(1);
+            ABasePlayer near = Bot(0), far = Bot(1);
+            near.transform.position = new Vector3(12, 1, 0);
+            far.transform.position = new Vector3(18, 1, 0);
+            (float, float) nearLife = (near.Armor, near.Health), farLife = (far.Armor, far.Health);
+            // The bazooka aims while the stick is held and fires on release.
+            Hold(AimStick, 1, 0, 3);
+            AimStick.OnPointerUp(null);
+            Frames(2);
+            ABaseAmmo rocket = Ammo.Single(a => a.FamilyID == Me.FamilyID);
+            int numbers = GameplayCore.UI.DamageView.UIDamageManager.Instance.GetComponentsInChildren<Text>().Length;
+
+            // It strikes the ground two units short of the near bot, eight short of the far one (the radius is four).
+            rocket.transform.position = new Vector3(10, 1, 0);
+            Collider2D ground = Object.FindObjectOfType<GroundObject>().GetComponent<Collider2D>();
+            EngineLoop.CallMessage(rocket, "OnCollisionEnter2D", new Collision2D { collider = ground });
+
+            Assert.True(near.Armor + near.Health < nearLife.Item1 + nearLife.Item2);
+            Assert.Equal(farLife, (far.Armor, far.Health));
+            // One damage number: the near bot's.
+            Assert.Equal(numbers + 1, GameplayCore.UI.DamageView.UIDamageManager.Instance.GetComponentsInChildren<Text>().Length);
         }
 
         [Fact]
