@@ -67,7 +67,8 @@ public class TestDB_newSet : MonoBehaviour
 
     public static string[] SplitString(string source, string splitter)
     {
+        var separators = new string[] { splitter };
         // Empty parts are dropped, so a leading splitter still leaves the rest at index 0.
-        return Utils.Utils.SplitString(source, splitter);
+        return source.Split(separators, StringSplitOptions.RemoveEmptyEntries);
     }
 }

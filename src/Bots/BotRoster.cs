@@ -9,7 +9,7 @@ namespace Bots
     /// <summary>
     /// Fills BotManager with the bots a single mode plays against, before the mode starts: each bot
     /// gets every property the modes, CreateBot and the panels read (not yet in game, no warrior, the
-    /// local player's XP and level, a default weapon per slot, grey armour, zero stats).
+    /// local player's XP, a level by the chosen difficulty, a default weapon per slot, grey armour, zero stats).
     /// In a team mode the local player joins red (AssignTeam's tie rule) and the bots alternate blue/red, blue first.
     /// </summary>
     public static class BotRoster
@@ -44,7 +44,7 @@ namespace Bots
                     { Settings.CustomPhotonData[PhotonCustomDataType.Player_TotalAssists], 0 },
                     { Settings.CustomPhotonData[PhotonCustomDataType.Player_TotalDeaths], 0 },
                     { Settings.CustomPhotonData[PhotonCustomDataType.Bot_XP], xp },
-                    { Settings.CustomPhotonData[PhotonCustomDataType.Bot_level], level },
+                    { Settings.CustomPhotonData[PhotonCustomDataType.Bot_level], BotLevel(level) },
                     { Settings.CustomPhotonData[PhotonCustomDataType.Bot_CritChance], 0f },
                     { Settings.CustomPhotonData[PhotonCustomDataType.Bot_CritDmg], 0f },
                     { Settings.CustomPhotonData[PhotonCustomDataType.Bot_Armor_Type], (int)DragonArmorType.GreySet_Simple },
@@ -67,6 +67,14 @@ namespace Bots
                 bot.SetTeam(teams ? (i % 2 == 0 ? PunTeams.Team.blue : PunTeams.Team.red) : PunTeams.Team.none);
                 BotManager.AddBot(bot);
             }
+        }
+
+        /// <summary>Under AutoSelect the local player's level; else a level within the chosen difficulty's bounds (Settings.LevelsDiffDesc).</summary>
+        static int BotLevel(int playerLevel)
+        {
+            if (Settings.CurrentLevelDiff == LevelDifficulty.AutoSelect) return playerLevel;
+            IntVec2 bounds = Settings.LevelsDiffDesc[Settings.CurrentLevelDiff];
+            return UnityEngine.Random.Range(bounds.x, bounds.y + 1);
         }
     }
 }

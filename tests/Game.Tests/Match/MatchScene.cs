@@ -27,7 +27,7 @@ namespace Game.Tests.Match
             Settings.CurrentMap = MapGame.RocketJumpMap;
             Settings.RoundSeconds = roundSeconds;
             Settings.TotalBots = bots;
-            EngineLoop.RegisterScene("GameScene", MatchScene.Build);
+            EngineLoop.RegisterScene("GameScene", () => MatchScene.Build());
             EngineLoop.RegisterScene("EndScene", () => { });
             Warrior.WarriorPrefabs.Register();
             StartGame();
@@ -71,8 +71,8 @@ namespace Game.Tests.Match
     {
         public static readonly MapGame[] Maps = { MapGame.Aztec, MapGame.RocketJumpMap };
 
-        /// <summary>What "GameScene" holds.</summary>
-        public static void Build()
+        /// <summary>What "GameScene" holds; beforeLevelWakes places more of the scene's parts on the level before it wakes.</summary>
+        public static void Build(Action<LevelManager> beforeLevelWakes = null)
         {
             GameObject cam = new GameObject("Main Camera");
             cam.tag = "MainCamera";
@@ -116,6 +116,7 @@ namespace Game.Tests.Match
             GameObject level = Inactive("LevelManager");
             level.AddComponent<PhotonView>();
             LevelManager lm = level.AddComponent<LevelManager>();
+            beforeLevelWakes?.Invoke(lm);
             Fill(lm, hud.transform);
             List<MapObjectData> maps = new List<MapObjectData>();
             foreach (MapGame m in Maps)

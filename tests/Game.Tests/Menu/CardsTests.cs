@@ -22,12 +22,14 @@ namespace Game.Tests.Menu
         }
 
         /// <summary>A profile with a fifth weapon card (outside the deck) and a second armour card.</summary>
-        private void OpenCards(int gold = 0, int ak47Points = 0)
+        private void OpenCards(int gold = 0, int ak47Points = 0, int ak47Level = 0, int crystals = 0)
         {
             MenuScene.WriteProfile(DbFile, (user, root) =>
             {
                 user["Currency"]["Gold"] = gold;
+                user["Currency"]["Crystals"] = crystals;
                 user["Cards"]["Weapons"]["Card_0"]["Points"] = ak47Points;
+                user["Cards"]["Weapons"]["Card_0"]["Lvl"] = ak47Level;
                 user["Cards"]["Weapons"]["Card_4"] = new Newtonsoft.Json.Linq.JObject { ["Lvl"] = 1, ["Points"] = 0, ["Rar"] = "Simply", ["Type"] = "AWP" };
                 user["Cards"]["Armors"]["Card_1"] = new Newtonsoft.Json.Linq.JObject { ["Lvl"] = 0, ["Points"] = 0, ["Type"] = "GreySet_Rare", ["Warrior"] = "Bull" };
             });
@@ -122,6 +124,21 @@ namespace Game.Tests.Menu
             detail.transform.Find("_closeBtn").GetComponent<Button>().onClick.Invoke();
             Frames(2);
             Assert.True(detail == null);
+        }
+
+        [Fact]
+        public void ALastLevelCardDetailOpensWithNoUpgrade()
+        {
+            // The AK47 at level 5 of the data's 5, holding the cards and the purse that its row asks for.
+            OpenCards(gold: 1000, ak47Points: 50, ak47Level: 4, crystals: 10);
+            Card ak = DeckCard(0);
+            ak.OnClick();
+            ak.BtnUpgrade.onClick.Invoke();
+            CardDetailed detail = Wagon("MyDeck/_canvasParentTransform").GetComponentInChildren<CardDetailed>();
+
+            Assert.Equal("5", detail.WeaponLevelField.text);
+            Assert.False(detail.BtnUpgrade.interactable);
+            Assert.True(detail.BtnNotEnought.gameObject.activeSelf);
         }
 
         [Fact]

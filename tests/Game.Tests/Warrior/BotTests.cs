@@ -32,6 +32,24 @@ namespace Game.Tests.Warrior
         }
 
         [Fact]
+        public void AChosenDifficultyGivesTheBotsLevelsWithinItsBounds()
+        {
+            // As the cheat code "hard 4" sets it.
+            Settings.CurrentLevelDiff = LevelDifficulty.VeryHard;
+            try
+            {
+                Join(bots: 3, waitBots: true);
+                IntVec2 bounds = Settings.LevelsDiffDesc[LevelDifficulty.VeryHard];
+                Assert.All(BotManager.playerList, b => Assert.InRange((int)b.CustomProperties[Settings.CustomPhotonData[PhotonCustomDataType.Bot_level]], bounds.x, bounds.y));
+                Assert.InRange(Bot(0).GetComponent<BotBehaviour>().Level, bounds.x, bounds.y);
+            }
+            finally
+            {
+                Settings.CurrentLevelDiff = LevelDifficulty.AutoSelect;
+            }
+        }
+
+        [Fact]
         public void BotLeavesIdleToFollowItsPathAndStopsOnDeath()
         {
             Join(waitBots: true);

@@ -40,7 +40,7 @@ namespace Game.Tests.Warrior
             Settings.CurrentMap = MatchScene.Maps[0];
             Settings.RoundSeconds = 120;
             Settings.TotalBots = bots;
-            EngineLoop.RegisterScene("GameScene", () => { MatchScene.Build(); Hud(); });
+            EngineLoop.RegisterScene("GameScene", () => MatchScene.Build(Hud));
             StartGame();
             // The menu's warrior panel names the player before a match.
             PhotonNetwork.player.NickName = FirebaseRDB.Instance.UserNickName;
@@ -68,7 +68,7 @@ namespace Game.Tests.Warrior
             Frames(frames);
         }
 
-        static void Hud()
+        static void Hud(LevelManager level)
         {
             SimpleJoystick aim = AimStick;
             aim.JoystickType = JoystickControllerType.AIM;
@@ -111,9 +111,8 @@ namespace Game.Tests.Warrior
             foreach (Transform t in view.transform) t.gameObject.SetActive(true);
             view.SetActive(true);
 
-            // The level's attack view is this one, initialised as LevelManager.Awake does.
-            Set(LevelManager.Instance, "_attackCtrlView", attack);
-            attack.Init();
+            // The level's attack view is this one; LevelManager.Awake initialises it.
+            Set(level, "_attackCtrlView", attack);
         }
     }
 }

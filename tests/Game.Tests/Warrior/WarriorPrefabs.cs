@@ -128,7 +128,8 @@ namespace Game.Tests.Warrior
             Image fuel = Add<Image>("Fuel", jetPack.transform);
             Set(jetPack, "_UI_canvasGameObj", fuel.gameObject);
             Set(jetPack, "_UI_fuelGasImage", fuel);
-            Set(jetPack, "_maxFuelVolume", 3f);
+            // A tank above the fill mark at which an emptied jetpack wakes (Settings.PLAYER_JetPack_DisableUntilFuelFill).
+            Set(jetPack, "_maxFuelVolume", 30f);
 
             Set(bull, "_bodyToTurn", body);
             Set(bull, "_bodyWarrior", armature);

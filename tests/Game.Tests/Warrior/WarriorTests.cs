@@ -25,6 +25,7 @@ namespace Game.Tests.Warrior
         static int Magazine => ProfManager.Instance.DataGameProgress.CurrentMagazineAmmunition;
         static AGun Gun => Me.GetComponentInChildren<AGun>();
         static ABaseAmmo[] Ammo => Object.FindObjectsOfType<ABaseAmmo>();
+        static float Fuel => (float)SceneParts.Get(Me.JetPack, "_currentFuelValue");
 
         [Fact]
         public void PressedMoveStickRunsTheWarriorOnTheGroundAndReleaseStopsIt()
@@ -221,19 +222,31 @@ namespace Game.Tests.Warrior
             Hold(MoveStick, 0, 1, 20);
             Assert.IsType<On>(Me.JetPack.CurrentState);
             Assert.True(Me.RigBody2D.velocity.y > 0);
-            float fuel = (float)SceneParts.Get(Me.JetPack, "_currentFuelValue");
-            Assert.True(fuel < 3f);
+            float burnt = Fuel;
+            Assert.True(burnt < 30f);
 
             MoveStick.OnPointerUp(null);
             Frames(20);
             Assert.IsType<Off>(Me.JetPack.CurrentState);
-            Assert.True((float)SceneParts.Get(Me.JetPack, "_currentFuelValue") > fuel);
+            Assert.True(Fuel > burnt);
+
+            // Held until the tank is empty, it sleeps; refilled to the wake-up mark, it is Off again.
+            Hold(MoveStick, 0, 1, 1);
+            Assert.True(RunUntil(() => Me.JetPack.CurrentState is Sleep, 400, 0.1f));
+            MoveStick.OnPointerUp(null);
+            Assert.True(RunUntil(() => Me.JetPack.CurrentState is Off, 400, 0.1f));
+            Assert.InRange(Fuel, Settings.PLAYER_JetPack_DisableUntilFuelFill, 30f);
         }
 
         [Fact]
         public void JetPackButtonTurnsTheJetPackOffAndOn()
         {
             Join();
+            // A tank burnt below the wake-up mark: switched off, the jetpack sleeps until it refills to the mark.
+            MoveStick.OnPointerDown(null);
+            MoveStick.SetAxes(0, 1);
+            Assert.True(RunUntil(() => Fuel < Settings.PLAYER_JetPack_DisableUntilFuelFill - 5, 200, 0.1f));
+            MoveStick.OnPointerUp(null);
             Button btn = UIJetPackBtn.Instance.GetComponent<Button>();
             btn.onClick.Invoke();
             btn.onClick.Invoke();

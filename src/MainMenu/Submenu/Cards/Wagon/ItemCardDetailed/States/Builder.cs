@@ -63,7 +63,9 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.States
                     for(int x = 0; x < dataCard.RarityProprietes.Length; x++)
                         if(dataCard.RarityProprietes[x].WeaponRarity == cardData.RarityType) {
                             int maxCardsNeed = dataCard.RarityProprietes[x].Levels[cardData.CurrentLevel].PointsNextLevel;
-                            enoughCardsForUpdate = cardData.CurrentPoints >= maxCardsNeed;
+                            // The last level in the data has no next one: no upgrade and no next-level bonus.
+                            bool hasNextLevel = cardData.CurrentLevel + 1 < dataCard.RarityProprietes[x].Levels.Length;
+                            enoughCardsForUpdate = hasNextLevel && cardData.CurrentPoints >= maxCardsNeed;
 
                             StateOwner.ProgressStrip_Blue.gameObject.SetActive(!enoughCardsForUpdate);
                             StateOwner.ProgressStrip_Green.gameObject.SetActive(enoughCardsForUpdate);
@@ -71,9 +73,8 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.States
                             // divides by zero in floating point instead of throwing.
                             StateOwner.ProgressStrip_Blue.fillAmount = StateOwner.ProgressStrip_Green.fillAmount = (float)cardData.CurrentPoints / (float)maxCardsNeed;
                             StateOwner.ProgressTxt.text = cardData.CurrentPoints + "/" + maxCardsNeed;
-                            // The data must hold a level after the current one, or indexing at
-                            // CurrentLevel + 1 throws.
-                            nextLvlBuff = dataCard.RarityProprietes[x].Levels[cardData.CurrentLevel + 1].WeaponBuff;
+                            if(hasNextLevel)
+                                nextLvlBuff = dataCard.RarityProprietes[x].Levels[cardData.CurrentLevel + 1].WeaponBuff;
                         }
             });
 
