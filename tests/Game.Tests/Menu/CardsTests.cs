@@ -22,7 +22,7 @@ namespace Game.Tests.Menu
         }
 
         /// <summary>A profile with a fifth weapon card (outside the deck) and a second armour card.</summary>
-        private void OpenCards(int gold = 0, int ak47Points = 0, int ak47Level = 0, int crystals = 0)
+        private void OpenCards(int gold = 0, int ak47Points = 0, int ak47Level = 0, int crystals = 0, int rareLevel = 0, int rarePoints = 0)
         {
             MenuScene.WriteProfile(DbFile, (user, root) =>
             {
@@ -31,7 +31,7 @@ namespace Game.Tests.Menu
                 user["Cards"]["Weapons"]["Card_0"]["Points"] = ak47Points;
                 user["Cards"]["Weapons"]["Card_0"]["Lvl"] = ak47Level;
                 user["Cards"]["Weapons"]["Card_4"] = new Newtonsoft.Json.Linq.JObject { ["Lvl"] = 1, ["Points"] = 0, ["Rar"] = "Simply", ["Type"] = "AWP" };
-                user["Cards"]["Armors"]["Card_1"] = new Newtonsoft.Json.Linq.JObject { ["Lvl"] = 0, ["Points"] = 0, ["Type"] = "GreySet_Rare", ["Warrior"] = "Bull" };
+                user["Cards"]["Armors"]["Card_1"] = new Newtonsoft.Json.Linq.JObject { ["Lvl"] = rareLevel, ["Points"] = rarePoints, ["Type"] = "GreySet_Rare", ["Warrior"] = "Bull" };
             });
             StartGame();
             _cards = MenuScene.OpenAlone(MenuScene.Cards, 90);
@@ -139,6 +139,21 @@ namespace Game.Tests.Menu
             Assert.Equal("5", detail.WeaponLevelField.text);
             Assert.False(detail.BtnUpgrade.interactable);
             Assert.True(detail.BtnNotEnought.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ALastLevelArmourCardDetailOpensWithNoUpgrade()
+        {
+            // The Bull's Grey Rare at level 5 of the data's 5, holding more cards than its row asks for and the purse.
+            OpenCards(gold: 1000, crystals: 10, rareLevel: 4, rarePoints: 60);
+            _cards.transform.Find("Swipe").GetComponent<MainMenu.Submenu.Cards.SwipeSystem.UISwipeSystem>().ShowWagon(2);
+            Frames(30);
+
+            CardsIn("ArmorDeck/_itemsContainer")[0].OnClick();
+            CardDetailed detail = Wagon("ArmorDeck/_canvasParentTransform").GetComponentInChildren<CardDetailed>();
+
+            Assert.Equal("5", detail.WeaponLevelField.text);
+            Assert.False(detail.BtnUpgrade.interactable);
         }
 
         [Fact]

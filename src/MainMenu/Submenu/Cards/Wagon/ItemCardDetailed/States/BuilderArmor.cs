@@ -37,15 +37,16 @@ namespace MainMenu.Submenu.Cards.Wagon.ItemCardDetailed.States
             StateOwner.WeaponLevelField.text = (cardData.CurrentLevel + 1).ToString();
 
             bool enoughCardsForUpdate = false;                                        
-                enoughCardsForUpdate = cardData.CurrentPoints >= levelData.PointsNextLevel;
+                // The last level in the data has no next one: no upgrade and no next-level bonus.
+                bool hasNextLevel = cardData.CurrentLevel + 1 < armorDescData.Levels.Length;
+                enoughCardsForUpdate = hasNextLevel && cardData.CurrentPoints >= levelData.PointsNextLevel;
 
                 StateOwner.ProgressStrip_Blue.gameObject.SetActive(!enoughCardsForUpdate);
                 StateOwner.ProgressStrip_Green.gameObject.SetActive(enoughCardsForUpdate);
                 StateOwner.ProgressStrip_Blue.fillAmount = StateOwner.ProgressStrip_Green.fillAmount = (float)cardData.CurrentPoints / (float)levelData.PointsNextLevel;
                 StateOwner.ProgressTxt.text = cardData.CurrentPoints + "/" + levelData.PointsNextLevel;
-                // Needs level data for CurrentLevel + 1; it is read even when the upgrade is not
-                // yet possible.
-                nextLvlBuff = DataUtils.GetArmorCardLevelData(cardData.WarriorBelong, cardData.Type, cardData.CurrentLevel + 1).ArmorBuff;
+                if(hasNextLevel)
+                    nextLvlBuff = DataUtils.GetArmorCardLevelData(cardData.WarriorBelong, cardData.Type, cardData.CurrentLevel + 1).ArmorBuff;
 
             StateOwner.RarityManager.SetRarityImg(armorDescData.Rarity);
 
