@@ -1057,11 +1057,11 @@ public class FirebaseRDB : SingletonEMonoBehaviour<FirebaseRDB>
         PlayerAdditionalAttr type = Settings.AttrName.FirstOrDefault(x => x.Value == args.Snapshot.Key).Key;
         if (!_attr.ContainsKey(type))
         {
-            _attr.Add(type, (float)int.Parse(args.Snapshot.Value.ToString()));
+            _attr.Add(type, Convert.ToSingle(args.Snapshot.Value));
         }
         else
         {
-            _attr[type] = (float)int.Parse(args.Snapshot.Value.ToString());
+            _attr[type] = Convert.ToSingle(args.Snapshot.Value);
         }
         _taskMng.OnTaskDone(_taskDic[FirebaseBdTasks.UpdateAttr]);
     }
