@@ -28,10 +28,10 @@ namespace GameplayCore.BaseModels.JetPack.Behaviour
 
         public override void Enabled()
         {
-            if (StateOwner.HostPlayer.photonView != null)
+            if (StateOwner.HostPlayer.photonView != null && StateOwner.HostPlayer.photonView.isMine)
             {
-                // Tells the other clients to enter Off. It is sent from every entry into Off,
-                // including ones caused by a received RPC_Off.
+                // Tells the other clients to enter Off. It is sent only by the owner's copy,
+                // not by remote copies entering Off.
                 StateOwner.HostPlayer.photonView.RPC("PunRPCCall_BasePlayer_JetPackOff", PhotonTargets.Others);
             }
 
