@@ -309,7 +309,7 @@ namespace GameplayCore.BaseModels.Warrior {
 			}
 			#endregion
 
-			var buffStruct = DataUtils.GetArmorFinalBuffValue(WarriorType.Bull, dragonArmorType, level);
+			var buffStruct = DataUtils.GetArmorFinalBuffValue(PlayerWarriorType, dragonArmorType, level);
 
 			Armor = 0;
 			Health = 0;
@@ -390,6 +390,10 @@ namespace GameplayCore.BaseModels.Warrior {
 		//Synchronization initialization
 		[PunRPC]
 		public void PunRPCCall_BasePlayer_CallingForInit () {
+			if (!photonView.isMine) {
+				return;
+			}
+
 			photonView.RPC("PunRPCCall_BasePlayer_Init", PhotonTargets.Others,
 						new object[] {
 							Direction,
