@@ -127,6 +127,7 @@ namespace GameplayCore.BaseModels.Warrior.BasicBehaviour
 
             // Only this path registers the loop-complete listener, and Disabled removes it whether
             // or not it was added.
+            _runState = null;
             if (StateOwner.BodyWarrior.animation.isPlaying &&
                 StateOwner.BodyWarrior.animation.lastAnimationName == "Axe_01(attack)")
                 StateOwner.BodyWarrior.AddEventListener(EventObject.LOOP_COMPLETE,
@@ -214,7 +215,7 @@ namespace GameplayCore.BaseModels.Warrior.BasicBehaviour
             bool positiveMovingNow = StateOwner.RigBody2D.velocity.x >= 0;
             // The speed is recomputed and sent only when the movement sign or the facing changes,
             // not on every physics step.
-            if (positiveMovingNow != _positiveMoving || _currDirection != StateOwner.Direction)
+            if (_runState != null && (positiveMovingNow != _positiveMoving || _currDirection != StateOwner.Direction))
             {
                 var move_force = 1f;
                 // A negative factor plays the run animation backwards when the character moves
@@ -278,7 +279,7 @@ namespace GameplayCore.BaseModels.Warrior.BasicBehaviour
         {
             // Remote copies take the owner's time scale directly instead of working it out
             // themselves.
-            _runState.timeScale = animSpeed;
+            if (_runState != null) _runState.timeScale = animSpeed;
         }
     }
 }
