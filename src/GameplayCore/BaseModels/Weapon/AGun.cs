@@ -249,7 +249,7 @@ namespace GameplayCore.BaseModels.Weapon
         {
             _currState?.TryToFire(attackJoystickValue, FamID);
             
-            if (!IsBotOwner)
+            if (!IsBotOwner && _aimCameraFollowPoint != null)
                 Camera.main.GetComponent<FollowTarget>().AddTarget(_aimCameraFollowPoint.transform);
         }
 
