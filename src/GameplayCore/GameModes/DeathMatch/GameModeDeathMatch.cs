@@ -129,12 +129,12 @@ namespace GameplayCore.GameModes.DeathMatch
             {
                 var userData = SingletonEObject<ProfManager>.Instance.DataGameProgress;
 
-                // Single throws unless exactly one card matches the equipped slot, so the null
-                // check below is never reached with a null.
+                // The first card matching the equipped slot is used, or null when none matches,
+                // which the check below handles.
                 var weaponCard = SingletonEMonoBehaviour<FirebaseRDB>.Instance.AllCardsWeapon.Where<UserCard_WEAPONS>((UserCard_WEAPONS card) =>
                 {
                     return card.ID == userData.CardWeaponSlot[userData.CurrentUsedCardIndex];
-                }).Single<UserCard_WEAPONS>();
+                }).FirstOrDefault<UserCard_WEAPONS>();
                 if (weaponCard != null)
                     MyWarrion.InstallWeapon(userData.CurrentSettedSkins[weaponCard.Type],
                                             weaponCard.RarityType, 
