@@ -134,11 +134,11 @@ namespace GameplayCore.GameModes.SingleMode_Casual
             {
                 var userData = SingletonEObject<ProfManager>.Instance.DataGameProgress;
 
-                // Single throws unless exactly one card matches the equipped slot.
+                // Takes the first card that matches the equipped slot, or null if none matches.
                 var weaponCard = SingletonEMonoBehaviour<FirebaseRDB>.Instance.AllCardsWeapon.Where<UserCard_WEAPONS>((UserCard_WEAPONS card) =>
                 {
                     return card.ID == userData.CardWeaponSlot[userData.CurrentUsedCardIndex];
-                }).Single<UserCard_WEAPONS>();
+                }).FirstOrDefault<UserCard_WEAPONS>();
                 if (weaponCard != null)
                     MyWarrion.InstallWeapon(userData.CurrentSettedSkins[weaponCard.Type],
                                             weaponCard.RarityType,
