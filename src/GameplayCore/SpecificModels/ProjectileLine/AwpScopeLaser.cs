@@ -24,14 +24,17 @@ namespace GameplayCore.SpecificModels.ProjectileLine
         // Update is called once per frame
         void Update()
         {
-            // With no hit, hit.point is zero, so the line ends at the world origin.
+            // With no hit there is no end point, so the line and target marker are hidden.
             RaycastHit2D hit = Physics2D.Raycast(transform.position, transform.up);
+            bool hasHit = hit.collider != null;
 
+            _lineRenderer.enabled = hasHit;
             _lineRenderer.SetPosition(0, transform.position);
             _lineRenderer.SetPosition(1, hit.point);
 
             if(TargetToHitPoint != null)
             {
+                TargetToHitPoint.SetActive(hasHit);
                 TargetToHitPoint.transform.position = hit.point;
             }
         }
