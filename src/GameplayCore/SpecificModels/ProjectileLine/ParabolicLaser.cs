@@ -43,11 +43,12 @@ namespace GameplayCore.SpecificModels.ProjectileLine
         }
         void Update()
         {
-            // Redraws only when the start point moves; a change of angle alone does not redraw.
-            if (_refDeltaDelp.Value != _remLastPos)
+            // Redraws when the start point moves or the angle changes.
+            float newAngle = RecalculateAngle(_refAngle.Value);
+            if (_refDeltaDelp.Value != _remLastPos || newAngle != _angle)
             {
                 _remLastPos = _refDeltaDelp.Value;
-                _angle = RecalculateAngle(_refAngle.Value);
+                _angle = newAngle;
                 RenderArc();
             }
         }
