@@ -139,6 +139,8 @@ namespace GameplayCore.SpecificModels.Warrior.BullStates
                 StateOwner.SpecialAttackColl2D.enabled = true;
             }
             Vector2 direction = (Vector2)data.Parameters[0];
+            if ((direction.x < 0 && StateOwner.Direction == MovingDirection.Right) || (direction.x > 0 && StateOwner.Direction == MovingDirection.Left))
+                direction.x *= -1;
             // Atan2 gives 0 degrees for +X; subtracting 90 points the body's up axis along the
             // flight. For example, (1,0) gives -90 and (0,1) gives 0.
             float rotateAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90;
