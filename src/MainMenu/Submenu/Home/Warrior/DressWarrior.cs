@@ -42,10 +42,10 @@ namespace MainMenu.Submenu.Home.Warrior
             UserData userData = SingletonEObject<ProfManager>.Instance.DataGameProgress;
             var currFirebaseInstance = SingletonEMonoBehaviour<FirebaseRDB>.Instance;
 
-            // Single throws when no card, or more than one card, has this ID, so the null check
-            // below never sees a missing card.
+            // FirstOrDefault gives null when no card has this ID, and the first match when more
+            // than one card has it.
             UserCard_WEAPONS usedWeapon = currFirebaseInstance.AllCardsWeapon.Where(card =>
-                card.ID == userData.CardWeaponSlot[userData.CurrentUsedCardIndex]).Single();
+                card.ID == userData.CardWeaponSlot[userData.CurrentUsedCardIndex]).FirstOrDefault();
 
             if (usedWeapon != null)
             {
