@@ -56,6 +56,15 @@ namespace Game.Tests.Menu
             Assert.Equal("Neo", SingletonEMonoBehaviour<FirebaseRDB>.Instance.UserNickName);
             JObject db = JObject.Parse(File.ReadAllText(DbFile));
             Assert.Contains("Neo", db["users"]["user-1"]["NickNames"].ToString());
+
+            // Text typed and then cancelled is not applied.
+            data.OnCallChangeNickname();
+            TouchScreenKeyboard.LastOpenedForTests.text = "Typo";
+            Frames(1);
+            TouchScreenKeyboard.LastOpenedForTests.CloseForTests("Typo", true);
+            Frames(2);
+            Assert.Equal("Neo", PhotonNetwork.player.NickName);
+            Assert.Equal("Neo", SceneParts.Shown(data, "_nickName"));
         }
     }
 }

@@ -123,13 +123,17 @@ namespace MainMenu.Submenu.Home.Warrior
                     _nickNameValue = _keyboard.text;
                 }
                 
-                // When the keyboard closes, a cancel or an empty text keeps the last value typed
-                // while it was open; the keyboard is then dropped so this runs only once.
+                // When the keyboard closes, an empty text keeps the last value typed while it was
+                // open and a cancel discards it; the keyboard is then dropped so this runs only once.
                 if (_keyboard.done || _keyboard.wasCanceled || !_keyboard.active)
                 {
                     if (!_keyboard.wasCanceled && _keyboard.text != string.Empty)
                     {
                         _nickNameValue = _keyboard.text;
+                    }
+                    else if (_keyboard.wasCanceled)
+                    {
+                        _nickNameValue = string.Empty;
                     }
                     
                     if (_keyboard == null)
