@@ -76,7 +76,7 @@ namespace MainMenu.Submenu.Shop.Components
 
             // Only plain rewards show a number. Chest rewards keep the cleared text unless in-app
             // data fills it.
-            if(_buy.ChestType == ChestBoxesType.None)
+            if(_buyValueTxt != null && _buy.ChestType == ChestBoxesType.None)
             {
                 _buyValueTxt.text = _buy.Value.ToString();
             }
