@@ -43,6 +43,8 @@ public class MySceneLoader : SingletonMonoBehaviour<MySceneLoader>
 
     public void LoadScene(string sceneName, bool showInterstitial = false)
     {
+        bool sceneLoading = _sceneLoading;
+        _sceneLoading = true;
         _loaderViewer.SetActive(true);
         // The cover blocks UI raycasts from the moment the fade starts.
         _darkCover.raycastTarget = true;
@@ -68,7 +70,7 @@ public class MySceneLoader : SingletonMonoBehaviour<MySceneLoader>
                                 // Cleared after the call so a later fade does not run it again.
                                 _actionToPerform = null;
                             }
-                            if (_sceneLoading)
+                            if (sceneLoading)
                             {
                                 Action onContinueAction = () =>
                                 {

@@ -18,6 +18,10 @@ namespace Game.Tests.Services
             Frames(1);
             Assert.False(viewer.activeSelf);
 
+            // A fade that only runs an action leaves the next LoadScene loading its scene.
+            bool ran = false;
+            loader.ActivateLoader(() => ran = true);
+            Assert.True(RunUntil(() => ran, 60));
             loader.LoadScene("EndScene", true);
             Frames(2);
             Assert.True(viewer.activeSelf);
