@@ -21,12 +21,12 @@ namespace Utils.SomeHeplers
         {
             if (this.transform.lossyScale != _initLossyScale)
             {
-                // Each axis uses the ratio of the new world scale to the stored one; for example,
-                // stored world 2 and local 1, now world 4, gives local 2.
+                // Each axis uses the ratio of the stored world scale to the new one; for example,
+                // stored world 2 and local 1, now world 4, gives local 0.5.
                 this.transform.localScale = new Vector3(
-                                                        this.transform.lossyScale.x * _initLocalScale.x / _initLossyScale.x,
-                                                        this.transform.lossyScale.y * _initLocalScale.y / _initLossyScale.y,
-                                                        this.transform.lossyScale.z * _initLocalScale.z / _initLossyScale.z
+                                                        _initLossyScale.x * _initLocalScale.x / this.transform.lossyScale.x,
+                                                        _initLossyScale.y * _initLocalScale.y / this.transform.lossyScale.y,
+                                                        _initLossyScale.z * _initLocalScale.z / this.transform.lossyScale.z
                                                        );
 
                 // Stores the new values so the next change is compared against them.
