@@ -20,7 +20,7 @@ namespace Utils.SomeHeplers
             // With _minAligment on, the object aligns only during its first 10 frames; with it
             // off, it aligns every frame.
             _alignCount = _minAligment ? 10 : 0;
-            _lastPosition = transform.position;
+            _lastPosition = _bodyHostMoved.position;
         }
 
         // Update is called once per frame
@@ -36,7 +36,7 @@ namespace Utils.SomeHeplers
                 AlignToMoveDirection();
             }
 
-            _lastPosition = this.transform.position;
+            _lastPosition = _bodyHostMoved.position;
         }
 
         private void AlignToMoveDirection()
@@ -46,7 +46,7 @@ namespace Utils.SomeHeplers
                 _alignCount--;
             }
 
-            // Direction is the host's position minus this object's position from the previous
+            // Direction is the host's position minus the host's position from the previous
             // frame.
             Vector3 directionMove = _bodyHostMoved.position - _lastPosition;
             // With no movement, the previous rotation is kept, because Atan2 of zero gives no
