@@ -146,9 +146,8 @@ namespace GameplayCore.GameModes.SingleMode_DeathMatch
             if (player == PhotonNetwork.player)
             {
                 var usredData = eSavca.Utils.Singletons.SingletonEObject<Database.PlayerData.ProfManager>.Instance.DataGameProgress;
-                // Single() throws if no card, or more than one card, matches the equipped slot's
-                // ID. So the slot must hold exactly one known weapon card ID.
-                var curWeapn = eSavca.Utils.Singletons.SingletonEMonoBehaviour<FirebaseRDB>.Instance.AllCardsWeapon.Where(card => card.ID == usredData.CardWeaponSlot[usredData.CurrentUsedCardIndex]).Single();
+                // Takes the first card that matches the equipped slot, or null if none matches.
+                var curWeapn = eSavca.Utils.Singletons.SingletonEMonoBehaviour<FirebaseRDB>.Instance.AllCardsWeapon.Where(card => card.ID == usredData.CardWeaponSlot[usredData.CurrentUsedCardIndex]).FirstOrDefault();
                 if(curWeapn != null)
                     MyWarrion.InstallWeapon(usredData.CurrentSettedSkins[curWeapn.Type], curWeapn.RarityType, AmmoType.None);
 
