@@ -137,10 +137,9 @@ namespace GameplayCore.GameModes.SingleMode_TDM {
             // warriors are left unchanged.
             if (player == PhotonNetwork.player) {
                 UserData data = ProfManager.Instance.DataGameProgress;
-                // Single() throws if no card, or more than one card, matches the slot ID, so the
-                // null check below is never reached with null.
+                // Takes the first card that matches the slot ID, or null if none matches.
                 UserCard_WEAPONS card = FirebaseRDB.Instance.AllCardsWeapon
-                    .Where(card1 => card1.ID == data.CardWeaponSlot[data.CurrentUsedCardIndex]).Single();
+                    .Where(card1 => card1.ID == data.CardWeaponSlot[data.CurrentUsedCardIndex]).FirstOrDefault();
                 if (card != null) {
                     MyWarrion.InstallWeapon(
                         data.CurrentSettedSkins[card.Type],
