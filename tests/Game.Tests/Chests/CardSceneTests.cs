@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests.Chests
 {
-    /// <summary>The card-opening scene "ChestOpen" (job 8).</summary>
+    /// <summary>The card-opening scene "ChestOpen".</summary>
     public class CardSceneTests : GameTest
     {
         public override void Dispose()

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests.Chests
 {
-    /// <summary>Chest slots on the Home screen and the chest info window (jobs 1 to 7).</summary>
+    /// <summary>Chest slots on the Home screen and the chest info window.</summary>
     public class ChestBoxTests : GameTest
     {
         private readonly List<string> _alerts = new List<string>();

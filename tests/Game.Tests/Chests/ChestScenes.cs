@@ -49,7 +49,7 @@ namespace Game.Tests.Chests
         public AddReward_Chest LoseChest;
     }
 
-    /// <summary>Builds in code what the Main, "ChestOpen" and "EndScene" scenes hold for the chest jobs.</summary>
+    /// <summary>Builds in code what the Main, "ChestOpen" and "EndScene" scenes hold for the chest tests.</summary>
     internal static class ChestScenes
     {
         static GameObject ChestPrefab(string name)

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests.Chests
 {
-    /// <summary>The end-of-match scene "EndScene": statistics, rewards and the video bonus (jobs 9 to 11).</summary>
+    /// <summary>The end-of-match scene "EndScene": statistics, rewards and the video bonus.</summary>
     public class EndSceneTests : GameTest
     {
         private readonly List<string> _logs = new List<string>();

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Game.Tests.Match
 {
-    /// <summary>Issue 10, jobs 1-3, 6-8: a match from LevelManager.Awake to "EndScene", for every mode.</summary>
+    /// <summary>A match from LevelManager.Awake to "EndScene", for every mode.</summary>
     public class MatchFlowTests : MatchTest
     {
         [Fact]

@@ -15,7 +15,7 @@ using static Game.Tests.SceneParts;
 namespace Game.Tests.Match
 {
     /// <summary>
-    /// Issue 11, jobs 5 and 8: the HUD follows the match (timer and roster, combo, gold, kill feed,
+    /// The HUD follows the match (timer and roster, combo, gold, kill feed,
     /// killer panel, the weapon selector for the next life, the respawn countdown, controls).
     /// </summary>
     public class MatchHudTests : MatchTest

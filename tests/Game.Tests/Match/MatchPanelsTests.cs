@@ -8,7 +8,7 @@ using static Game.Tests.SceneParts;
 
 namespace Game.Tests.Match
 {
-    /// <summary>Issue 11, job 8 (the HUD panels not in MatchHudTests) and issue 10, job 2 (Casual's time-out rule).</summary>
+    /// <summary>The HUD panels not in MatchHudTests, and Casual's time-out rule.</summary>
     public class MatchPanelsTests : MatchTest
     {
         [Fact]

@@ -39,7 +39,7 @@ using static Game.Tests.SceneParts;
 
 namespace Game.Tests.Menu
 {
-    /// <summary>Builds in code the parts of the Main scene that the menu jobs use.</summary>
+    /// <summary>Builds in code the parts of the Main scene that the menu tests use.</summary>
     internal static class MenuScene
     {
         private const string Profile = @"{ 'BuildVersion': 'v0.2.11.1', 'raiting': { '0_0': { 'ID': 'user-1', 'nick': 'Tester' } },
@@ -61,7 +61,7 @@ namespace Game.Tests.Menu
             File.WriteAllText(dbFile, root.ToString());
         }
 
-        /// <summary>Puts back the Settings statics that the menu jobs change, as Settings.cs starts them.</summary>
+        /// <summary>Puts back the Settings statics that the menu tests change, as Settings.cs starts them.</summary>
         public static void RestoreSettings()
         {
             Settings.QuickMode = false;

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Game.Tests.Services
 {
-    /// <summary>The cloud profile jobs, on a game started as the program starts it.</summary>
+    /// <summary>The cloud profile, on a game started as the program starts it.</summary>
     public class CloudProfileTests : ServicesTest
     {
         [Fact]

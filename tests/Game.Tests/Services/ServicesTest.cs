@@ -10,7 +10,7 @@ using UnityEngine;
 namespace Game.Tests.Services
 {
     /// <summary>
-    /// Shared set-up for the service jobs: collects the alerts the game raises and the lines the
+    /// Shared set-up for the service tests: collects the alerts the game raises and the lines the
     /// stand-ins log, and reads the cloud database file.
     /// </summary>
     public abstract class ServicesTest : GameTest

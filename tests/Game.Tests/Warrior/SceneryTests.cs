@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests.Warrior
 {
-    /// <summary>Issue 11, job 10 (scenery: spawn point, background camera, moving ground) and job 8 (UIRunSettPanel).</summary>
+    /// <summary>Scenery (spawn point, background camera, moving ground) and the in-match settings panel (UIRunSettPanel).</summary>
     public class SceneryTests : WarriorMatch
     {
         /// <summary>The signed difference of two angles in degrees, in [-180, 180).</summary>
