@@ -5,7 +5,7 @@ namespace TweenFuncComm.States
     /// <summary>
     /// Marks the states this command's state machine accepts.
     /// </summary>
-    public interface IBaseTweenCommState : IBaseState
+    public partial interface IBaseTweenCommState : IBaseState
     {
     }
 }

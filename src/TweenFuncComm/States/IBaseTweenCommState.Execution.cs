@@ -2,7 +2,7 @@ using eSavca.StateMachine;
 
 namespace TweenFuncComm.States
 {
-    public interface IBaseTweenCommState : IBaseState
+    public partial interface IBaseTweenCommState : IBaseState
     {
         void OnExecuteFunc();
         /// <summary>
