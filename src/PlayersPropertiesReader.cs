@@ -7,7 +7,7 @@ using ExitGames.Client.Photon;
 /// <summary>
 /// Reads each player's custom properties on start; the result is not kept.
 /// </summary>
-public class RRRR : MonoBehaviour
+public class PlayersPropertiesReader : MonoBehaviour
 {
     void Start()
     {
