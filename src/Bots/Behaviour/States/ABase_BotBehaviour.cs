@@ -47,7 +47,7 @@ namespace Bots.Behaviour.States
                 if (_aiming)
                 {
                     if (this.StateOwner.Weapon == WeaponType.Bazooka)
-                        outDir.y += (((float) 1.0f - outDir.y) * 0.25f);
+                        outDir.y += ((1.0f - outDir.y) * 0.25f);
 
                     StateOwner.HostPlayer.BotAction_Attack();
                     // Burst length is 20–69 frames. It is only consumed by non-bazooka weapons,

@@ -167,7 +167,7 @@ namespace GameplayCore.BaseModels.Warrior.AimSystem
                     foreach (var item in hitsAll)
                     {
                         GameplayCore.BaseModels.GameObj.ATypedObject ato = item.collider.GetComponent<GameplayCore.BaseModels.GameObj.ATypedObject>();
-                        if (ato != null && resultType == 0 && resultType == 0)
+                        if (ato != null && resultType == 0)
                         {
                             if (ato is ABasePlayer)
                             {
