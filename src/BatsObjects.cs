@@ -9,8 +9,8 @@ public class BatsObjects : ADynamicObject
     protected override void Start()
     {
         base.Start();
-        // The two arguments go to the base behaviour; their meaning is set in ADynamicObject.
-        InitializeBaseBehaviour(-3, -1);
+        // The bats count as an ambient object; -1 is the photon id.
+        InitializeBaseBehaviour(Settings.FamilyID_AmbientObject, -1);
     }
     protected internal override void OnExplode()
     {

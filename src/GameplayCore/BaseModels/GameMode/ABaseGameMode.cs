@@ -675,16 +675,16 @@ namespace GameplayCore.BaseModels.GameMode
                         if (isBot)
                         {
                             bot.SetCustomProperties(roomPropsValues);
-                            Bots.BotScoreExtensions.AddScore(bot, 2);
+                            Bots.BotScoreExtensions.AddScore(bot, Settings.Score_ForKill);
                         }
                         else
                         {
                             player.SetCustomProperties(roomPropsValues);
-                            player.AddScore(2);
+                            player.AddScore(Settings.Score_ForKill);
 
                             if (player.ID == PhotonNetwork.player.ID)
                             {
-                                UI.StatisticPanel.UIComboPanel.Instance.ShowScore(2);
+                                UI.StatisticPanel.UIComboPanel.Instance.ShowScore(Settings.Score_ForKill);
                             }
                         }
                     }
@@ -710,16 +710,16 @@ namespace GameplayCore.BaseModels.GameMode
                         if (isBot)
                         {
                             bot.SetCustomProperties(roomPropsValues);
-                            Bots.BotScoreExtensions.AddScore(bot, 1);
+                            Bots.BotScoreExtensions.AddScore(bot, Settings.Score_ForAssist);
                         }
                         else
                         {
                             player.SetCustomProperties(roomPropsValues);
-                            player.AddScore(1);
+                            player.AddScore(Settings.Score_ForAssist);
 
                             if (player.ID == PhotonNetwork.player.ID)
                             {
-                                UI.StatisticPanel.UIComboPanel.Instance.ShowScore(1);
+                                UI.StatisticPanel.UIComboPanel.Instance.ShowScore(Settings.Score_ForAssist);
                             }
                         }
                     }

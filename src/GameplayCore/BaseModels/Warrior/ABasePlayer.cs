@@ -163,8 +163,8 @@ namespace GameplayCore.BaseModels.Warrior {
 				if (myTeam == PunTeams.Team.none) {
 					_allyType = PlayerAllyType.Enemy;
 				}
-				else if ((FamilyID == -100 && myTeam == PunTeams.Team.blue) ||
-						 (FamilyID == -101 && myTeam == PunTeams.Team.red)) {
+				else if ((FamilyID == Settings.FamilyID_Team_Red && myTeam == PunTeams.Team.blue) ||
+						 (FamilyID == Settings.FamilyID_Team_Blue && myTeam == PunTeams.Team.red)) {
 					_allyType = PlayerAllyType.Enemy;
 				}
 				else {
@@ -600,23 +600,23 @@ namespace GameplayCore.BaseModels.Warrior {
 			}
 
 			if (obj != null) {
-				if (obj.FamilyID == -1 ||
-					obj.FamilyID == -3) {
+				if (obj.FamilyID == Settings.FamilyID_Ground ||
+					obj.FamilyID == Settings.FamilyID_AmbientObject) {
 					return;
 				}
 			}
 
-			if (obj != null && obj.FamilyID == -4) {
+			if (obj != null && obj.FamilyID == Settings.FamilyID_DeathObject) {
 				DirectExplodeMe();
 				return;
 			}
 
-			if (obj != null && obj.FamilyID == -5) {
+			if (obj != null && obj.FamilyID == Settings.FamilyID_SpecialObject) {
 				DispatchEvent(new ERespond(DispatchedType.MyWarrior_OnTouchSpecialObject, obj));
 				return;
 			}
 
-			if (obj != null && obj.FamilyID == -6) {
+			if (obj != null && obj.FamilyID == Settings.FamilyID_GoldObject) {
 				var goldObj = obj as GoldObject;
 
 				if (goldObj != null) {

@@ -15,7 +15,7 @@ namespace GameplayCore.Helpers.Checkers {
 			Collider2D[] cols = Physics2D.OverlapCircleAll(transform.position, 0.1f);
 			foreach(var col in cols) {
 				var objTyped = col.gameObject.GetComponent<ATypedObject>();
-				if( objTyped != null && objTyped.FamilyID == -1 ) {
+				if( objTyped != null && objTyped.FamilyID == Settings.FamilyID_Ground ) {
 					return true;
 				}
 			}
@@ -24,7 +24,7 @@ namespace GameplayCore.Helpers.Checkers {
 
 		private void OnTriggerEnter2D( Collider2D coll ) {
 			var objTyped = coll.gameObject.GetComponent<ATypedObject>();
-			if( objTyped != null && objTyped.FamilyID == -1 ) {
+			if( objTyped != null && objTyped.FamilyID == Settings.FamilyID_Ground ) {
 				bool isMoving = false;
 				var groundObj = objTyped as GroundObject;
 				if( groundObj != null ) {
@@ -39,7 +39,7 @@ namespace GameplayCore.Helpers.Checkers {
 
 		private void OnTriggerExit2D( Collider2D coll ) {
 			var objTyped = coll.gameObject.GetComponent<ATypedObject>();
-			if( objTyped != null && objTyped.FamilyID == -1 ) {
+			if( objTyped != null && objTyped.FamilyID == Settings.FamilyID_Ground ) {
 				bool isMoving = false;
 				var groundObj = objTyped as GroundObject;
 				if( groundObj != null ) {

@@ -104,7 +104,7 @@ namespace GameplayCore.BaseModels.Ammunition.AmmoBehaviour
             var hittedByFamID = (int)((object[])data.Parameters)[0];
             // Debris is spawned only for a family ID of -1. The angular velocity is used as the z
             // rotation, and the debris object is destroyed after 2 seconds.
-            if(hittedByFamID == -1)
+            if(hittedByFamID == Settings.FamilyID_Ground)
             {
                 GameObject effectDebriss = ObjectsFactory.Instance.GetGameObjectFromResources("Explosions/Debris");
                 effectDebriss.transform.position = StateOwner.transform.position;
@@ -138,7 +138,7 @@ namespace GameplayCore.BaseModels.Ammunition.AmmoBehaviour
             var hitObject = (ATypedObject)((object[])data.Parameters)[0];
             // A family ID of -1 makes the projectile explode on contact; any other family sends it
             // back to Flying.
-            if (hitObject.FamilyID == -1)
+            if (hitObject.FamilyID == Settings.FamilyID_Ground)
             {
                 StateOwner.DirectExplodeMe(hitObject.FamilyID);
                 return;

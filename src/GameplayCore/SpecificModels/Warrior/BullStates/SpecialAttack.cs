@@ -258,7 +258,7 @@ namespace GameplayCore.SpecificModels.Warrior.BullStates
                 return;
             // FamilyID -1 ends the flight on contact; leaving the state is put off by a frame
             // through a coroutine instead of switching inside the collision callback.
-            if (obj.FamilyID == -1)
+            if (obj.FamilyID == Settings.FamilyID_Ground)
             {
                 StateOwner.StartCoroutine(Utils.Utils.FramedMethod(() =>
                 {
