@@ -38,7 +38,7 @@ namespace Cheats.States
                     //cancel case
                     if (_keyboard.wasCanceled || _keyboard.text == string.Empty)
                     {
-
+                        if (_keyboard.wasCanceled) _cheatCode = string.Empty;
                     }
                     else
                     {
