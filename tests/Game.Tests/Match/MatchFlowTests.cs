@@ -115,6 +115,43 @@ namespace Game.Tests.Match
             Assert.True(ProfManager.Instance.DataGameProgress.TempReward.YouAreAWinner);
         }
 
+        [Theory]
+        [InlineData(SelectedGameType.SingleMode_DeathMatch, 5)]
+        [InlineData(SelectedGameType.SingleMode_TDM, 5)]
+        [InlineData(SelectedGameType.SingleMode_RockJump, 3)]
+        public void ABotKilledDuringPlayIsNotBroughtBackOnceTheRoundHasEnded(SelectedGameType mode, int rebornSeconds)
+        {
+            // The round ends 0.1 s before the bot's respawn comes due, which falls in the 0.25 s round end.
+            LevelManager lm = Join(mode, roundSeconds: 600);
+            RunUntilState(lm, GameModeStates.GameOn);
+            Assert.True(RunUntil(() => lm.Game.GetBotPlayerByID(1000) != null));
+            Hit(lm.Game.GetBotPlayerByID(1000), PhotonNetwork.player.ID);
+            Frames(rebornSeconds * 60 - 6);
+            Assert.Null(lm.Game.GetBotPlayerByID(1000));
+
+            lm.Game.DoRoundEnd(RoundEndCauseType.TimeUp);
+            RunUntilState(lm, GameModeStates.GameOver);
+            Assert.Null(lm.Game.GetBotPlayerByID(1000));
+        }
+
+        [Fact]
+        public void InCasualABotKilledWhileAwaitingAndAgainInTheRoundStaysDown()
+        {
+            // The round starts 5 s after the last bot joins; a kill 1 s after that has its 5 s respawn fall due in the round.
+            LevelManager lm = Join(SelectedGameType.SingleMode_Casual, roundSeconds: 60);
+            Assert.True(RunUntil(() => lm.Game.GetBotPlayerByID(1000) != null && lm.Game.GetBotPlayerByID(1001) != null, 3000));
+            Frames(60);
+            Assert.Equal(GameModeStates.AwaitingPlayers, lm.Game.CurrentStateType);
+            Hit(lm.Game.GetBotPlayerByID(1001), PhotonNetwork.player.ID);
+            RunUntilState(lm, GameModeStates.GameOn);
+            Assert.True(RunUntil(() => lm.Game.GetBotPlayerByID(1001) != null));
+            Hit(lm.Game.GetBotPlayerByID(1001), PhotonNetwork.player.ID);
+
+            Frames(60 * 5);
+            Assert.Equal(GameModeStates.GameOn, lm.Game.CurrentStateType);
+            Assert.Null(lm.Game.GetBotPlayerByID(1001));
+        }
+
         [Fact]
         public void DeathMatchRunsWarmupAndRoundOnTheMastersStateAndEndsOnTime()
         {

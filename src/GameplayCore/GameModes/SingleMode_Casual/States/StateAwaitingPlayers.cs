@@ -1,4 +1,5 @@
 using eSavca.Observer;
+using eSavca.StateMachine;
 using eSavca.Utils;
 using eSavca.Utils.Helper;
 using eSavca.Utils.Singletons;
@@ -37,13 +38,14 @@ namespace GameplayCore.GameModes.SingleMode_Casual.States
 
         /// <summary>
         /// The coroutine runs on the LevelManager, so it is not tied to this state. A bot that dies
-        /// here is recreated even if the state changes before the delay ends.
+        /// here is recreated only if this state is still current when the delay ends.
         /// </summary>
         public override void OnBotDeath(int botID, bool directWipe)
         {
             SingletonPhotonPunBehaviour<LevelManager>.Instance.StartCoroutine(global::Utils.Utils.SecondsMethod(StateOwner._TimeReborn, () =>
             {
-                StateOwner.CreateBot(botID);
+                if (((IStateObject<IBase_ModeState>)StateOwner).CurrentState == this)
+                    StateOwner.CreateBot(botID);
             }));
         }
     }

@@ -33,11 +33,12 @@ namespace GameplayCore.GameModes.SingleMode_DeathMatch.States
         {
             if (directWipe == false)
             {
-                // The coroutine runs on LevelManager, so the respawn still fires after this state
-                // has been left unless LevelManager stops it.
+                // The coroutine runs on LevelManager; a respawn that comes due after this state
+                // has been left is dropped.
                 SingletonPhotonPunBehaviour<LevelManager>.Instance.StartCoroutine(Utils.Utils.SecondsMethod(StateOwner._TimeReborn, () =>
                 {
-                    StateOwner.CreateBot(botID);
+                    if (((IStateObject<IBase_ModeState>)StateOwner).CurrentState == this)
+                        StateOwner.CreateBot(botID);
                 }));
             }
         }

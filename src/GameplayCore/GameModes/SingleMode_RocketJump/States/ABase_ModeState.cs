@@ -32,11 +32,12 @@ namespace GameplayCore.GameModes.SingleMode_RocketJump.States
         {
             if(directWipe == false)
             {
-                // The delayed spawn runs on LevelManager, so it can still fire after a state
-                // change.
+                // The delayed spawn runs on LevelManager; one that comes due after a state change
+                // is dropped.
                 SingletonPhotonPunBehaviour<LevelManager>.Instance.StartCoroutine(Utils.Utils.SecondsMethod(StateOwner._TimeReborn, () =>
                 {
-                    StateOwner.CreateBot(botID);
+                    if (((IStateObject<IBase_ModeState>)StateOwner).CurrentState == this)
+                        StateOwner.CreateBot(botID);
                 }));
             }
         }

@@ -25,13 +25,14 @@ namespace GameplayCore.GameModes.SingleMode_TDM.States {
         /// </summary>
         public virtual void OnBotDeath(int botID, bool directWipe) {
             if (!directWipe) {
-                // The coroutine runs on LevelManager, so the delayed respawn still fires after the
-                // current state changes.
+                // The coroutine runs on LevelManager; a respawn that comes due after the current
+                // state changes is dropped.
                 Utils.Singletons.SingletonPhotonPunBehaviour<LevelManager>.Instance.StartCoroutine(
                     Utils.Utils.SecondsMethod(
                         StateOwner._TimeReborn,
                         () => {
-                            StateOwner.CreateBot(botID);
+                            if (((IStateObject<IBase_ModeState>)StateOwner).CurrentState == this)
+                                StateOwner.CreateBot(botID);
                         }));
             }
         }
