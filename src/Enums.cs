@@ -92,6 +92,7 @@ public enum DispatchedType
     UI_AttackCtrl_Reload,
     Firebase_DB_InitDone,
     Firebase_DB_Buildversion_Mismatch,
+    Firebase_DB_InitFail,
     Firebase_Transaction_Done,
     Firebase_Transaction_Fail,
     Appodeal_RewardEnd,

@@ -96,6 +96,7 @@ public class FirebaseRDB : SingletonEMonoBehaviour<FirebaseRDB>
             if (task.IsFaulted)
             {
                 UnityEngine.Debug.Log("---->BuildVersion: isFaulted.");
+                DispatchEvent(new ERespond(DispatchedType.Firebase_DB_InitFail, null));
                 return;
             }
             else if (task.IsCompleted)
@@ -128,6 +129,7 @@ public class FirebaseRDB : SingletonEMonoBehaviour<FirebaseRDB>
             if (task.IsFaulted)
             {
                 UnityEngine.Debug.Log("---->users isFaulted.");
+                DispatchEvent(new ERespond(DispatchedType.Firebase_DB_InitFail, null));
             }
             else if (task.IsCompleted)
             {

@@ -173,6 +173,21 @@ internal class Master : MonoBehaviour
                     Process.GetCurrentProcess().Kill();
                 }));
                 break;
+
+            // A failed read of the build version or the users leaves the database unready, so the
+            // game shuts down as on a failed sign-in.
+            case DispatchedType.Firebase_DB_InitFail:
+                GameStream<DispatchedType>.DispatchEvent(DispatchedType.Global_UI_LoadingInfo, new Pack() { Parameters = new object[] { string.Empty, 0 } });
+
+                GameStream<DispatchedType>.DispatchEvent(DispatchedType.Global_UI_AlertMsg,
+                                new Pack() { Parameters = new object[] { "Firebase BD: FAIL TO CONNECT!!!\nApplication will shut down in 5 seconds!", 5f } });
+
+                StartCoroutine(Utils.Utils.SecondsMethod(5f, () =>
+                {
+                    //Close game
+                    Process.GetCurrentProcess().Kill();
+                }));
+                break;
         }
     }
     #endregion

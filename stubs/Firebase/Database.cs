@@ -20,6 +20,9 @@ namespace Firebase.Database
         public DatabaseReference RootReference { get { return new DatabaseReference(new string[0]); } }
 
         public DatabaseReference GetReference(string path) { return new DatabaseReference(Tree.Split(path)); }
+
+        /// <summary>Set by a test: every read faults, as on a lost connection.</summary>
+        public static bool FailReadsForTests;
     }
 
     public sealed class DatabaseReference
@@ -39,6 +42,8 @@ namespace Firebase.Database
 
         public CompletedTask<DataSnapshot> GetValueAsync()
         {
+            if (FirebaseDatabase.FailReadsForTests)
+                return CompletedTask<DataSnapshot>.FromException(new InvalidOperationException("The read failed (FailReadsForTests)."));
             return CompletedTask<DataSnapshot>.FromResult(Tree.Snapshot(Path));
         }
 

@@ -35,6 +35,7 @@ namespace Game.Tests
         {
             FirebaseAuth.RefuseSignInForTests = false;
             PlayGamesPlatform.FailAuthenticationForTests = false;
+            Firebase.Database.FirebaseDatabase.FailReadsForTests = false;
             EngineLoop.Reset();
             PhotonNetwork.Disconnect();
         }

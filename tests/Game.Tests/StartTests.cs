@@ -77,6 +77,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFailedDatabaseReadAlertsInsteadOfWaiting()
+        {
+            Firebase.Database.FirebaseDatabase.FailReadsForTests = true;
+            GameStream<DispatchedType>.AddEventListener(DispatchedType.Global_UI_AlertMsg, OnAlert);
+            try
+            {
+                Start.LoadingScene.Build();
+                Frames(120);
+
+                Assert.Single(_alerts);
+                Assert.Contains("FAIL TO CONNECT", _alerts[0]);
+                Assert.NotEqual("Main", SceneManager.GetActiveScene().name);
+            }
+            finally
+            {
+                GameStream<DispatchedType>.RemoveEventListener(DispatchedType.Global_UI_AlertMsg, OnAlert);
+            }
+        }
+
+        [Fact]
         public void AnotherBuildVersionInTheDatabaseRaisesTheMismatchAlert()
         {
             File.WriteAllText(DbFile, "{\"BuildVersion\":\"v0.3.0.1\"}");
